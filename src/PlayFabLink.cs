@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public class PlayFabLink
+{
+	public PlayFabManager.SERVER server;
+	public string titleId = string.Empty;
+	public string secretKey = string.Empty;
+}
