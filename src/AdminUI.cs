@@ -1,7 +1,6 @@
 using UnityEngine;
 using PlayFab;
 using PlayFab.ClientModels;
-using Facebook.Unity;
 using UnityEngine.Advertisements;
 
 public class AdminUI : MonoBehaviour

@@ -51,7 +51,7 @@ public class ArtifactSubUI : MonoBehaviour {
 
                 // Not enough gems offers a jump to the gem shop; not enough stars only shows a
                 // short notice.
-                NoticePopup getPopup = KiwiDefines.Popup(NoticePopup.TYPE.YesOrNo, KiwiDefines.CSVFormat(KiwiDefines.CSV.Game_Popup_WantGem));
+                NoticeInfo getPopup = KiwiDefines.Popup(NoticePopup.TYPE.YesOrNo, KiwiDefines.CSVFormat(KiwiDefines.CSV.Game_Popup_WantGem));
                 getPopup.YesFunction = GoGemShop;
 			}
 		} else {

@@ -33,7 +33,7 @@ public class BannerAnchor : MonoBehaviour
 		if (anchor == null)
 			return;
 		
-		if (KiwiDefines.banner_anchor == KiwiDefines.BANNER_ANCHOR.TOP)
+		if (KiwiDefines.banner_anchor == KiwiDefines.BannerAnchor.TOP)
 			pos.y = -KiwiDefines.banner_height;
 		else
 			pos.y = KiwiDefines.banner_height;

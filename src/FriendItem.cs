@@ -84,7 +84,7 @@ public class FriendItem : MonoBehaviour
     void ClickRemove(GameObject go)
 	{
 		KiwiDefines.PlaySFX(KiwiDefines.SFX_NAME.Button);
-		NoticePopup popup = KiwiDefines.Popup(NoticePopup.TYPE.YesOrNo, KiwiDefines.CSVFormat(KiwiDefines.CSV.Game_Friends_Remove_Popup));
+		NoticeInfo popup = KiwiDefines.Popup(NoticePopup.TYPE.YesOrNo, KiwiDefines.CSVFormat(KiwiDefines.CSV.Game_Friends_Remove_Popup));
         popup.YesFunction = RequestRemoveFriend;
 	}
 

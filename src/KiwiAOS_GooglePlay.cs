@@ -228,7 +228,7 @@ public class KiwiAOS_GooglePlay : MonoBehaviour
         GooglePlaySavedGamesManager.ActionGameSaveLoaded -= ResultCheckSaveGame;
         if (result.IsSucceeded)
         {
-            NoticePopup popup = KiwiDefines.Popup(NoticePopup.TYPE.YesOrNo, "Load ??");
+            NoticeInfo popup = KiwiDefines.Popup(NoticePopup.TYPE.YesOrNo, "Load ??");
             popup.YesFunction = LoadGame;
         }
     }

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using GameDataEditor;
 using DG.Tweening;
 using System.Linq;
 using UnityEngine.SceneManagement;

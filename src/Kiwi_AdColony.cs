@@ -4,7 +4,7 @@ using System.Xml.Serialization;
 
 /// <summary>
 /// AdColony rewarded video. Shown when it receives the ShowVideo event, and it reports back through
-/// KiwiCommon.FinishVideo.
+/// Kiwi_Common.FinishVideo.
 /// </summary>
 public class Kiwi_AdColony : MonoBehaviour
 {
@@ -31,14 +31,14 @@ public class Kiwi_AdColony : MonoBehaviour
 
     void Start()
     {
-        // Configure is called from Start so that KiwiCommon.Instance, which is set in Awake,
+        // Configure is called from Start so that Kiwi_Common.Instance, which is set in Awake,
         // already exists.
         SetConfigue();
     }
 
     void SetConfigue()
     {
-        AdColony.Configure(KiwiCommon.Instance.client_version.ToString(), appID, new string[] { zoneID });
+        AdColony.Configure(Kiwi_Common.Instance.client_version.ToString(), appID, new string[] { zoneID });
         AdColony.OnVideoFinished = OnVideoFinished;
     }
 
@@ -58,16 +58,14 @@ public class Kiwi_AdColony : MonoBehaviour
 
 
     /// <summary>
-    /// Music is restored only when a caller is waiting. The callback is cleared after use so it
-    /// fires only once.
+    /// Music is restored and the result goes to Kiwi_Common, which hands it to the PlayVideo caller.
     /// </summary>
     void OnVideoFinished(bool isFinish)
     {
-        if(KiwiCommon.Instance.FinishVideo != null)
+        if(Kiwi_Common.Instance != null)
         {
             KiwiDefines.SetVolumeMusic(KiwiDefines.isBGM);
-            KiwiCommon.Instance.FinishVideo(isFinish);
-            KiwiCommon.Instance.FinishVideo = null;
+            Kiwi_Common.Instance.FinishVideo(isFinish);
         }
     }
 }

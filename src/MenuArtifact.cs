@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using PlayFab.ClientModels;
-using GARMEVIO.Utility.CustomType;
 using UnityEngine;
 
 public class MenuArtifact : MenuBase

@@ -128,7 +128,7 @@ public class MenuShop : MenuBase
 	private void InAppInventoryLoaded(bool isSuccess)
 	{
 		// Prices stay unchanged when there is no PlayFab server or the inventory load failed.
-		if (PlayFabManager.Instance.server == PlayFabServer.NONE)
+		if (PlayFabManager.Instance == null)
 		{
 			return;
 		}

@@ -1,6 +1,4 @@
 using UnityEngine;
-using PlayFab.DataModels;
-using PlayFab.ProfilesModels;
 using PlayFab.ClientModels;
 using JsonFx.Json;
 using PlayFab;

@@ -62,7 +62,7 @@ public class PopupFastarLevelUp : APopup {
 			FinishPanel();
 		});
 
-		EventManager.Broadcast (WorldLevelEffect.EVENT.CHANGE_LEVEL, UserData.Instance.world_level);
+		EventManager.Broadcast (WorldLevelEffect.EVENT.CHANGE_LEVEL, (int)UserData.Instance.world_level);
 	}
 
 	private void FinishPanel()

@@ -111,7 +111,7 @@ public class SceneTitle : SceneBase {
         } else {
             btn_start.SetActive(true);
 
-            NoticePopup popup = KiwiDefines.Popup(NoticePopup.TYPE.Confirm, KiwiDefines.CSVFormat(KiwiDefines.CSV.Permission_WARNING));
+            NoticeInfo popup = KiwiDefines.Popup(NoticePopup.TYPE.Confirm, KiwiDefines.CSVFormat(KiwiDefines.CSV.Permission_WARNING));
             // Confirming the warning asks for the permission again.
             popup.YesFunction = RequestPermission;
             AndroidToast.ShowToastNotification(KiwiDefines.GetLocalization(KiwiDefines.CSV.Permission_GET_ACCOUNTS), 1);
@@ -173,7 +173,7 @@ public class SceneTitle : SceneBase {
         EventManager.Broadcast(LoadingUI.EVENT.ACTIVE);
 
         // The debug server skips the phone platform sign-in.
-        if (PlayFabManager.Instance.server == PlayFabManager.Server.DEBUG) {
+        if (PlayFabManager.Instance.server == PlayFabManager.SERVER.ALPHA) {
             PlayFabManager.Instance.LoginFirst();
         } else {
             switch (Application.platform) {

@@ -95,24 +95,14 @@ public class ShopGemItem : MonoBehaviour {
 
         switch (item.kind) {
             case ShopGemBase.KIND.CASH:
-                if (PlayFabManager.Instance.server != PlayFabDefine.SERVER.ADDITIONAL) {
-                    EventManager.Broadcast<string>(Kiwi_Common.EVENT.PurchaseItem, item.GetSKU());
-                }
-                else {
-                    EventManager.Broadcast<string>(Kiwi_Common.EVENT.PurchaseItemResult, item.GetSKU());
-                }
+                EventManager.Broadcast<string>(Kiwi_Common.EVENT.PurchaseItem, item.GetSKU());
                 break;
             case ShopGemBase.KIND.FB_LIKE:
                 Application.OpenURL("https://www.facebook.com/dalralia.games");
                 EventManager.Broadcast<string>(Kiwi_Common.EVENT.PurchaseItemResult, item.GetSKU());
                 break;
             case ShopGemBase.KIND.BANNER:
-                if (PlayFabManager.Instance.server != PlayFabDefine.SERVER.ADDITIONAL) {
-                    EventManager.Broadcast<string>(Kiwi_Common.EVENT.PurchaseItem, item.GetSKU());
-                }
-                else {
-                    EventManager.Broadcast<string>(Kiwi_Common.EVENT.PurchaseItemResult, item.GetSKU());
-                }
+                EventManager.Broadcast<string>(Kiwi_Common.EVENT.PurchaseItem, item.GetSKU());
                 break;
         }
 	}

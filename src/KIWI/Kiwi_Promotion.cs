@@ -44,7 +44,7 @@ namespace KIWI
 				if (data == null)
 					continue;
 
-				if (data.locale.Contains("Global") || data.locale.Contains(KIWI.GlobalOption.Instance.selectLanguage.ToString()))
+				if (data.locale.Contains("Global") || data.locale.Contains(GlobalOption.Instance.selectLanguage.ToString()))
 				{
 					if(iconTextureDic.ContainsKey(appDataList[i].icon_name))
 						list.Add(appDataList[i]);
