@@ -61,6 +61,8 @@ public static partial class Scenes
 		Get<LoadingUI>(root).root.SetActive(false);
 		Get<NoticePopup>(root).root.SetActive(false);
 		Get<Promotion>(root).panel.SetActive(false);
+		AdminUI admin = Get<AdminUI>(root);
+		IntoRoot(admin.gameObject, admin.root);
 		// The language is set once at start, as the scene file's GlobalOption would.
 		GlobalOption.Language language = GlobalOption.Instance.selectLanguage;
 	}
@@ -103,7 +105,18 @@ public static partial class Scenes
 		return Child(parent, name).AddComponent<T>();
 	}
 
-	static T Get<T>(GameObject root) where T : Component
+	// Moves the children the wiring made beside a screen's root under that root, where a scene file keeps them.
+	public static void IntoRoot(GameObject holder, GameObject root)
+	{
+		List<Transform> children = new List<Transform>();
+		for (int i = 0; i < holder.transform.childCount; i++)
+			children.Add(holder.transform.GetChild(i));
+		foreach (Transform child in children)
+			if (child.gameObject != root)
+				child.SetParent(root.transform, false);
+	}
+
+	public static T Get<T>(GameObject root) where T : Component
 	{
 		return root.GetComponentInChildren<T>(true);
 	}

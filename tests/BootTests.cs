@@ -9,7 +9,7 @@ public class BootTests
 		{
 			Assert.Contains("scene: SceneSplash", run.Do("show"));
 			string shown = run.Do("wait 8", "show");
-			Assert.Contains("scene: SceneTitle", shown);
+			Assert.True(shown.Contains("scene: SceneTitle"), shown);
 			Assert.Contains("music: TITLE", shown);
 			Assert.Contains("SceneTitle/root/btn_start", shown);
 		}

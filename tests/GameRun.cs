@@ -1,6 +1,10 @@
 // Runs the game through host/ in this process, as a user would type the commands, and keeps what it prints.
+// Each run loads the game, the host and the stand-ins afresh, so that every run starts with the statics a new
+// process has (two runs are two devices).
 using System;
 using System.IO;
+using System.Reflection;
+using System.Runtime.Loader;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -12,21 +16,37 @@ public class GameRun : IDisposable
 	public readonly string Backend;
 	readonly StringWriter output = new StringWriter();
 	readonly TextWriter console = Console.Out;
+	readonly Device device = new Device();
+	readonly Type host;
+
+	class Device : AssemblyLoadContext
+	{
+		public Device() : base(true) { }
+
+		protected override Assembly Load(AssemblyName name)
+		{
+			string path = Path.Combine(AppContext.BaseDirectory, name.Name + ".dll");
+			if (name.Name == "Host" || name.Name == "Game" || name.Name == "Stubs")
+				return LoadFromAssemblyPath(path);
+			return null;
+		}
+	}
 
 	public GameRun(string folder = null)
 	{
 		Folder = folder ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Data = Path.Combine(Folder, "data");
 		Backend = Path.Combine(Folder, "backend.json");
+		host = device.LoadFromAssemblyName(new AssemblyName("Host")).GetType("Host");
 	}
 
 	public string Output { get { return output.ToString(); } }
 
-	// Starts the host on this run's data folder and backend, then runs each command.
+	// Starts the host on this run's data folder and backend.
 	public GameRun Start(string platform = "LinuxPlayer", string server = "REAL", string data = null)
 	{
 		Console.SetOut(output);
-		Host.Start(new[] { "--platform", platform, "--server", server, "--data", data ?? Data, "--backend", Backend });
+		host.GetMethod("Start").Invoke(null, new object[] { new[] { "--platform", platform, "--server", server, "--data", data ?? Data, "--backend", Backend } });
 		return this;
 	}
 
@@ -35,14 +55,34 @@ public class GameRun : IDisposable
 	{
 		int from = output.GetStringBuilder().Length;
 		foreach (string line in lines)
-			if (!Host.Execute(line))
+			if (!(bool)host.GetMethod("Execute").Invoke(null, new object[] { line }))
 				break;
 		return output.ToString().Substring(from);
 	}
 
+	// Calls a static member of this device's game or stand-ins, as a test's own call to a stand-in.
+	public object Call(string typeName, string method, params object[] args)
+	{
+		foreach (string assembly in new[] { "Stubs", "Game" })
+		{
+			Type type = device.LoadFromAssemblyName(new AssemblyName(assembly)).GetType(typeName);
+			if (type != null)
+				return type.GetMethod(method, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, args);
+		}
+		throw new ArgumentException("no type " + typeName);
+	}
+
+	// This device's saved PlayerPrefs file.
+	public string Prefs()
+	{
+		string path = Path.Combine(Data, "prefs.json");
+		return File.Exists(path) ? File.ReadAllText(path) : "";
+	}
+
 	public void Dispose()
 	{
-		Host.End();
+		host.GetMethod("End").Invoke(null, null);
 		Console.SetOut(console);
+		device.Unload();
 	}
 }
