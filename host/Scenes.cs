@@ -9,8 +9,8 @@ public static partial class Scenes
 		Engine.RegisterScene("SceneSplash", BuildSplash);
 		Engine.RegisterScene("SceneManager", BuildManager);
 		Engine.RegisterScene("SceneTitle", BuildTitle);
-		Engine.RegisterScene("SceneLobby", BuildLobby);
-		Engine.RegisterScene("SceneGame", BuildGame);
+		Engine.RegisterScene("SceneLobby", BuildLobbyScene);
+		Engine.RegisterScene("SceneGame", BuildGameScene);
 	}
 
 	static void BuildSplash()
@@ -59,10 +59,13 @@ public static partial class Scenes
 		Host.Wire(root);
 		// The overlays stay active; only their root child shows and hides.
 		Get<LoadingUI>(root).root.SetActive(false);
-		Get<NoticePopup>(root).root.SetActive(false);
+		NoticePopup notice = Get<NoticePopup>(root);
+		IntoRoot(notice.gameObject, notice.root);
+		notice.root.SetActive(false);
 		Get<Promotion>(root).panel.SetActive(false);
 		AdminUI admin = Get<AdminUI>(root);
 		IntoRoot(admin.gameObject, admin.root);
+		admin.tg_1X.group = admin.tg_3X.group = admin.tg_5X.group = admin.tg_10X.group = 1;
 		// The language is set once at start, as the scene file's GlobalOption would.
 		GlobalOption.Language language = GlobalOption.Instance.selectLanguage;
 	}
@@ -83,14 +86,6 @@ public static partial class Scenes
 		Host.Wire(top);
 		title.root.SetActive(false);
 		title.title.SetActive(false);
-	}
-
-	static void BuildLobby()
-	{
-	}
-
-	static void BuildGame()
-	{
 	}
 
 	public static GameObject Child(GameObject parent, string name)

@@ -173,6 +173,7 @@ public class GameManager : MonoBehaviour {
         if (UserData.Instance.GetFairyLevel(KiwiDefines.FAIRY_KIND.Pet1) > 0) {
             fairy_base = UserData.Instance.GetFairyBase(KiwiDefines.FAIRY_KIND.Pet1);
             time_max += fairy_base.Ability / 100.0f * time_max;
+            timerUI.SetTimeMax(time_max);
         }
 
         if(UserData.Instance.GetFairyLevel(KiwiDefines.FAIRY_KIND.Pet2) > 0) {
@@ -276,7 +277,7 @@ public class GameManager : MonoBehaviour {
         OnPetEffect();
         OnArtifactEffect();
 
-        time_heal += ((int)UserData.Instance.friend_count * (time_heal_default / 100.0f));        
+        time_heal += (UserData.Instance.GetFriendsCount() * (time_heal_default / 100.0f));        
         fairyUI.UpdateUI(UserData.Instance.GetFairyBase(KiwiDefines.FAIRY_KIND.Fairy));
         
         gameMain.SetActive(true);

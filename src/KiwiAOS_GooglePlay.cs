@@ -360,7 +360,8 @@ public class KiwiAOS_GooglePlay : MonoBehaviour
 
     void ShowAchievementsUI()
     {
-        if (Application.platform == RuntimePlatform.WindowsEditor) return;
+        // Sent on every platform (MenuLobby); only an Android phone has Google Play.
+        if (Application.platform != RuntimePlatform.Android) return;
 
 		if (!GooglePlayConnection.Instance.IsConnected)
         {

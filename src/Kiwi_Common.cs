@@ -67,9 +67,11 @@ public class Kiwi_Common : MonoBehaviour {
 		SpeedHackDetector.StartDetection(OnCheatingDetected);
 	}
 	/// <summary>
-	/// All three detectors share this handler. The flag is set before the title scene is requested.
+	/// All three detectors share this handler. The flag is set before the title scene is requested;
+	/// the "Hacking" pref keeps it for the name tint in MenuLobby and PopupMyInfo.
 	/// </summary>
 	private void OnCheatingDetected() {
+		PlayerPrefs.SetInt("Hacking", 1);
 		KiwiDefines.is_hacking = true;
 		KiwiDefines.Go(Kiwi_Scene.SceneName.SceneTitle);
 	}
@@ -122,6 +124,12 @@ public class Kiwi_Common : MonoBehaviour {
 						return;
 					}
 					break;
+				case KiwiVideo.KIND.AdColony:
+					if(Kiwi_AdColony.IsAvail()) {
+						EventManager.Broadcast(Kiwi_AdColony.EVENT.ShowVideo);
+						return;
+					}
+					break;
 				}
 			}
 		}
@@ -136,6 +144,9 @@ public class Kiwi_Common : MonoBehaviour {
 			return true;
 		}
 		if(Kiwi_UnityAds.IsAvail()) {
+			return true;
+		}
+		if(Kiwi_AdColony.IsAvail()) {
 			return true;
 		}
 		return false;

@@ -147,8 +147,8 @@ public class MenuRanking : MenuBase
 		// as Position + 1.
 		PlayerLeaderboardEntry playerLeaderboardEntry = PlayFabCenter.currentScoreList[0];
 		// Rank 0 means no rank stored yet; otherwise a lower (better) rank replaces the stored one
-		// and achievements are rechecked.
-		if ((int)UserData.Instance.bestrank > playerLeaderboardEntry.Position + 1 || (int)UserData.Instance.bestrank == 0)
+		// and achievements are rechecked. A player without a score is unranked (MyRankUI shows "-").
+		if (playerLeaderboardEntry.StatValue > 0 && ((int)UserData.Instance.bestrank > playerLeaderboardEntry.Position + 1 || (int)UserData.Instance.bestrank == 0))
 		{
 			UserData.Instance.bestrank = playerLeaderboardEntry.Position + 1;
 			EventManager.Broadcast(LobbyManager.EVENT.UPDATE_ACHIEVEMENT);

@@ -789,7 +789,7 @@ public class PlayFabManager : MonoBehaviour
 	void ErrorRedeemCoupon (PlayFabError error)
 	{
 		EventManager.Broadcast(LoadingUI.EVENT.HIDE);
-		EventManager.Broadcast(PlayFabManager.RESPONSE_EVENT.RedeemCouponFail, error.Error.ToString());
+		EventManager.Broadcast(PlayFabManager.RESPONSE_EVENT.RedeemCouponFail, ((int)error.Error).ToString());
 	}
 
 

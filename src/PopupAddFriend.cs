@@ -37,6 +37,11 @@ public class PopupAddFriend : APopup
 	private void AddFriendSuccess()
 	{
 		EventManager.Broadcast(LoadingUI.EVENT.HIDE);
+		// An accepted friend request answers here too; only an add sent from this open popup goes on.
+		if (!this.isActive)
+		{
+			return;
+		}
 		// After the friend is added, a further request is sent with the same typed name; the input
 		// must not be cleared before this line.
 		PlayFabManager.Instance.RequestSendAddFriend(this.input_name.value);

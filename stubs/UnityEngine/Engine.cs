@@ -184,8 +184,10 @@ namespace UnityEngine
             Time.unscaledTimeValue = (float)unscaledClock;
             Input.NextFrame();
 
+            // Answers posted last frame run after the Starts, as a Unity SDK's answers come in an Update.
             List<Action> actions = posted;
             posted = new List<Action>();
+            RunStarts();
             foreach (Action a in actions)
             {
                 try
@@ -198,7 +200,6 @@ namespace UnityEngine
                 }
             }
 
-            RunStarts();
             RunFixedUpdates(delta);
             foreach (MonoBehaviour mb in behaviours.ToArray())
             {

@@ -1,4 +1,5 @@
-// Stand-in for the Igaworks Android plug-in (analytics, LiveOps push, Adpopcorn offerwall): calls do nothing,
+// Stand-in for the Igaworks Android plug-in (analytics, LiveOps push, Adpopcorn offerwall): calls do nothing
+// but LiveOps enableService (prints a line);
 // the offerwall prints and closes on the next frame. Pending offerwall rewards are none unless a test adds one
 // with the test-only AddPendingReward(rewardKey, quantity); getClientPendingRewardItems reports each through
 // OnGetRewardInfo, didGiveRewardItem removes it and answers through OnDidGiveRewardItemRequestResult.
@@ -89,7 +90,7 @@ namespace IgaworksUnityAOS
 			public static void initialize() { }
 			public static void pause() { }
 			public static void resume() { }
-			public static void enableService(bool enable) { }
+			public static void enableService(bool enable) { Debug.Log("LiveOps push " + (enable ? "on" : "off")); }
 			public static void setNotificationIconStyle(string smallIcon, string largeIcon, string color) { }
 			public static void setTargetingData(string key, string value) { }
 		}

@@ -1,0 +1,370 @@
+// The lobby's option, language, admin, coupon, My Info, name and privacy popups, run as a user does from the title.
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+public class OptionsTests
+{
+	static string NewFolder()
+	{
+		return Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	}
+
+	// A player taken from the title to the lobby; backend, if given, is the store file's JSON before the start.
+	static GameRun Lobby(string backend = null, string platform = "LinuxPlayer", string server = "REAL", string folder = null, string data = null)
+	{
+		GameRun run = new GameRun(folder ?? NewFolder());
+		if (backend != null)
+		{
+			Directory.CreateDirectory(run.Folder);
+			File.WriteAllText(run.Backend, backend);
+		}
+		run.Start(platform, server, data);
+		run.Do("wait 8", "tap btn_start", "wait 14");
+		return run;
+	}
+
+	// A player who reached the lobby once, then had these saved fields set before starting again.
+	static GameRun Player(string save)
+	{
+		string folder = NewFolder();
+		using (GameRun first = Lobby(folder: folder))
+			first.Do("quit");
+		string path = Path.Combine(folder, "data", "prefs.json");
+		JObject prefs = JObject.Parse(File.ReadAllText(path));
+		JObject data = JObject.Parse((string)prefs["REAL_SAVE"]);
+		data.Merge(JObject.Parse(save));
+		prefs["REAL_SAVE"] = data.ToString(Newtonsoft.Json.Formatting.None);
+		File.WriteAllText(path, prefs.ToString());
+		return Lobby(folder: folder);
+	}
+
+	static string Label(string shown, string path)
+	{
+		Match m = Regex.Match(shown, "/" + Regex.Escape(path) + ": label \"([^\"]*)\"");
+		return m.Success ? m.Groups[1].Value : null;
+	}
+
+	static string Notice(string shown)
+	{
+		return Label(shown, "NoticePopup/root/lb_message");
+	}
+
+	static JObject Save(GameRun run)
+	{
+		return JObject.Parse((string)JObject.Parse(run.Prefs())["REAL_SAVE"]);
+	}
+
+	static JObject ServerSave(GameRun run)
+	{
+		JObject store = JObject.Parse(File.ReadAllText(run.Backend));
+		return JObject.Parse((string)store.SelectToken("players.*.data.REAL_SAVE.value"));
+	}
+
+	// A round of the game, tapping both sides until it scores, then back to the lobby; returns the round's score.
+	static int Round(GameRun run)
+	{
+		run.Do("tap MenuLobby/btn_start", "wait 8");
+		if (run.Do("show").Contains("popupGameGuide/root/btn_close"))
+			run.Do("tap popupGameGuide/root/btn_close");
+		for (int i = 0; i < 12; i++)
+			run.Do(i % 2 == 0 ? "tap btn_left" : "tap btn_right", "wait 0.7");
+		int score = int.Parse(Label(run.Do("wait 30", "show"), "popupGameResult/root/scoreN"));
+		run.Do("tap popupGameResult/root/btn_ok", "wait 12");
+		return score;
+	}
+
+	[Fact]
+	public void ATitleDataCouponPaysOnceAndABackendCouponPaysItsGems()
+	{
+		using (GameRun run = Lobby("{\"titleData\":{\"Coupon\":{\"HAPPY\":50}},\"coupons\":{\"BACK30\":[\"coupon30\"]}}"))
+		{
+			run.Do("tap MenuLobby/btn_option", "tap PopupOption/btn_coupon", "type PopupCoupon/input_name happy", "tap PopupCoupon/btn_ok", "wait 1");
+			string shown = run.Do("show");
+			Assert.Equal("Coupon reward!", Label(shown, "PopupRewardItem/lb_msg"));
+			Assert.Equal("50", Label(shown, "StarGemUI/gem"));
+			Assert.Equal("[\"HAPPY\"]", Save(run)["use_coupon"].ToString(Newtonsoft.Json.Formatting.None));
+			// Used again: asked of the backend, which does not know it.
+			run.Do("wait 3", "tap PopupOption/btn_coupon", "type PopupCoupon/input_name HAPPY", "tap PopupCoupon/btn_ok", "wait 1");
+			Assert.Equal("No such coupon.", Notice(run.Do("show")));
+			run.Do("tap NoticePopup/root/btn_ok", "type PopupCoupon/input_name BACK30", "tap PopupCoupon/btn_ok", "wait 1");
+			shown = run.Do("show");
+			Assert.Equal("30", Label(shown, "PopupRewardItem/lb_count"));
+			Assert.Equal("80", Label(shown, "StarGemUI/gem"));
+		}
+	}
+
+	[Fact]
+	public void ABackendCouponOfAGemShopSkuGrantsThatPurchaseAndOneOverAThousandGemsNothing()
+	{
+		using (GameRun run = Lobby("{\"titleData\":{\"Coupon\":{\"HAPPY\":50}},\"coupons\":{\"PACK\":[\"gem_100\"],\"HUGE\":[\"coupon5000\"]}}"))
+		{
+			run.Do("tap MenuLobby/btn_option", "tap PopupOption/btn_coupon", "type PopupCoupon/input_name HUGE", "tap PopupCoupon/btn_ok", "wait 1");
+			string shown = run.Do("show");
+			Assert.Equal("0", Label(shown, "StarGemUI/gem"));
+			Assert.Null(Notice(shown));
+			run.Do("type PopupCoupon/input_name PACK", "tap PopupCoupon/btn_ok", "wait 1");
+			shown = run.Do("show");
+			Assert.Equal("100", Label(shown, "PopupRewardItem/lb_count"));
+			Assert.Equal("100", Label(shown, "StarGemUI/gem"));
+		}
+	}
+
+	[Fact]
+	public void TheFirstNameChangeIsFreeAndShowsEverywhereAndAnotherPlayerCannotTakeTheName()
+	{
+		string folder = NewFolder();
+		using (GameRun run = Lobby(folder: folder))
+		{
+			run.Do("tap MenuLobby/btn_myinfo", "wait 1", "tap PopupMyInfo/btn_buy_display_name", "type PopupNameChange/input_name Alice",
+				"tap PopupNameChange/btn_free", "wait 1");
+			string shown = run.Do("show");
+			Assert.DoesNotContain("PopupNameChange/", shown);
+			Assert.Equal("Alice", Label(shown, "MenuLobby/lb_display_name"));
+			Assert.Equal("Alice", Label(shown, "PopupMyInfo/lb_display_name"));
+			Assert.Equal("0", Label(shown, "StarGemUI/gem"));
+			Assert.True((bool)Save(run)["isChangeName"]);
+			Assert.Equal("Alice", (string)Save(run)["display_name"]);
+			Assert.Equal("Alice", (string)JObject.Parse(File.ReadAllText(run.Backend)).SelectToken("players.*.displayName"));
+		}
+		using (GameRun other = Lobby(folder: folder, data: Path.Combine(folder, "data2")))
+		{
+			other.Do("tap MenuLobby/btn_myinfo", "wait 1", "tap PopupMyInfo/btn_buy_display_name", "type PopupNameChange/input_name Alice",
+				"tap PopupNameChange/btn_free", "wait 1");
+			string shown = other.Do("show");
+			Assert.Equal("This name cannot be used.", Notice(shown));
+			Assert.Contains("PopupNameChange/btn_free", shown);
+		}
+	}
+
+	[Fact]
+	public void ALaterNameChangeCostsTenGemsAndWithTooFewOffersTheGemTab()
+	{
+		using (GameRun run = Player("{\"isChangeName\":true,\"gem\":15}"))
+		{
+			string id = (string)JObject.Parse(run.Prefs())["PlayFabId"];
+			run.Do("tap MenuLobby/btn_myinfo", "wait 1", "tap PopupMyInfo/btn_buy_display_name");
+			// Too short is ignored; a name holding the player's id fails.
+			run.Do("type PopupNameChange/input_name Bo", "tap PopupNameChange/btn_change", "wait 1");
+			Assert.Null(Notice(run.Do("show")));
+			run.Do("type PopupNameChange/input_name x" + id, "tap PopupNameChange/btn_change", "wait 1");
+			Assert.Equal("This name cannot be used.", Notice(run.Do("show")));
+			run.Do("tap NoticePopup/root/btn_ok", "type PopupNameChange/input_name Bobby", "tap PopupNameChange/btn_change", "wait 1");
+			string shown = run.Do("show");
+			Assert.Equal("Bobby", Label(shown, "MenuLobby/lb_display_name"));
+			Assert.Equal("5", Label(shown, "StarGemUI/gem"));
+			Assert.Equal(5, (int)Save(run)["gem"]);
+			run.Do("tap PopupMyInfo/btn_buy_display_name", "type PopupNameChange/input_name Robert", "tap PopupNameChange/btn_change", "wait 1");
+			Assert.Equal("Not enough gems. Go to the gem shop?", Notice(run.Do("show")));
+			shown = run.Do("tap NoticePopup/root/btn_yes", "wait 1", "show");
+			Assert.Contains("MenuShop/tg_gem: toggle on", shown);
+			Assert.DoesNotContain("Popups/", shown);
+			Assert.Equal("Bobby", (string)JObject.Parse(File.ReadAllText(run.Backend)).SelectToken("players.*.displayName"));
+		}
+	}
+
+	[Fact]
+	public void RankingBeforeConsentOpensThePrivacyPopupWhoseAcceptSavesAndOpensTheRanking()
+	{
+		using (GameRun run = Lobby())
+		{
+			string shown = run.Do("tap MenuLobby/btn_leaderboard", "wait 1", "show");
+			Assert.Contains("PopupPrivacy/btn_ok", shown);
+			Assert.DoesNotContain("MenuRanking/", shown);
+			run.Do("tap PopupPrivacy/btn_ok", "wait 2");
+			shown = run.Do("show");
+			Assert.DoesNotContain("PopupPrivacy/", shown);
+			Assert.Contains("MenuRanking/btn_back", shown);
+			Assert.True((bool)Save(run)["isPrivacy"]);
+		}
+	}
+
+	[Fact]
+	public void ScoresAreUploadedOnlyAfterConsentGivenThroughTheFriendsButton()
+	{
+		using (GameRun run = Lobby())
+		{
+			run.Do("tap MenuLobby/btn_friends", "tap PopupPrivacy/btn_cancel", "wait 1");
+			Assert.DoesNotContain("MenuFriends/", run.Do("show"));
+			Assert.False((bool)Save(run)["isPrivacy"]);
+			Assert.True(Round(run) > 0);
+			Assert.DoesNotContain("TopScore", File.ReadAllText(run.Backend));
+			run.Do("tap MenuLobby/btn_friends", "tap PopupPrivacy/btn_ok", "wait 2");
+			Assert.Contains("Menus/MenuFriends/", run.Do("show"));
+			run.Do("tap MenuFriends/btn_back", "wait 1");
+			int score = Round(run);
+			Assert.True(score > 0);
+			Assert.Matches("\"TopScore\":\\s*" + score, File.ReadAllText(run.Backend));
+		}
+	}
+
+	[Fact]
+	public void OptionTogglesTakeEffectAndAreSavedAndTheButtonsMailOpenAndShare()
+	{
+		using (GameRun run = Lobby(platform: "Android"))
+		{
+			// The platform-linked first run offers the free name first.
+			run.Do("tap PopupNameChange/btn_close", "tap MenuLobby/btn_option");
+			string shown = run.Do("show");
+			Assert.Equal("Ver 1", Label(shown, "PopupOption/lb_version"));
+			Assert.DoesNotContain("PopupOption/btn_reset", shown);
+			Assert.DoesNotContain("PopupOption/btn_navercafe", shown);
+			string said = run.Do("tap PopupOption/btn_music", "tap PopupOption/btn_sfx", "tap PopupOption/btn_vibration",
+				"tap PopupOption/btn_notification", "tap PopupOption/btn_quality");
+			Assert.Contains("Notifications cancelled", said);
+			Assert.Contains("LiveOps push off", said);
+			Assert.Equal(0f, (float)run.Call("AudioController", "GetCategoryVolume", "BGM"));
+			Assert.Equal(0f, (float)run.Call("AudioController", "GetCategoryVolume", "SFX"));
+			JObject prefs = JObject.Parse(run.Prefs());
+			Assert.Equal(0, (int)prefs["BGM"]);
+			Assert.Equal(0, (int)prefs["SFX"]);
+			JObject save = Save(run);
+			Assert.False((bool)save["isVibration"]);
+			Assert.False((bool)save["isNotification"]);
+			Assert.False((bool)save["isHighQuality"]);
+			string id = (string)prefs["PlayFabId"];
+			Assert.Matches("Mail to .*ID: : " + id, run.Do("tap PopupOption/btn_contact"));
+			Assert.Contains("OpenURL https://www.facebook.com/", run.Do("tap PopupOption/btn_facebook"));
+			string share = (string)run.Call("KiwiDefines", "ShareText");
+			Assert.Contains(id, share);
+			Assert.Contains(share + " (image)", run.Do("tap PopupOption/btn_share", "wait 1"));
+			Assert.Contains("LiveOps push on", run.Do("tap PopupOption/btn_notification"));
+		}
+	}
+
+	[Fact]
+	public void OnAlphaTheResetButtonDeletesTheSaveAfterItsYesAndGoesToTheTitleAndTheVersionOpensNoAdmin()
+	{
+		using (GameRun run = Lobby(server: "ALPHA"))
+		{
+			run.Do("tap MenuLobby/btn_option");
+			for (int i = 0; i < 10; i++)
+				run.Do("tap PopupOption/btn_version");
+			Assert.DoesNotContain("AdminUI/root/", run.Do("show"));
+			run.Do("tap PopupOption/btn_reset");
+			Assert.Equal("Delete all game data on this device?", Notice(run.Do("show")));
+			Assert.Contains("ALPHA_SAVE", run.Prefs());
+			Assert.Contains("scene: SceneTitle", run.Do("tap NoticePopup/root/btn_yes", "wait 3", "show"));
+			run.Do("quit");
+			Assert.DoesNotContain("ALPHA_SAVE", run.Prefs());
+		}
+	}
+
+	[Fact]
+	public void KoreanRelabelsTheLobbyAndLastsToTheNextRunAndALanguageOutsideTheTableFallsBackToEnglish()
+	{
+		string folder = NewFolder();
+		using (GameRun run = Lobby(folder: folder))
+		{
+			run.Do("tap MenuLobby/btn_option", "tap PopupOption/btn_language", "tap PopupLanguage/btn_Korean");
+			Assert.DoesNotContain("PopupLanguage/", run.Do("show"));
+			string shown;
+			Assert.Contains("OpenURL http://cafe.naver.com/", run.Do("tap PopupOption/btn_navercafe"));
+			shown = run.Do("tap PopupOption/btn_close", "tap MenuLobby/btn_myinfo", "wait 1", "show");
+			Assert.StartsWith("[A18FCD]플레이 시간[-]", Label(shown, "PopupMyInfo/lb_detail"));
+		}
+		using (GameRun run = Lobby(folder: folder))
+		{
+			string shown = run.Do("tap MenuLobby/btn_shop", "wait 1", "show");
+			Assert.Equal("보석은 구글 플레이 계정으로 결제됩니다.", Label(shown, "MenuShop/lb_tip"));
+			run.Do("tap MenuShop/btn_back", "wait 1", "tap MenuLobby/btn_option", "tap PopupOption/btn_language", "tap PopupLanguage/btn_Japanese");
+			Assert.DoesNotContain("PopupOption/btn_navercafe", run.Do("show"));
+			shown = run.Do("tap PopupOption/btn_close", "tap MenuLobby/btn_shop", "wait 1", "show");
+			Assert.Equal("Gems are charged to your Google Play account.", Label(shown, "MenuShop/lb_tip"));
+			Assert.Equal("Japanese", (string)JObject.Parse(run.Prefs())["GlobalOption_Language"]);
+		}
+	}
+
+	[Fact]
+	public void TenTapsOnTheVersionOpenTheAdminPanelWhoseButtonsWorkAndWhichStopsTheSaves()
+	{
+		using (GameRun run = Lobby())
+		{
+			run.Do("tap MenuLobby/btn_option");
+			for (int i = 0; i < 9; i++)
+				run.Do("tap PopupOption/btn_version");
+			Assert.DoesNotContain("AdminUI/root/", run.Do("show"));
+			int version = (int)Save(run)["save_version"];
+			Assert.Contains("AdminUI/root/tg_1X: toggle on", run.Do("tap PopupOption/btn_version", "show"));
+			run.Do("tap AdminUI/root/tg_5X");
+			Assert.Equal(5f, (float)run.Call("UnityEngine.Time", "get_timeScale"));
+			run.Do("tap AdminUI/root/tg_1X");
+			Assert.Equal(1f, (float)run.Call("UnityEngine.Time", "get_timeScale"));
+			Assert.Equal("10,000,000", Label(run.Do("tap AdminUI/root/btn_1000", "wait 1", "show"), "StarGemUI/star"));
+			run.Call("KiwiDefines", "set_banner_height", 50);
+			run.Do("tap AdminUI/root/btn_noads");
+			Assert.Equal(0, (int)run.Call("KiwiDefines", "get_banner_height"));
+			run.Do("tap PopupOption/btn_music", "quit");
+			Assert.Equal(version, (int)Save(run)["save_version"]);
+			Assert.Equal(0, (int)Save(run)["star"]);
+		}
+	}
+
+	[Fact]
+	public void WithoutALoginMyInfoOffersTheLoginAndItsNameButtonAsksToSignInFirst()
+	{
+		GameRun run = new GameRun();
+		Directory.CreateDirectory(run.Data);
+		// A device id the backend refuses: the login at the title fails.
+		File.WriteAllText(Path.Combine(run.Data, "prefs.json"), "{\"AndroidDeviceID\": \"\"}");
+		using (run.Start())
+		{
+			run.Do("wait 8", "tap btn_start", "wait 14", "tap MenuLobby/btn_myinfo", "wait 1");
+			string shown = run.Do("show");
+			Assert.Contains("PopupMyInfo/btn_login:", shown);
+			Assert.DoesNotContain("PopupMyInfo/btn_copy_id", shown);
+			Assert.DoesNotContain("PopupMyInfo/lb_playfab_id", shown);
+			shown = run.Do("tap PopupMyInfo/btn_buy_display_name", "show");
+			Assert.Equal("Please sign in first.", Notice(shown));
+			Assert.DoesNotContain("PopupNameChange/", run.Do("tap NoticePopup/root/btn_ok", "show"));
+		}
+	}
+
+	[Fact]
+	public void MyInfoCopiesTheIdCloudSavesAndLoadsOnlyANewerServerCopyWhichTheGamesOwnSavesKeep()
+	{
+		string folder = NewFolder();
+		using (GameRun run = Lobby(folder: folder))
+		{
+			string id = (string)JObject.Parse(run.Prefs())["PlayFabId"];
+			run.Do("tap MenuLobby/btn_myinfo", "wait 1");
+			Assert.Contains("Clipboard: " + id, run.Do("tap PopupMyInfo/btn_copy_id"));
+			string shown = run.Do("show");
+			Assert.Equal("Copied.", Notice(shown));
+			Assert.Equal("Game ID : " + id, Label(shown, "PopupMyInfo/lb_playfab_id"));
+			Assert.DoesNotContain("PopupMyInfo/btn_login:", shown);
+			run.Do("tap NoticePopup/root/btn_ok", "tap PopupMyInfo/btn_save_game", "tap NoticePopup/root/btn_yes", "wait 1");
+			shown = run.Do("show");
+			Assert.Equal("Saved to the server.", Notice(shown));
+			Assert.Equal((string)Save(run)["last_save"], Label(shown, "PopupMyInfo/lb_savetime"));
+			Assert.Equal((int)Save(run)["save_version"], (int)ServerSave(run)["save_version"]);
+			run.Do("tap NoticePopup/root/btn_ok", "tap PopupMyInfo/btn_load_game");
+			Assert.Equal("This is already the latest data.", Notice(run.Do("show")));
+		}
+		// Another device of this player saved a newer copy.
+		string backend = Path.Combine(folder, "backend.json");
+		JObject store = JObject.Parse(File.ReadAllText(backend));
+		JToken record = store.SelectToken("players.*.data.REAL_SAVE");
+		JObject newer = JObject.Parse((string)record["value"]);
+		newer["save_version"] = 999;
+		newer["gem"] = 77;
+		newer["last_save"] = "01/01/2030 0:00:00";
+		record["value"] = newer.ToString(Newtonsoft.Json.Formatting.None);
+		File.WriteAllText(backend, store.ToString());
+		using (GameRun run = Lobby(folder: folder))
+		{
+			string shown = run.Do("tap MenuLobby/btn_myinfo", "wait 1", "show");
+			Assert.Equal(77, (int)ServerSave(run)["gem"]);
+			Assert.Equal("01/01/2030 0:00:00", Label(shown, "PopupMyInfo/lb_savetime"));
+			Assert.Equal("0", Label(shown, "StarGemUI/gem"));
+			run.Do("tap PopupMyInfo/btn_load_game", "tap NoticePopup/root/btn_yes", "wait 3");
+			shown = run.Do("show");
+			Assert.Contains("scene: SceneLobby", shown);
+			Assert.DoesNotContain("PopupMyInfo/", shown);
+			Assert.Equal("77", Label(shown, "StarGemUI/gem"));
+			Assert.Equal(77, (int)Save(run)["gem"]);
+		}
+	}
+}
