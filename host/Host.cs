@@ -269,7 +269,7 @@ public static class Host
 			foreach (GameObject go in Engine.AllObjectsInOrder())
 			{
 				Component present = go.GetComponent(ft);
-				if (present != null)
+				if (present != null && present.GetType() == ft)
 					return present;
 			}
 		}

@@ -21,8 +21,9 @@ public class PhoneTests
 		return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, args);
 	}
 
-	// From the title of a new Android player to the gem tab of the shop.
-	static readonly string[] ToGemShop = { "wait 8", "tap btn_start", "wait 12", "tap PopupNameChange/btn_close", "wait 1", "tap StarGemUI/btn_shop", "wait 2" };
+	// From the title of a new player to the lobby, and on to the gem tab of the shop.
+	static readonly string[] ToLobby = { "wait 8", "tap btn_start", "wait 12", "tap PopupNameChange/btn_close", "wait 1" };
+	static readonly string[] ToGemShop = [.. ToLobby, "tap StarGemUI/btn_shop", "wait 2"];
 
 	static int Gems(GameRun run)
 	{
@@ -55,8 +56,6 @@ public class PhoneTests
 			value = f.FieldType.GetMethod("op_Implicit", new[] { value.GetType() }).Invoke(null, new[] { value });
 		f.SetValue(user, value);
 	}
-
-	static readonly string[] ToLobby = { "wait 8", "tap btn_start", "wait 12", "tap PopupNameChange/btn_close", "wait 1" };
 
 	// A component of the active GameObject of that name.
 	static object Component(GameRun run, string name, string type)
@@ -193,6 +192,35 @@ public class PhoneTests
 		}
 	}
 
+	// A seed whose first UnityEngine.Random.Range(0, 3) draw is 0 (or is not).
+	static int SeedDrawingZero(bool zero)
+	{
+		int seed = 1;
+		while ((new System.Random(seed).Next(0, 3) == 0) != zero)
+			seed++;
+		return seed;
+	}
+
+	[Fact]
+	public void GameResultSharesTheScreenAndLeavesWithAnInterstitialWhenTheDrawSaysSo()
+	{
+		using (GameRun run = new GameRun().Start("Android"))
+		{
+			run.Do(ToLobby);
+			run.Do("tap MenuLobby/btn_start", "wait 8", "tap popupGameGuide/root/btn_close", "wait 5", "tap btn_left", "wait 60");
+			object result = Component(run, "popupGameResult", "PopupGameResult");
+			string shared = run.Do("tap popupGameResult/root/btn_share");
+			Assert.Contains("Permissions requested: WRITE_EXTERNAL_STORAGE", shared);
+			Assert.True((bool)Member(Member(result, "go_fastar"), "activeSelf"));
+			Assert.Contains("(image)", run.Do("wait 1"));
+			// SharePhotoComplete hides the logo shown for the capture.
+			Assert.False((bool)Member(Member(result, "go_fastar"), "activeSelf"));
+
+			run.Call("UnityEngine.Random", "InitState", SeedDrawingZero(true));
+			Assert.Contains("Interstitial ad shown", run.Do("tap popupGameResult/root/btn_ok", "wait 1"));
+		}
+	}
+
 	[Fact]
 	public void LuckyPickPlaysTheFirstReadyVideoOfTheTitleDataOrder()
 	{
@@ -262,7 +290,7 @@ public class PhoneTests
 	}
 
 	[Fact]
-	public void PausingTheLobbySchedulesTheRemindersAndResumingCancelsThem()
+	public void PausingTheLobbyOrTheGameSchedulesTheRemindersAndResumingCancelsThem()
 	{
 		GameRun first = WithTitleData("{\"Coupon\":{\"HAPPY\":10}}").Start("Android");
 		first.Do(ToLobby);
@@ -276,6 +304,10 @@ public class PhoneTests
 			string paused = run.Do("pause");
 			Assert.Matches("Notification scheduled 4 .* in 35\\d\\ds", paused);
 			Assert.Contains("Notification scheduled 3 Star Fairy in 86400s", paused);
+			Assert.Contains("Notifications cancelled", run.Do("resume"));
+
+			Assert.Contains("scene: SceneGame", run.Do("tap MenuLobby/btn_start", "wait 8", "show"));
+			Assert.Contains("Notification scheduled 3 Star Fairy in 86400s", run.Do("pause"));
 			Assert.Contains("Notifications cancelled", run.Do("resume"));
 		}
 	}

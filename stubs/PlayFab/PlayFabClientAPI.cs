@@ -143,7 +143,7 @@ namespace PlayFab
             });
         }
 
-        // A statistic keeps the last value sent.
+        // A statistic keeps the highest value sent, as the game's title sets its score statistic up.
         public static void UpdatePlayerStatistics(UpdatePlayerStatisticsRequest request, Action<UpdatePlayerStatisticsResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null)
         {
             string me = loggedIn;
@@ -155,7 +155,9 @@ namespace PlayFab
                     foreach (StatisticUpdate s in request.Statistics)
                     {
                         if (string.IsNullOrEmpty(s.StatisticName)) throw BackendStore.Error(PlayFabErrorCode.InvalidParams, "Invalid input parameters");
-                        p.statistics[s.StatisticName] = s.Value;
+                        int old;
+                        if (!p.statistics.TryGetValue(s.StatisticName, out old) || s.Value > old)
+                            p.statistics[s.StatisticName] = s.Value;
                     }
                 }
                 return new UpdatePlayerStatisticsResult();
