@@ -51,7 +51,9 @@ public static partial class Scenes
 		Child<Kiwi_AppLovin>(root, "AppLovin");
 		Child<Kiwi_AdColony>(root, "Kiwi_AdColony");
 		Child<Kiwi_Camera>(root, "Kiwi_Camera");
-		Child<Promotion>(root, "Promotion");
+		Promotion promo = Child<Promotion>(root, "Promotion");
+		promo.panel = Child(promo.gameObject, "panel");
+		promo.m_ListView = List<PromotionItem>(promo.panel);
 		Child<KIWI.Kiwi_Promotion>(root, "Kiwi_Promotion");
 		Child<Kiwi_CPI>(root, "Kiwi_CPI");
 		Child<AdminUI>(root, "AdminUI");
@@ -62,7 +64,9 @@ public static partial class Scenes
 		NoticePopup notice = Get<NoticePopup>(root);
 		IntoRoot(notice.gameObject, notice.root);
 		notice.root.SetActive(false);
-		Get<Promotion>(root).panel.SetActive(false);
+		IntoRoot(promo.gameObject, promo.panel);
+		promo.m_ListView.m_ItemPrefab.SetActive(false);
+		promo.panel.SetActive(false);
 		AdminUI admin = Get<AdminUI>(root);
 		IntoRoot(admin.gameObject, admin.root);
 		admin.tg_1X.group = admin.tg_3X.group = admin.tg_5X.group = admin.tg_10X.group = 1;

@@ -288,7 +288,6 @@ public class LobbyManager : MonoBehaviour
 		case ShopGemBase.KIND.BANNER:
 			{
 				EventManager.Broadcast(Kiwi_Admob.EVENT.RemoveBanner);
-				EventManager.Broadcast(ShopGemItem.EVENT.UPDATE_ITEM);
 
 				UserData.Instance.isPurchase = true;
 
@@ -296,6 +295,7 @@ public class LobbyManager : MonoBehaviour
 					return;
 
 				UserData.Instance.isNoBanner = true;
+				EventManager.Broadcast(ShopGemItem.EVENT.UPDATE_ITEM);
 
 				msg = KiwiDefines.GetLocalization(KiwiDefines.CSV.Game_RewardItem_Purchase1);
 				EventManager.Broadcast(EVENT.POPUP_REWARD_ITEM, PopupRewardItem.KIND.GEM, 0, msg);

@@ -172,6 +172,7 @@ public class MenuLevelUpResult : MenuBase
     {
         isSuccess = false;
         KiwiDefines.PlaySFX(KiwiDefines.SFX_NAME.LevelUpFail);
+        go_failure.SetActive(true);
 
         if (fairyKind == KiwiDefines.FAIRY_KIND.Fairy)
         {

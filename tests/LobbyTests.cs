@@ -192,7 +192,10 @@ public class LobbyTests
 	{
 		using (GameRun run = Player("{ star: 200000, fairyLevel: 29, fairyExp: 68 }"))
 		{
-			run.Do("tap MenuLobby/btn_levelup", "wait 0.5", "tap MenuLevelUp/btn_levelup", "wait 4", "quit");
+			string result = run.Do("tap MenuLobby/btn_levelup", "wait 0.5", "tap MenuLevelUp/btn_levelup", "wait 4", "show");
+			Assert.Contains("MenuLevelUpResult/go_failure", result);
+			Assert.DoesNotContain("MenuLevelUpResult/go_success", result);
+			run.Do("quit");
 			JObject save = Save(run);
 			Assert.Equal(29, (int)save["fairyLevel"]);
 			Assert.Equal(84, (int)save["fairyExp"]);
@@ -246,7 +249,8 @@ public class LobbyTests
 	[Fact]
 	public void TheBackKeyClosesThePopupThenLeavesTheMenuThenAsksToQuit()
 	{
-		using (GameRun run = Player("{}"))
+		string icon = "file://" + Path.Combine(AppContext.BaseDirectory, "Resources", "Images", "promotion.png");
+		using (GameRun run = Player("{}", backend: "{ titleData: { Promotion: { list: [ { icon_name: 'app', icon_url: '" + icon + "', platform: [ { platform: 'Android', locale: [ 'Global' ] } ] } ] } } }"))
 		{
 			Assert.Contains("PopupOption/root", run.Do("tap MenuLobby/btn_option", "wait 0.5", "show"));
 			string closed = run.Do("key Escape", "show");
@@ -256,7 +260,10 @@ public class LobbyTests
 			Assert.Contains("MenuLobby/btn_start: sprite", run.Do("key Escape", "show"));
 			string ask = run.Do("key Escape", "wait 0.5", "show");
 			Assert.Contains("NoticePopup/root/lb_message: label \"Quit the game?\"", ask);
-			Assert.DoesNotContain("Quit the game?", run.Do("tap NoticePopup/root/btn_no", "show"));
+			Assert.Contains("Promotion/panel/m_ListView/item_0/tex_icon: texture promotion", ask);
+			string goOn = run.Do("tap NoticePopup/root/btn_no", "show");
+			Assert.DoesNotContain("Quit the game?", goOn);
+			Assert.DoesNotContain("Promotion/panel", goOn);
 			Assert.DoesNotContain("> show", run.Do("key Escape", "tap NoticePopup/root/btn_yes", "show"));
 		}
 	}

@@ -104,9 +104,8 @@ public class PhoneTests
 			Assert.Equal(550, Gems(run));
 
 			run.Call("AndroidInAppPurchaseManager", "PayNextPurchase", key);
-			Assert.Contains("Banner 1 destroyed", run.Do("tap gem5/btn_buy", "wait 1"));
-			// The row shows the removal as bought when the shop opens again.
-			string banner = run.Do("tap MenuShop/btn_back", "tap StarGemUI/btn_shop", "wait 2", "show");
+			string banner = run.Do("tap gem5/btn_buy", "wait 1", "show");
+			Assert.Contains("Banner 1 destroyed", banner);
 			Assert.Contains("gem5/btn_complete:", banner);
 			Assert.DoesNotContain("gem5/btn_buy:", banner);
 			Assert.Equal(550, Gems(run));
