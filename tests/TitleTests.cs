@@ -85,6 +85,22 @@ public class TitleTests
 	}
 
 	[Fact]
+	public void AndroidFailedGoogleSignInFallsBackToTheDeviceLogin()
+	{
+		using (GameRun run = new GameRun().Start("Android"))
+		{
+			run.Do("wait 8");
+			run.Call("GooglePlayConnection", "FailNextConnect");
+			string shown = run.Do("tap btn_start", "wait 6", "show");
+			Assert.Contains("Google Play sign-in failed", shown);
+			Assert.True(shown.Contains("scene: SceneLobby"), shown);
+			run.Do("quit");
+			Assert.Contains("\"android:", File.ReadAllText(run.Backend));
+			Assert.DoesNotContain("google:", File.ReadAllText(run.Backend));
+		}
+	}
+
+	[Fact]
 	public void IPhoneStartLogsInWithGameCenterBeforeTheLoadingTimeOut()
 	{
 		using (GameRun run = new GameRun().Start("IPhonePlayer"))

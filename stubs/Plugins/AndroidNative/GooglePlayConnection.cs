@@ -1,5 +1,6 @@
 // Stand-in for the Android native plug-in's Google Play Games connection (GooglePlayConnection,
-// GooglePlayConnectionResult): Connect signs this device's local player in on the next frame.
+// GooglePlayConnectionResult): Connect signs this device's local player in on the next frame, unless a test called
+// FailNextConnect().
 using System;
 using UnityEngine;
 
@@ -20,8 +21,15 @@ public class GooglePlayConnection : SA_Singleton<GooglePlayConnection>
 	public static event Action ActionPlayerDisconnected;
 
 	private bool connecting = false;
+	private bool failNext = false;
 
 	public bool IsConnected { get; private set; }
+
+	// Test-only: the next sign-in fails.
+	public static void FailNextConnect()
+	{
+		Instance.failNext = true;
+	}
 
 	public void Connect()
 	{
@@ -32,6 +40,14 @@ public class GooglePlayConnection : SA_Singleton<GooglePlayConnection>
 		Engine.Post(() =>
 		{
 			connecting = false;
+			if (failNext)
+			{
+				failNext = false;
+				Debug.Log("Google Play sign-in failed");
+				foreach (Action<GooglePlayConnectionResult> h in PluginHandlers.Alive(ActionConnectionResultReceived))
+					h(new GooglePlayConnectionResult(false));
+				return;
+			}
 			IsConnected = true;
 			GooglePlayManager.Instance.SignIn();
 			Debug.Log("Google Play signed in " + GooglePlayManager.Instance.player.playerId);
