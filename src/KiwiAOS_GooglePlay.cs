@@ -360,8 +360,7 @@ public class KiwiAOS_GooglePlay : MonoBehaviour
 
     void ShowAchievementsUI()
     {
-        // Sent on every platform (MenuLobby); only an Android phone has Google Play.
-        if (Application.platform != RuntimePlatform.Android) return;
+        if (Application.platform == RuntimePlatform.WindowsEditor) return;
 
 		if (!GooglePlayConnection.Instance.IsConnected)
         {

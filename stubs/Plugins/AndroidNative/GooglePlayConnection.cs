@@ -1,6 +1,6 @@
 // Stand-in for the Android native plug-in's Google Play Games connection (GooglePlayConnection,
 // GooglePlayConnectionResult): Connect signs this device's local player in on the next frame, unless a test called
-// FailNextConnect().
+// FailNextConnect(). Off Android the plug-in has no native side, and Connect does nothing.
 using System;
 using UnityEngine;
 
@@ -33,7 +33,7 @@ public class GooglePlayConnection : SA_Singleton<GooglePlayConnection>
 
 	public void Connect()
 	{
-		if (IsConnected || connecting)
+		if (IsConnected || connecting || Application.platform != RuntimePlatform.Android)
 			return;
 
 		connecting = true;
