@@ -40,6 +40,8 @@ public static class Host
 			Application.platform = p;
 		else
 			Console.WriteLine("unknown platform " + platform);
+		// Installed from the store under the game's own package name.
+		Application.bundleIdentifier = KiwiDefines.packageName;
 		Server = server.ToUpperInvariant();
 		PlayFab.PlayFabSettings.BackendFile = Path.GetFullPath(backend);
 		Scenes.Register();

@@ -14,12 +14,6 @@ namespace PlayFab
         // The PlayFabId of this process's last login; null before any.
         static string loggedIn;
 
-        // Forgets the login (as the SDK's ForgetAllCredentials does), e.g. between games run in one process.
-        public static void ForgetAllCredentials()
-        {
-            loggedIn = null;
-        }
-
         static LoginResult Login(BackendStore store, string kind, string id, bool? create)
         {
             if (string.IsNullOrEmpty(id)) throw BackendStore.Error(PlayFabErrorCode.InvalidParams, "Invalid input parameters");

@@ -1,34 +1,13 @@
 // Stand-in for Unity's legacy Animation: named clips that run in game time and fire their AnimationEvents on the GameObject.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum WrapMode
-    {
-        Once = 1,
-        Loop = 2,
-        PingPong = 4,
-        Default = 0,
-        ClampForever = 8,
-        Clamp = 1,
-    }
-
-    public enum PlayMode
-    {
-        StopSameLayer = 0,
-        StopAll = 4,
-    }
-
     public class AnimationEvent
     {
         public string functionName = "";
         public float time;
         public string stringParameter = "";
-        public int intParameter;
-        public float floatParameter;
-        public Object objectReferenceParameter;
-        public SendMessageOptions messageOptions = SendMessageOptions.RequireReceiver;
 
         public AnimationEvent()
         {
@@ -40,9 +19,6 @@ namespace UnityEngine
         List<AnimationEvent> eventList = new List<AnimationEvent>();
 
         public float length;
-        public float frameRate = 60f;
-        public WrapMode wrapMode = WrapMode.Default;
-        public bool legacy = true;
 
         public AnimationClip()
         {
@@ -51,11 +27,6 @@ namespace UnityEngine
         public AnimationEvent[] events
         {
             get { return eventList.ToArray(); }
-            set
-            {
-                eventList = new List<AnimationEvent>(value ?? new AnimationEvent[0]);
-                eventList.Sort((a, b) => a.time.CompareTo(b.time));
-            }
         }
 
         public void AddEvent(AnimationEvent evt)
@@ -74,32 +45,20 @@ namespace UnityEngine
         public string name;
         public AnimationClip clip;
         public float time;
-        public float speed = 1f;
-        public float weight = 1f;
         public bool enabled;
-        public int layer;
-        public WrapMode wrapMode = WrapMode.Default;
 
         public float length
         {
             get { return clip == null ? 0f : clip.length; }
         }
-
-        public float normalizedTime
-        {
-            get { return length > 0f ? time / length : 0f; }
-            set { time = value * length; }
-        }
     }
 
-    public class Animation : Behaviour, IEnumerable
+    public class Animation : Behaviour
     {
         List<AnimationState> states = new List<AnimationState>();
 
         public AnimationClip clip;
         public bool playAutomatically = true;
-        public WrapMode wrapMode = WrapMode.Default;
-        public bool animatePhysics;
 
         public AnimationState this[string name]
         {
@@ -114,16 +73,6 @@ namespace UnityEngine
                     return s;
             }
             return null;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return states.ToArray().GetEnumerator();
-        }
-
-        public int GetClipCount()
-        {
-            return states.Count;
         }
 
         public void AddClip(AnimationClip newClip, string newName)
@@ -141,24 +90,6 @@ namespace UnityEngine
             s.clip = newClip;
         }
 
-        public void RemoveClip(string clipName)
-        {
-            AnimationState s = Find(clipName);
-            if (s != null)
-                states.Remove(s);
-        }
-
-        public void RemoveClip(AnimationClip c)
-        {
-            states.RemoveAll(s => s.clip == c);
-        }
-
-        public AnimationClip GetClip(string name)
-        {
-            AnimationState s = Find(name);
-            return s == null ? null : s.clip;
-        }
-
         public bool isPlaying
         {
             get
@@ -170,12 +101,6 @@ namespace UnityEngine
                 }
                 return false;
             }
-        }
-
-        public bool IsPlaying(string name)
-        {
-            AnimationState s = Find(name);
-            return s != null && s.enabled;
         }
 
         // The default clip gets its own state on first use, as Unity lists it among the clips.
@@ -194,23 +119,13 @@ namespace UnityEngine
 
         public bool Play()
         {
-            return Play(PlayMode.StopSameLayer);
-        }
-
-        public bool Play(PlayMode mode)
-        {
             AnimationState s = DefaultState();
             if (s == null)
                 return false;
-            return Play(s.name, mode);
+            return Play(s.name);
         }
 
         public bool Play(string animation)
-        {
-            return Play(animation, PlayMode.StopSameLayer);
-        }
-
-        public bool Play(string animation, PlayMode mode)
         {
             if (clip != null && animation == clip.name)
                 DefaultState();
@@ -224,7 +139,7 @@ namespace UnityEngine
                 return false;
             foreach (AnimationState other in states)
             {
-                if (other != s && other.enabled && (mode == PlayMode.StopAll || other.layer == s.layer))
+                if (other != s && other.enabled)
                     StopState(other);
             }
             if (!s.enabled)
@@ -237,31 +152,9 @@ namespace UnityEngine
             return true;
         }
 
-        public bool CrossFade(string animation)
-        {
-            return Play(animation);
-        }
-
-        public bool CrossFade(string animation, float fadeLength)
-        {
-            return Play(animation);
-        }
-
-        public bool CrossFade(string animation, float fadeLength, PlayMode mode)
-        {
-            return Play(animation, mode);
-        }
-
         public void Stop()
         {
             foreach (AnimationState s in states)
-                StopState(s);
-        }
-
-        public void Stop(string name)
-        {
-            AnimationState s = Find(name);
-            if (s != null)
                 StopState(s);
         }
 
@@ -269,23 +162,6 @@ namespace UnityEngine
         {
             s.enabled = false;
             s.time = 0f;
-        }
-
-        public void Rewind()
-        {
-            foreach (AnimationState s in states)
-                s.time = 0f;
-        }
-
-        public void Rewind(string name)
-        {
-            AnimationState s = Find(name);
-            if (s != null)
-                s.time = 0f;
-        }
-
-        public void Sample()
-        {
         }
 
         internal override void EngineCloned(Component source)
@@ -317,24 +193,14 @@ namespace UnityEngine
                 float from = s.eventFrom;
                 bool inclusive = s.firstStep;
                 s.firstStep = false;
-                s.time += dt * s.speed;
-                WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : (s.clip.wrapMode != WrapMode.Default ? s.clip.wrapMode : wrapMode);
-                if (mode == WrapMode.Loop && length > 0f && s.time >= length)
-                {
-                    FireEvents(s, from, length, inclusive);
-                    while (s.time >= length)
-                        s.time -= length;
-                    FireEvents(s, 0f, s.time, true);
-                    s.eventFrom = s.time;
-                    continue;
-                }
-                if (s.time >= length && mode != WrapMode.ClampForever)
+                s.time += dt;
+                if (s.time >= length)
                 {
                     FireEvents(s, from, length, inclusive);
                     StopState(s);
                     continue;
                 }
-                float to = s.time > length ? length : s.time;
+                float to = s.time;
                 FireEvents(s, from, to, inclusive);
                 s.eventFrom = to;
             }
@@ -358,23 +224,6 @@ namespace UnityEngine
         internal bool HasPlayingState
         {
             get { return isPlaying; }
-        }
-    }
-
-    public class Animator : Behaviour
-    {
-        public float speed = 1f;
-
-        public void Play(string stateName)
-        {
-        }
-
-        public void SetTrigger(string name)
-        {
-        }
-
-        public void SetBool(string name, bool value)
-        {
         }
     }
 }

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Text;
 
 namespace UnityEngine
@@ -10,15 +9,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         byte[] data;
-
-        public TextAsset() : this("")
-        {
-        }
-
-        public TextAsset(string text)
-        {
-            data = Encoding.UTF8.GetBytes(text ?? "");
-        }
 
         internal TextAsset(byte[] bytes, string assetName)
         {
@@ -35,11 +25,6 @@ namespace UnityEngine
             }
         }
 
-        public byte[] bytes
-        {
-            get { return data; }
-        }
-
         public override string ToString()
         {
             return text;
@@ -48,25 +33,7 @@ namespace UnityEngine
 
     public enum TextureFormat
     {
-        Alpha8 = 1,
-        ARGB4444 = 2,
         RGB24 = 3,
-        RGBA32 = 4,
-        ARGB32 = 5,
-        RGB565 = 7,
-    }
-
-    public enum FilterMode
-    {
-        Point = 0,
-        Bilinear = 1,
-        Trilinear = 2,
-    }
-
-    public enum TextureWrapMode
-    {
-        Repeat = 0,
-        Clamp = 1,
     }
 
     public class Texture : Object
@@ -74,29 +41,21 @@ namespace UnityEngine
         internal int w;
         internal int h;
 
-        public virtual int width
+        public int width
         {
             get { return w; }
-            set { w = value; }
         }
 
-        public virtual int height
+        public int height
         {
             get { return h; }
-            set { h = value; }
         }
-
-        public FilterMode filterMode = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode = TextureWrapMode.Repeat;
-        public int anisoLevel = 1;
     }
 
     // A blank placeholder: it keeps its size but holds no pixels.
     public class Texture2D : Texture
     {
-        public TextureFormat format = TextureFormat.RGBA32;
-
-        public Texture2D(int width, int height)
+        internal Texture2D(int width, int height)
         {
             w = width;
             h = height;
@@ -106,14 +65,9 @@ namespace UnityEngine
         {
             w = width;
             h = height;
-            this.format = format;
         }
 
         public void ReadPixels(Rect source, int destX, int destY)
-        {
-        }
-
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
         {
         }
 
@@ -122,26 +76,6 @@ namespace UnityEngine
         }
 
         public void Apply(bool updateMipmaps)
-        {
-        }
-
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable)
-        {
-        }
-
-        public bool Resize(int width, int height)
-        {
-            w = width;
-            h = height;
-            return true;
-        }
-
-        public Color GetPixel(int x, int y)
-        {
-            return Color.clear;
-        }
-
-        public void SetPixel(int x, int y, Color color)
         {
         }
 
@@ -154,16 +88,6 @@ namespace UnityEngine
             w = pw;
             h = ph;
             return true;
-        }
-
-        public byte[] EncodeToPNG()
-        {
-            return Png.Blank(Math.Max(1, w), Math.Max(1, h));
-        }
-
-        public byte[] EncodeToJPG()
-        {
-            return EncodeToPNG();
         }
 
         internal static bool ImageSize(byte[] data, out int width, out int height)
@@ -186,95 +110,6 @@ namespace UnityEngine
             }
             return false;
         }
-    }
-
-    public class Sprite : Object
-    {
-        public Texture2D texture;
-        public Rect rect;
-        public Vector2 pivot;
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            Sprite s = new Sprite();
-            s.texture = texture;
-            s.rect = rect;
-            s.pivot = pivot;
-            return s;
-        }
-    }
-
-    // Writes a small valid PNG: an all-black opaque RGB image of the given size.
-    static class Png
-    {
-        static uint[] crcTable;
-
-        public static byte[] Blank(int width, int height)
-        {
-            MemoryStream raw = new MemoryStream();
-            using (ZLibStream z = new ZLibStream(raw, CompressionLevel.Optimal, true))
-            {
-                byte[] row = new byte[1 + width * 3];
-                for (int y = 0; y < height; y++)
-                    z.Write(row, 0, row.Length);
-            }
-            MemoryStream png = new MemoryStream();
-            png.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }, 0, 8);
-            byte[] ihdr = new byte[13];
-            BigEndian(ihdr, 0, (uint)width);
-            BigEndian(ihdr, 4, (uint)height);
-            ihdr[8] = 8;
-            ihdr[9] = 2;
-            Chunk(png, "IHDR", ihdr);
-            Chunk(png, "IDAT", raw.ToArray());
-            Chunk(png, "IEND", new byte[0]);
-            return png.ToArray();
-        }
-
-        static void BigEndian(byte[] b, int at, uint v)
-        {
-            b[at] = (byte)(v >> 24);
-            b[at + 1] = (byte)(v >> 16);
-            b[at + 2] = (byte)(v >> 8);
-            b[at + 3] = (byte)v;
-        }
-
-        static void Chunk(Stream s, string type, byte[] data)
-        {
-            byte[] head = new byte[8];
-            BigEndian(head, 0, (uint)data.Length);
-            Encoding.ASCII.GetBytes(type, 0, 4, head, 4);
-            s.Write(head, 0, 8);
-            s.Write(data, 0, data.Length);
-            uint crc = Crc(head, 4, 4, 0xFFFFFFFFu);
-            crc = Crc(data, 0, data.Length, crc) ^ 0xFFFFFFFFu;
-            byte[] tail = new byte[4];
-            BigEndian(tail, 0, crc);
-            s.Write(tail, 0, 4);
-        }
-
-        static uint Crc(byte[] b, int start, int count, uint crc)
-        {
-            if (crcTable == null)
-            {
-                crcTable = new uint[256];
-                for (uint n = 0; n < 256; n++)
-                {
-                    uint c = n;
-                    for (int k = 0; k < 8; k++)
-                        c = (c & 1) != 0 ? 0xEDB88320u ^ (c >> 1) : c >> 1;
-                    crcTable[n] = c;
-                }
-            }
-            for (int i = start; i < start + count; i++)
-                crc = crcTable[(crc ^ b[i]) & 0xFF] ^ (crc >> 8);
-            return crc;
-        }
-    }
-
-    public class ResourceRequest : AsyncOperation
-    {
-        public Object asset;
     }
 
     public static class Resources
@@ -338,22 +173,6 @@ namespace UnityEngine
             return Load(path, typeof(T)) as T;
         }
 
-        public static ResourceRequest LoadAsync(string path)
-        {
-            ResourceRequest r = new ResourceRequest();
-            r.asset = Load(path);
-            r.done = true;
-            return r;
-        }
-
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object
-        {
-            ResourceRequest r = new ResourceRequest();
-            r.asset = Load<T>(path);
-            r.done = true;
-            return r;
-        }
-
         public static Object[] LoadAll(string path, Type systemTypeInstance)
         {
             List<Object> found = new List<Object>();
@@ -390,10 +209,6 @@ namespace UnityEngine
             AsyncOperation op = new AsyncOperation();
             op.done = true;
             return op;
-        }
-
-        public static void UnloadAsset(Object assetToUnload)
-        {
         }
     }
 }

@@ -59,8 +59,6 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(source.name);
             go.activeSelfFlag = source.activeSelfFlag;
-            go.tag = source.tag;
-            go.layer = source.layer;
             go.transform.localPosition = source.transform.localPosition;
             go.transform.localRotation = source.transform.localRotation;
             go.transform.localScale = source.transform.localScale;

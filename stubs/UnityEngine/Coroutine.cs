@@ -3,11 +3,7 @@ using System.Collections;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
@@ -24,7 +20,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
 
@@ -34,45 +30,17 @@ namespace UnityEngine
         }
     }
 
-    public class WaitForSecondsRealtime : YieldInstruction
-    {
-        public float waitTime;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            waitTime = time;
-        }
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed class WaitForEndOfFrame
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal bool done;
-        internal bool activationAllowed = true;
 
         public bool isDone
         {
             get { return done; }
         }
-
-        public float progress
-        {
-            get { return done ? 1f : (activationAllowed ? 0f : 0.9f); }
-        }
-
-        public bool allowSceneActivation
-        {
-            get { return activationAllowed; }
-            set { activationAllowed = value; }
-        }
-
-        public int priority;
     }
 }

@@ -1,5 +1,5 @@
 // Not a Unity type: the engine loop that plays Unity's part for the host and the stand-ins (frames, life cycle,
-// coroutines, Invoke, animations, destruction and scene loading).
+// coroutines, animations, destruction and scene loading).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,14 +10,6 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        class InvokeEntry
-        {
-            public MonoBehaviour target;
-            public string method;
-            public double due;
-            public float repeat;
-        }
-
         class DestroyEntry
         {
             public Object target;
@@ -26,7 +18,6 @@ namespace UnityEngine
 
         const int WaitNextFrame = 0;
         const int WaitScaled = 1;
-        const int WaitRealtime = 2;
         const int WaitEndOfFrame = 3;
         const int WaitChild = 4;
         const int WaitPoll = 5;
@@ -38,21 +29,16 @@ namespace UnityEngine
         static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static List<Animation> animations = new List<Animation>();
         static List<Coroutine> coroutines = new List<Coroutine>();
-        static List<InvokeEntry> invokes = new List<InvokeEntry>();
         static List<Action> posted = new List<Action>();
         static List<DestroyEntry> destroyQueue = new List<DestroyEntry>();
         static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        static List<string> sceneOrder = new List<string>();
         static Dictionary<Type, Dictionary<string, MethodInfo[]>> methodCache = new Dictionary<Type, Dictionary<string, MethodInfo[]>>();
         static string pendingLoad;
         static List<AsyncOperation> pendingOps = new List<AsyncOperation>();
         static int deferDepth;
         static bool inEndOfFrame;
         static double scaledClock;
-        static double unscaledClock;
-        static double fixedClock;
         static double fixedAccumulator;
-        internal static float sceneLoadTime;
 
         static string DefaultDataPath()
         {
@@ -65,8 +51,6 @@ namespace UnityEngine
 
         public static void RegisterScene(string name, Action build)
         {
-            if (!scenes.ContainsKey(name))
-                sceneOrder.Add(name);
             scenes[name] = build;
         }
 
@@ -122,7 +106,6 @@ namespace UnityEngine
                     DestroyNow(root);
             }
             ActiveScene = name;
-            sceneLoadTime = Time.scaledTime;
             deferDepth++;
             try
             {
@@ -179,9 +162,6 @@ namespace UnityEngine
             float delta = Time.FrameLength * Time.scale;
             Time.scaledDelta = delta;
             scaledClock += delta;
-            unscaledClock += Time.FrameLength;
-            Time.scaledTime = (float)scaledClock;
-            Time.unscaledTimeValue = (float)unscaledClock;
             Input.NextFrame();
 
             // Answers posted last frame run after the Starts, as a Unity SDK's answers come in an Update.
@@ -206,7 +186,6 @@ namespace UnityEngine
                 if (mb.started && mb.enabledState && !mb.destroyed)
                     CallMessage(mb, "Update", null);
             }
-            RunInvokes();
             RunCoroutines(false);
             foreach (Animation a in animations.ToArray())
             {
@@ -239,20 +218,15 @@ namespace UnityEngine
             behaviours.Clear();
             animations.Clear();
             coroutines.Clear();
-            invokes.Clear();
             posted.Clear();
             destroyQueue.Clear();
             scenes.Clear();
-            sceneOrder.Clear();
             pendingLoad = null;
             pendingOps.Clear();
             deferDepth = 0;
             inEndOfFrame = false;
             scaledClock = 0;
-            unscaledClock = 0;
-            fixedClock = 0;
             fixedAccumulator = 0;
-            sceneLoadTime = 0f;
             ActiveScene = null;
             QuitRequested = false;
             DataPath = DefaultDataPath();
@@ -291,11 +265,6 @@ namespace UnityEngine
             List<GameObject> all = new List<GameObject>();
             AddTree(go, all);
             return all;
-        }
-
-        internal static int RootIndex(GameObject go)
-        {
-            return Array.IndexOf(RootObjects(), go);
         }
 
         internal static void ParentChanged(GameObject go)
@@ -398,8 +367,6 @@ namespace UnityEngine
             while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6 && Time.fixedDeltaTime > 0f)
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
-                fixedClock += Time.fixedDeltaTime;
-                Time.fixedTime = (float)fixedClock;
                 Time.inFixedStep = true;
                 try
                 {
@@ -563,20 +530,20 @@ namespace UnityEngine
                     if (t == typeof(string))
                         v = e.stringParameter;
                     else if (t == typeof(float))
-                        v = e.floatParameter;
+                        v = 0f;
                     else if (t == typeof(int) || t.IsEnum)
-                        v = t.IsEnum ? Enum.ToObject(t, e.intParameter) : (object)e.intParameter;
+                        v = t.IsEnum ? Enum.ToObject(t, 0) : (object)0;
                     else if (t == typeof(AnimationEvent))
                         v = e;
                     else if (typeof(Object).IsAssignableFrom(t))
-                        v = t.IsInstanceOfType(e.objectReferenceParameter) ? e.objectReferenceParameter : null;
+                        v = null;
                     else
                         v = Convert(null, t);
                     args = new object[] { v };
                 }
                 Invoke(mb, m, args);
             }
-            if (!received && e.messageOptions == SendMessageOptions.RequireReceiver)
+            if (!received)
                 Debug.LogError("AnimationEvent '" + e.functionName + "' on object '" + go.name + "' has no receiver!");
         }
 
@@ -645,11 +612,6 @@ namespace UnityEngine
             {
                 co.waitKind = WaitScaled;
                 co.resumeAt = (float)(scaledClock + ((WaitForSeconds)y).seconds);
-            }
-            else if (y is WaitForSecondsRealtime)
-            {
-                co.waitKind = WaitRealtime;
-                co.resumeAt = (float)(unscaledClock + ((WaitForSecondsRealtime)y).waitTime);
             }
             else if (y is WaitForEndOfFrame)
             {
@@ -724,8 +686,6 @@ namespace UnityEngine
                     ready = true;
                 else if (co.waitKind == WaitScaled)
                     ready = scaledClock >= co.resumeAt - 1e-4;
-                else if (co.waitKind == WaitRealtime)
-                    ready = unscaledClock >= co.resumeAt - 1e-4;
                 else if (co.waitKind == WaitPoll)
                     ready = IsDone(co.pollTarget);
                 else
@@ -742,50 +702,6 @@ namespace UnityEngine
             {
                 if (co.owner == (object)mb && !co.done && match(co))
                     co.done = true;
-            }
-        }
-
-        // ---- Invoke ----
-
-        internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat)
-        {
-            InvokeEntry e = new InvokeEntry();
-            e.target = mb;
-            e.method = method;
-            e.due = scaledClock + Math.Max(0f, time);
-            e.repeat = repeat;
-            invokes.Add(e);
-        }
-
-        internal static void CancelInvoke(MonoBehaviour mb, string method)
-        {
-            invokes.RemoveAll(e => e.target == (object)mb && (method == null || e.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            return invokes.Exists(e => e.target == (object)mb && (method == null || e.method == method));
-        }
-
-        static void RunInvokes()
-        {
-            foreach (InvokeEntry e in invokes.ToArray())
-            {
-                if (!invokes.Contains(e))
-                    continue;
-                if (e.target.destroyed)
-                {
-                    invokes.Remove(e);
-                    continue;
-                }
-                if (scaledClock < e.due - 1e-4)
-                    continue;
-                if (e.repeat > 0f)
-                    e.due += e.repeat;
-                else
-                    invokes.Remove(e);
-                if (!CallMessage(e.target, e.method, null))
-                    Debug.LogError("Trying to Invoke method: " + e.target.GetType().Name + "." + e.method + " couldn't be called.");
             }
         }
 
@@ -877,10 +793,7 @@ namespace UnityEngine
             c.destroyed = true;
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null)
-            {
                 StopCoroutines(mb, co => true);
-                CancelInvoke(mb, null);
-            }
         }
 
         static void DestroyComponent(Component c)
@@ -914,11 +827,6 @@ namespace UnityEngine
         {
             if (pendingLoad == null)
                 return;
-            foreach (AsyncOperation op in pendingOps)
-            {
-                if (!op.allowSceneActivation)
-                    return;
-            }
             string name = pendingLoad;
             List<AsyncOperation> ops = pendingOps;
             pendingLoad = null;
@@ -926,16 +834,6 @@ namespace UnityEngine
             LoadScene(name);
             foreach (AsyncOperation op in ops)
                 op.done = true;
-        }
-
-        internal static int SceneIndex(string name)
-        {
-            return name == null ? -1 : sceneOrder.IndexOf(name);
-        }
-
-        internal static string SceneName(int index)
-        {
-            return index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : null;
         }
     }
 }

@@ -17,9 +17,6 @@ namespace UnityEngine
         internal bool dontDestroyOnLoad;
         Transform mTransform;
 
-        public string tag = "Untagged";
-        public int layer;
-
         public GameObject() : this("New Game Object")
         {
         }
@@ -31,12 +28,6 @@ namespace UnityEngine
             mTransform.Attach(this);
             components.Add(mTransform);
             Engine.RegisterObject(this);
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components)
-                AddComponent(t);
         }
 
         public Transform transform
@@ -65,23 +56,12 @@ namespace UnityEngine
             }
         }
 
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
-        }
-
         public void SetActive(bool value)
         {
             if (destroyed || activeSelfFlag == value)
                 return;
             activeSelfFlag = value;
             Engine.RefreshTree(this);
-        }
-
-        public bool CompareTag(string t)
-        {
-            return tag == t;
         }
 
         public Component AddComponent(Type componentType)
@@ -118,27 +98,6 @@ namespace UnityEngine
             return c == null ? default(T) : (T)c;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in components)
-            {
-                if (!c.destroyed && (c.GetType().Name == type || c.GetType().FullName == type))
-                    return c;
-            }
-            return null;
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> found = new List<Component>();
-            foreach (Component c in components)
-            {
-                if (!c.destroyed && type.IsInstanceOfType(c))
-                    found.Add(c);
-            }
-            return found.ToArray();
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> found = new List<T>();
@@ -150,13 +109,7 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponents<T>());
-        }
-
-        public Component GetComponentInChildren(Type type, bool includeInactive)
+        Component GetComponentInChildren(Type type, bool includeInactive)
         {
             foreach (GameObject go in Engine.PreOrder(this))
             {
@@ -169,11 +122,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponentInChildren(Type type)
-        {
-            return GetComponentInChildren(type, false);
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             object c = GetComponentInChildren(typeof(T), includeInactive);
@@ -183,23 +131,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>()
         {
             return GetComponentInChildren<T>(false);
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            List<Component> found = new List<Component>();
-            foreach (GameObject go in Engine.PreOrder(this))
-            {
-                if (!includeInactive && !go.activeInHierarchy)
-                    continue;
-                found.AddRange(go.GetComponents(type));
-            }
-            return found.ToArray();
-        }
-
-        public Component[] GetComponentsInChildren(Type type)
-        {
-            return GetComponentsInChildren(type, false);
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -214,23 +145,7 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public T[] GetComponentsInChildren<T>()
-        {
-            return GetComponentsInChildren<T>(false);
-        }
-
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponentsInChildren<T>(includeInactive));
-        }
-
-        public void GetComponentsInChildren<T>(List<T> results)
-        {
-            GetComponentsInChildren(false, results);
-        }
-
-        public Component GetComponentInParent(Type type)
+        Component GetComponentInParent(Type type)
         {
             for (Transform t = mTransform; t != null; t = t.parent)
             {
@@ -249,27 +164,6 @@ namespace UnityEngine
             return c == null ? default(T) : (T)c;
         }
 
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            List<T> found = new List<T>();
-            for (Transform t = mTransform; t != null; t = t.parent)
-            {
-                if (includeInactive || t.gameObject.activeInHierarchy)
-                    found.AddRange(t.gameObject.GetComponents<T>());
-            }
-            return found.ToArray();
-        }
-
-        public T[] GetComponentsInParent<T>()
-        {
-            return GetComponentsInParent<T>(false);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
         public void SendMessage(string methodName, object value)
         {
             SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
@@ -284,55 +178,6 @@ namespace UnityEngine
         {
             if (!Engine.SendMessageTo(this, methodName, value, value != null) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName)
-        {
-            BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
-        {
-            BroadcastMessage(methodName, null, options);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            bool received = false;
-            foreach (GameObject go in Engine.PreOrder(this))
-            {
-                if (Engine.SendMessageTo(go, methodName, parameter, parameter != null))
-                    received = true;
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            bool received = false;
-            for (Transform t = mTransform; t != null; t = t.parent)
-            {
-                if (Engine.SendMessageTo(t.gameObject, methodName, value, value != null))
-                    received = true;
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
-        }
-
-        public void SendMessageUpwards(string methodName, object value)
-        {
-            SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessageUpwards(string methodName)
-        {
-            SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
         }
 
         public static GameObject Find(string name)
@@ -357,32 +202,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject go in Engine.AllObjectsInOrder())
-            {
-                if (go.activeInHierarchy && go.tag == tag)
-                    return go;
-            }
-            return null;
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> found = new List<GameObject>();
-            foreach (GameObject go in Engine.AllObjectsInOrder())
-            {
-                if (go.activeInHierarchy && go.tag == tag)
-                    found.Add(go);
-            }
-            return found.ToArray();
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Input and KeyCode: keys come from the host (Engine.PressKey); no touch or mouse is ever pressed.
+// Stand-in for Unity's Input and KeyCode: keys come from the host (Engine.PressKey).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -137,41 +137,20 @@ namespace UnityEngine
         Mouse6 = 329,
     }
 
-    public enum TouchPhase
-    {
-        Began = 0,
-        Moved = 1,
-        Stationary = 2,
-        Ended = 3,
-        Canceled = 4,
-    }
-
-    public struct Touch
-    {
-        public int fingerId;
-        public Vector2 position;
-        public Vector2 deltaPosition;
-        public TouchPhase phase;
-        public int tapCount;
-    }
-
     public static class Input
     {
         internal static HashSet<KeyCode> queued = new HashSet<KeyCode>();
         internal static HashSet<KeyCode> down = new HashSet<KeyCode>();
-        internal static HashSet<KeyCode> up = new HashSet<KeyCode>();
 
         internal static void Reset()
         {
             queued.Clear();
             down.Clear();
-            up.Clear();
         }
 
         // Called at the start of each frame: the keys pressed since the last frame are down for this one frame.
         internal static void NextFrame()
         {
-            up = down;
             down = queued;
             queued = new HashSet<KeyCode>();
         }
@@ -180,90 +159,5 @@ namespace UnityEngine
         {
             return down.Contains(key);
         }
-
-        public static bool GetKey(KeyCode key)
-        {
-            return down.Contains(key);
-        }
-
-        public static bool GetKeyUp(KeyCode key)
-        {
-            return up.Contains(key);
-        }
-
-        public static bool GetKeyDown(string name)
-        {
-            KeyCode k;
-            return System.Enum.TryParse(name, true, out k) && GetKeyDown(k);
-        }
-
-        public static bool GetKey(string name)
-        {
-            KeyCode k;
-            return System.Enum.TryParse(name, true, out k) && GetKey(k);
-        }
-
-        public static bool GetKeyUp(string name)
-        {
-            KeyCode k;
-            return System.Enum.TryParse(name, true, out k) && GetKeyUp(k);
-        }
-
-        public static bool GetMouseButtonDown(int button)
-        {
-            return false;
-        }
-
-        public static bool GetMouseButton(int button)
-        {
-            return false;
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            return false;
-        }
-
-        public static bool GetButtonDown(string name)
-        {
-            return false;
-        }
-
-        public static float GetAxis(string name)
-        {
-            return 0f;
-        }
-
-        public static Vector3 mousePosition
-        {
-            get { return Vector3.zero; }
-        }
-
-        public static bool anyKeyDown
-        {
-            get { return down.Count > 0; }
-        }
-
-        public static bool anyKey
-        {
-            get { return down.Count > 0; }
-        }
-
-        public static int touchCount
-        {
-            get { return 0; }
-        }
-
-        public static Touch[] touches
-        {
-            get { return new Touch[0]; }
-        }
-
-        public static Touch GetTouch(int index)
-        {
-            throw new System.ArgumentException("Index out of bounds.");
-        }
-
-        public static bool multiTouchEnabled = true;
     }
 }

@@ -6,13 +6,6 @@ using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
-    public class PlayerPrefsException : System.Exception
-    {
-        public PlayerPrefsException(string error) : base(error)
-        {
-        }
-    }
-
     public static class PlayerPrefs
     {
         static Dictionary<string, object> values;
@@ -62,11 +55,6 @@ namespace UnityEngine
             return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
         }
 
-        public static int GetInt(string key)
-        {
-            return GetInt(key, 0);
-        }
-
         public static void SetFloat(string key, float value)
         {
             Values[key] = value;
@@ -76,11 +64,6 @@ namespace UnityEngine
         {
             object v;
             return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
-        }
-
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
         }
 
         public static void SetString(string key, string value)

@@ -1,16 +1,8 @@
-// Stand-in for Unity's TextAnchor: the nine anchor points of a rectangle.
+// Stand-in for Unity's TextAnchor: the anchor points of a rectangle (only the one the game names).
 namespace UnityEngine
 {
     public enum TextAnchor
     {
-        UpperLeft = 0,
         UpperCenter = 1,
-        UpperRight = 2,
-        MiddleLeft = 3,
-        MiddleCenter = 4,
-        MiddleRight = 5,
-        LowerLeft = 6,
-        LowerCenter = 7,
-        LowerRight = 8,
     }
 }
