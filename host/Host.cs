@@ -261,7 +261,7 @@ public static class Host
 		System.Type ft = f.FieldType;
 		if (ft == typeof(GameObject))
 		{
-			made = Child(owner, f.Name);
+			made = Scenes.Child(owner.gameObject, f.Name);
 			return made;
 		}
 		if (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract)
@@ -277,16 +277,9 @@ public static class Host
 		}
 		if (ft == typeof(Component) || ft == typeof(Behaviour) || ft == typeof(MonoBehaviour))
 			return null;
-		made = Child(owner, f.Name);
+		made = Scenes.Child(owner.gameObject, f.Name);
 		if (ft == typeof(Transform))
 			return made.transform;
 		return made.AddComponent(ft);
-	}
-
-	static GameObject Child(MonoBehaviour owner, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.SetParent(owner.transform, false);
-		return go;
 	}
 }
