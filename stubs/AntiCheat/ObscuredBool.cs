@@ -4,7 +4,7 @@ using System;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
 	[Serializable]
-	public struct ObscuredBool : IEquatable<ObscuredBool>
+	public struct ObscuredBool
 	{
 		readonly bool value;
 
@@ -21,28 +21,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static implicit operator bool(ObscuredBool value)
 		{
 			return value.value;
-		}
-
-		public bool Equals(ObscuredBool other)
-		{
-			return value == other.value;
-		}
-
-		public override bool Equals(object obj)
-		{
-			if (obj is ObscuredBool)
-				return Equals((ObscuredBool)obj);
-			return obj is bool && value == (bool)obj;
-		}
-
-		public override int GetHashCode()
-		{
-			return value.GetHashCode();
-		}
-
-		public override string ToString()
-		{
-			return value.ToString();
 		}
 	}
 }

@@ -4,7 +4,7 @@ using System;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
 	[Serializable]
-	public struct ObscuredFloat : IEquatable<ObscuredFloat>, IFormattable
+	public struct ObscuredFloat
 	{
 		readonly float value;
 
@@ -23,51 +23,9 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 			return value.value;
 		}
 
-		public static ObscuredFloat operator ++(ObscuredFloat a)
-		{
-			return new ObscuredFloat(a.value + 1);
-		}
-
-		public static ObscuredFloat operator --(ObscuredFloat a)
-		{
-			return new ObscuredFloat(a.value - 1);
-		}
-
-		public bool Equals(ObscuredFloat other)
-		{
-			return value.Equals(other.value);
-		}
-
-		public override bool Equals(object obj)
-		{
-			if (obj is ObscuredFloat)
-				return Equals((ObscuredFloat)obj);
-			return obj is float && value.Equals((float)obj);
-		}
-
-		public override int GetHashCode()
-		{
-			return value.GetHashCode();
-		}
-
 		public override string ToString()
 		{
 			return value.ToString();
-		}
-
-		public string ToString(string format)
-		{
-			return value.ToString(format);
-		}
-
-		public string ToString(IFormatProvider provider)
-		{
-			return value.ToString(provider);
-		}
-
-		public string ToString(string format, IFormatProvider provider)
-		{
-			return value.ToString(format, provider);
 		}
 	}
 }

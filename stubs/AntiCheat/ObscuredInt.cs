@@ -4,7 +4,7 @@ using System;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
 	[Serializable]
-	public struct ObscuredInt : IEquatable<ObscuredInt>, IFormattable
+	public struct ObscuredInt : IFormattable
 	{
 		readonly int value;
 
@@ -33,36 +33,9 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 			return new ObscuredInt(a.value - 1);
 		}
 
-		public bool Equals(ObscuredInt other)
-		{
-			return value.Equals(other.value);
-		}
-
-		public override bool Equals(object obj)
-		{
-			if (obj is ObscuredInt)
-				return Equals((ObscuredInt)obj);
-			return obj is int && value.Equals((int)obj);
-		}
-
-		public override int GetHashCode()
-		{
-			return value.GetHashCode();
-		}
-
 		public override string ToString()
 		{
 			return value.ToString();
-		}
-
-		public string ToString(string format)
-		{
-			return value.ToString(format);
-		}
-
-		public string ToString(IFormatProvider provider)
-		{
-			return value.ToString(provider);
 		}
 
 		public string ToString(string format, IFormatProvider provider)

@@ -4,7 +4,7 @@ using System;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
 	[Serializable]
-	public struct ObscuredLong : IEquatable<ObscuredLong>, IFormattable
+	public struct ObscuredLong : IFormattable
 	{
 		readonly long value;
 
@@ -21,48 +21,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static implicit operator long(ObscuredLong value)
 		{
 			return value.value;
-		}
-
-		public static ObscuredLong operator ++(ObscuredLong a)
-		{
-			return new ObscuredLong(a.value + 1);
-		}
-
-		public static ObscuredLong operator --(ObscuredLong a)
-		{
-			return new ObscuredLong(a.value - 1);
-		}
-
-		public bool Equals(ObscuredLong other)
-		{
-			return value.Equals(other.value);
-		}
-
-		public override bool Equals(object obj)
-		{
-			if (obj is ObscuredLong)
-				return Equals((ObscuredLong)obj);
-			return obj is long && value.Equals((long)obj);
-		}
-
-		public override int GetHashCode()
-		{
-			return value.GetHashCode();
-		}
-
-		public override string ToString()
-		{
-			return value.ToString();
-		}
-
-		public string ToString(string format)
-		{
-			return value.ToString(format);
-		}
-
-		public string ToString(IFormatProvider provider)
-		{
-			return value.ToString(provider);
 		}
 
 		public string ToString(string format, IFormatProvider provider)

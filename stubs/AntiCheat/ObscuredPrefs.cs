@@ -19,16 +19,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 			return PlayerPrefs.GetInt(key, defaultValue);
 		}
 
-		public static void SetFloat(string key, float value)
-		{
-			PlayerPrefs.SetFloat(key, value);
-		}
-
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			return PlayerPrefs.GetFloat(key, defaultValue);
-		}
-
 		public static void SetString(string key, string value)
 		{
 			PlayerPrefs.SetString(key, value);
@@ -47,11 +37,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static void DeleteKey(string key)
 		{
 			PlayerPrefs.DeleteKey(key);
-		}
-
-		public static void DeleteAll()
-		{
-			PlayerPrefs.DeleteAll();
 		}
 
 		public static void Save()

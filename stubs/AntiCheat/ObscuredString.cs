@@ -5,7 +5,7 @@ using System;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
 	[Serializable]
-	public sealed class ObscuredString : IEquatable<ObscuredString>
+	public sealed class ObscuredString
 	{
 		readonly string value;
 
@@ -22,28 +22,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static implicit operator string(ObscuredString value)
 		{
 			return value == null ? null : value.value;
-		}
-
-		public bool Equals(ObscuredString other)
-		{
-			return other != null && value == other.value;
-		}
-
-		public override bool Equals(object obj)
-		{
-			if (obj is ObscuredString)
-				return Equals((ObscuredString)obj);
-			return obj is string && value == (string)obj;
-		}
-
-		public override int GetHashCode()
-		{
-			return value.GetHashCode();
-		}
-
-		public override string ToString()
-		{
-			return value;
 		}
 	}
 }

@@ -23,7 +23,7 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
 
 	public static AudioObject Play(string audioID)
 	{
-		return new AudioObject(audioID, GetAudioItem(audioID).subItems[0].PitchShift);
+		return new AudioObject(GetAudioItem(audioID).subItems[0].PitchShift);
 	}
 
 	public static AudioObject PlayMusic(string audioID)
@@ -81,12 +81,10 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
 // Stand-in for Audio Toolkit's AudioObject: one played sound; plays nothing.
 public class AudioObject
 {
-	public string audioID;
 	public float pitch;
 
-	public AudioObject(string audioID, float pitch)
+	public AudioObject(float pitch)
 	{
-		this.audioID = audioID;
 		this.pitch = pitch;
 	}
 }

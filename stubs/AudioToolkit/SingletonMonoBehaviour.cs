@@ -5,11 +5,6 @@ public abstract class SingletonMonoBehaviour<T> : MonoBehaviour where T : Single
 {
 	static T instance;
 
-	public static T Instance
-	{
-		get { return instance; }
-	}
-
 	public static bool DoesInstanceExist()
 	{
 		return instance != null;

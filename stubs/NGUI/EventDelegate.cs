@@ -1,4 +1,4 @@
-// Stand-in for NGUI's EventDelegate: a callback kept in lists (onClick, onChange, onSubmit, onFinished) and run in order.
+// Stand-in for NGUI's EventDelegate: a callback kept in lists (onChange, onSubmit, onFinished) and run in order.
 using System.Collections.Generic;
 
 public class EventDelegate
@@ -70,22 +70,6 @@ public class EventDelegate
 		return ed;
 	}
 
-	public static void Add(List<EventDelegate> list, EventDelegate ev)
-	{
-		if (list == null || ev == null)
-		{
-			return;
-		}
-		foreach (EventDelegate del in list)
-		{
-			if (del != null && del.mCallback == ev.mCallback)
-			{
-				return;
-			}
-		}
-		list.Add(ev);
-	}
-
 	public static EventDelegate Set(List<EventDelegate> list, Callback callback)
 	{
 		if (list == null)
@@ -96,27 +80,5 @@ public class EventDelegate
 		EventDelegate ed = new EventDelegate(callback);
 		list.Add(ed);
 		return ed;
-	}
-
-	public static void Set(List<EventDelegate> list, EventDelegate ev)
-	{
-		if (list == null)
-		{
-			return;
-		}
-		list.Clear();
-		if (ev != null)
-		{
-			list.Add(ev);
-		}
-	}
-
-	public static bool Remove(List<EventDelegate> list, Callback callback)
-	{
-		if (list == null)
-		{
-			return false;
-		}
-		return list.RemoveAll(del => del != null && del.mCallback == callback) > 0;
 	}
 }

@@ -24,11 +24,6 @@ public static class Localization
 	// Setting it switches the column read by Get and relocalizes every UILocalize.
 	public static string language
 	{
-		get
-		{
-			Load();
-			return mLanguage;
-		}
 		set
 		{
 			Load();

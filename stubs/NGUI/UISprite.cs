@@ -2,11 +2,5 @@
 public class UISprite : UIWidget
 {
 	public string spriteName = "";
-	float mFillAmount = 1f;
-
-	public float fillAmount
-	{
-		get { return mFillAmount; }
-		set { mFillAmount = UnityEngine.Mathf.Clamp01(value); }
-	}
+	public float fillAmount = 1f;
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Style { Once, Loop, PingPong }
+	public enum Style { Once, PingPong }
 
 	public Style style = Style.Once;
 	public float duration = 1f;
@@ -17,11 +17,6 @@ public abstract class UITweener : MonoBehaviour
 
 	// Replaces the finish callbacks.
 	public void SetOnFinished(EventDelegate.Callback del)
-	{
-		EventDelegate.Set(onFinished, del);
-	}
-
-	public void SetOnFinished(EventDelegate del)
 	{
 		EventDelegate.Set(onFinished, del);
 	}
@@ -52,14 +47,7 @@ public abstract class UITweener : MonoBehaviour
 		float step = duration > 0f ? delta / duration : 1f;
 		mFactor += step * mDirection;
 
-		if (style == Style.Loop)
-		{
-			if (mFactor > 1f)
-			{
-				mFactor -= Mathf.Floor(mFactor);
-			}
-		}
-		else if (style == Style.PingPong)
+		if (style == Style.PingPong)
 		{
 			if (mFactor > 1f)
 			{

@@ -44,6 +44,5 @@ namespace PlayFab.AdminModels
 
     public class UserAccountInfo
     {
-        public string PlayFabId;
     }
 }

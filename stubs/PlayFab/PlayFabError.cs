@@ -13,8 +13,6 @@ namespace PlayFab
 
     public enum PlayFabErrorCode
     {
-        Success = 0,
-        Unknown = 1,
         InvalidParams = 1000,
         AccountNotFound = 1001,
         AccountAlreadyLinked = 1011,

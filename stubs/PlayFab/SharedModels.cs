@@ -18,8 +18,6 @@ namespace PlayFab.DataModels
 {
     public class EntityKey
     {
-        public string Id;
-        public string Type;
     }
 }
 
@@ -27,6 +25,5 @@ namespace PlayFab.ProfilesModels
 {
     public class EntityProfileBody
     {
-        public string DisplayName;
     }
 }

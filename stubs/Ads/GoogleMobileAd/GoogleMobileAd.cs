@@ -2,12 +2,10 @@
 // Banners load on the next frame; an interstitial is ready the frame after it is asked for, prints when
 // shown and closes on the next frame.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public enum GADBannerSize
 {
-	BANNER,
 	SMART_BANNER
 }
 
@@ -15,7 +13,6 @@ public class GoogleMobileAdBanner
 {
 	public int id;
 	public int height = 100;
-	public bool IsLoaded = false;
 	public bool ShowOnLoad = true;
 	public Action<GoogleMobileAdBanner> OnLoadedAction;
 	public Action<GoogleMobileAdBanner> OnOpenedAction;
@@ -25,7 +22,6 @@ public class GoogleMobileAdBanner
 		this.id = id;
 		Engine.Post(() =>
 		{
-			IsLoaded = true;
 			if (ShowOnLoad)
 				Show();
 			foreach (Action<GoogleMobileAdBanner> h in PluginHandlers.Alive(OnLoadedAction))
@@ -42,18 +38,12 @@ public class GoogleMobileAdBanner
 	{
 		Debug.Log("Banner " + id + " shown");
 	}
-
-	public void Hide()
-	{
-		Debug.Log("Banner " + id + " hidden");
-	}
 }
 
 public static class GoogleMobileAd
 {
 	public static event Action OnInterstitialClosed;
 
-	private static List<GoogleMobileAdBanner> banners = new List<GoogleMobileAdBanner>();
 	private static int nextId = 1;
 
 	public static bool IsInterstitialReady { get; private set; }
@@ -64,14 +54,11 @@ public static class GoogleMobileAd
 
 	public static GoogleMobileAdBanner CreateAdBanner(TextAnchor anchor, GADBannerSize size)
 	{
-		GoogleMobileAdBanner banner = new GoogleMobileAdBanner(nextId++);
-		banners.Add(banner);
-		return banner;
+		return new GoogleMobileAdBanner(nextId++);
 	}
 
 	public static void DestroyBanner(int id)
 	{
-		banners.RemoveAll(b => b.id == id);
 		Debug.Log("Banner " + id + " destroyed");
 	}
 

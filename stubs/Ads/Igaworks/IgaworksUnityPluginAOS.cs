@@ -13,8 +13,7 @@ namespace IgaworksUnityAOS
 	{
 		public enum Gender
 		{
-			MALE,
-			FEMALE
+			MALE
 		}
 
 		// campaign key, campaign name, quantity, cv (the reward's id), reward key

@@ -13,7 +13,6 @@ using UnityEngine;
 public class GoogleProductTemplate
 {
 	public string SKU;
-	public string Title;
 	public string LocalizedPrice;
 }
 
@@ -21,7 +20,6 @@ public class GooglePurchaseTemplate
 {
 	public string orderId;
 	public string SKU;
-	public string developerPayload;
 	public string token;
 	public string OriginalJson;
 	public string Signature;
@@ -33,18 +31,15 @@ public class BillingResult
 	public const int BILLING_RESPONSE_RESULT_USER_CANCELED = 1;
 
 	public int Response;
-	public string Message;
 	public GooglePurchaseTemplate Purchase;
 
-	public BillingResult(int response, string message, GooglePurchaseTemplate purchase = null)
+	public BillingResult(int response, GooglePurchaseTemplate purchase = null)
 	{
 		Response = response;
-		Message = message;
 		Purchase = purchase;
 	}
 
 	public bool IsSuccess { get { return Response == BILLING_RESPONSE_RESULT_OK; } }
-	public bool IsFailure { get { return !IsSuccess; } }
 }
 
 public class AndroidInventory
@@ -57,7 +52,7 @@ public class AndroidInventory
 		GoogleProductTemplate product = Products.Find(p => p.SKU == SKU);
 		if (product == null)
 		{
-			product = new GoogleProductTemplate { SKU = SKU, Title = SKU, LocalizedPrice = "$0.99" };
+			product = new GoogleProductTemplate { SKU = SKU, LocalizedPrice = "$0.99" };
 			Products.Add(product);
 		}
 		return product;
@@ -98,7 +93,6 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 		GooglePurchaseTemplate purchase = new GooglePurchaseTemplate();
 		purchase.orderId = "GPA." + Guid.NewGuid().ToString("N").Substring(0, 16);
 		purchase.SKU = SKU;
-		purchase.developerPayload = payload;
 		purchase.token = Guid.NewGuid().ToString("N");
 		purchase.OriginalJson = JsonConvert.SerializeObject(new { orderId = purchase.orderId, productId = SKU, purchaseToken = purchase.token, developerPayload = payload });
 		byte[] signature = key.SignData(Encoding.UTF8.GetBytes(purchase.OriginalJson), HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1);
@@ -117,7 +111,7 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 		Engine.Post(() =>
 		{
 			IsConnected = true;
-			Raise(ActionBillingSetupFinished, new BillingResult(BillingResult.BILLING_RESPONSE_RESULT_OK, "Setup successful."));
+			Raise(ActionBillingSetupFinished, new BillingResult(BillingResult.BILLING_RESPONSE_RESULT_OK));
 		});
 	}
 
@@ -128,7 +122,7 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 			if (Inventory == null)
 				Inventory = new AndroidInventory { Purchases = owned };
 			IsInventoryLoaded = true;
-			Raise(ActionRetrieveProducsFinished, new BillingResult(BillingResult.BILLING_RESPONSE_RESULT_OK, "Inventory refresh done."));
+			Raise(ActionRetrieveProducsFinished, new BillingResult(BillingResult.BILLING_RESPONSE_RESULT_OK));
 		});
 	}
 
@@ -141,13 +135,13 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 			if (key == null)
 			{
 				Debug.Log("Purchase cancelled " + SKU);
-				Raise(ActionProductPurchased, new BillingResult(BillingResult.BILLING_RESPONSE_RESULT_USER_CANCELED, "User canceled."));
+				Raise(ActionProductPurchased, new BillingResult(BillingResult.BILLING_RESPONSE_RESULT_USER_CANCELED));
 				return;
 			}
 			GooglePurchaseTemplate purchase = MakePurchase(SKU, developerPayload, key);
 			owned.Add(purchase);
 			Debug.Log("Purchase paid " + SKU + " " + purchase.orderId);
-			Raise(ActionProductPurchased, new BillingResult(BillingResult.BILLING_RESPONSE_RESULT_OK, "Purchase successful.", purchase));
+			Raise(ActionProductPurchased, new BillingResult(BillingResult.BILLING_RESPONSE_RESULT_OK, purchase));
 		});
 	}
 

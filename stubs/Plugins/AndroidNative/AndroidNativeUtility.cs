@@ -5,12 +5,10 @@ using UnityEngine;
 
 public class AN_PackageCheckResult
 {
-	public string packageName;
 	public bool IsSucceeded;
 
-	public AN_PackageCheckResult(string packageName, bool isSucceeded)
+	public AN_PackageCheckResult(bool isSucceeded)
 	{
-		this.packageName = packageName;
 		IsSucceeded = isSucceeded;
 	}
 }
@@ -24,7 +22,7 @@ public class AndroidNativeUtility : SA_Singleton<AndroidNativeUtility>
 		Engine.Post(() =>
 		{
 			foreach (Action<AN_PackageCheckResult> h in PluginHandlers.Alive(OnPackageCheckResult))
-				h(new AN_PackageCheckResult(packageName, false));
+				h(new AN_PackageCheckResult(false));
 		});
 	}
 

@@ -1,6 +1,6 @@
 // Stand-in for the Android native plug-in's Google Play Games services (GooglePlayManager, GooglePlayerTemplate,
 // GooglePlayResult, GPAchievement, GPAchievementState): the local player's id comes from the device id,
-// the OAuth token is "token-" + that id, achievements and scores are kept in memory, the native UIs print.
+// the OAuth token is "token-" + that id, achievements are kept in memory, scores and the native UIs print.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -8,18 +8,15 @@ using UnityEngine;
 public enum GPAchievementState
 {
 	STATE_UNLOCKED,
-	STATE_REVEALED,
-	STATE_HIDDEN
+	STATE_REVEALED
 }
 
 public class GPAchievement
 {
-	public string Id;
 	public GPAchievementState State;
 
-	public GPAchievement(string id, GPAchievementState state)
+	public GPAchievement(GPAchievementState state)
 	{
-		Id = id;
 		State = state;
 	}
 }
@@ -37,12 +34,10 @@ public class GooglePlayResult
 public class GooglePlayerTemplate
 {
 	public string playerId;
-	public string name;
 
-	public GooglePlayerTemplate(string playerId, string name)
+	public GooglePlayerTemplate(string playerId)
 	{
 		this.playerId = playerId;
-		this.name = name;
 	}
 }
 
@@ -56,7 +51,6 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 	public string loadedAuthToken = string.Empty;
 
 	private List<string> unlocked = new List<string>();
-	private Dictionary<string, long> scores = new Dictionary<string, long>();
 
 	private static string LocalPlayerId
 	{
@@ -66,7 +60,7 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 	// Called by GooglePlayConnection when it signs the local player in.
 	internal void SignIn()
 	{
-		player = new GooglePlayerTemplate(LocalPlayerId, "Player");
+		player = new GooglePlayerTemplate(LocalPlayerId);
 		currentAccount = LocalPlayerId + "@gmail.example";
 	}
 
@@ -82,7 +76,7 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 
 	public GPAchievement GetAchievement(string id)
 	{
-		return new GPAchievement(id, unlocked.Contains(id) ? GPAchievementState.STATE_UNLOCKED : GPAchievementState.STATE_REVEALED);
+		return new GPAchievement(unlocked.Contains(id) ? GPAchievementState.STATE_UNLOCKED : GPAchievementState.STATE_REVEALED);
 	}
 
 	public void UnlockAchievementById(string id)
@@ -119,13 +113,11 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 
 	public void SubmitScoreById(string leaderboardId, long score)
 	{
-		scores[leaderboardId] = score;
 		Debug.Log("Score submitted " + leaderboardId + " " + score);
 	}
 
 	public void ResetLeaderBoard(string leaderboardId)
 	{
-		scores.Remove(leaderboardId);
 		Debug.Log("Leaderboard reset " + leaderboardId);
 	}
 }

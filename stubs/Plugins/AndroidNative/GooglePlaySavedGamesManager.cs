@@ -7,10 +7,8 @@ using UnityEngine;
 
 public class GP_SnapshotMeta
 {
-	public string Title;
 	public string Description;
 	public long LastModifiedTimestamp;
-	public long TotalPlayedTime;
 }
 
 public class GP_Snapshot
@@ -68,10 +66,8 @@ public class GooglePlaySavedGamesManager : SA_Singleton<GooglePlaySavedGamesMana
 	public void CreateNewSnapshot(string name, string description, Texture2D coverImage, string data, long playedTime)
 	{
 		GP_Snapshot snapshot = new GP_Snapshot();
-		snapshot.meta.Title = name;
 		snapshot.meta.Description = description;
 		snapshot.meta.LastModifiedTimestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-		snapshot.meta.TotalPlayedTime = playedTime;
 		snapshot.stringData = data;
 		snapshots[name] = snapshot;
 

@@ -8,12 +8,10 @@ using UnityEngine;
 public class GK_Player
 {
 	public string Id;
-	public string Alias;
 
-	public GK_Player(string id, string alias)
+	public GK_Player(string id)
 	{
 		Id = id;
-		Alias = alias;
 	}
 }
 
@@ -38,7 +36,7 @@ public class GameCenterManager : ISN_Singleton<GameCenterManager>
 		Engine.Post(() =>
 		{
 			manager.initialized = true;
-			manager.player = new GK_Player("G:" + SystemInfo.deviceUniqueIdentifier, "Player");
+			manager.player = new GK_Player("G:" + SystemInfo.deviceUniqueIdentifier);
 			Debug.Log("Game Center signed in " + manager.player.Id);
 			foreach (Action<bool> h in PluginHandlers.Alive(OnAuthFinished))
 				h(true);

@@ -19,6 +19,4 @@ public abstract class ISN_Singleton<T> : MonoBehaviour where T : MonoBehaviour
 			return _instance;
 		}
 	}
-
-	public static T Instance { get { return instance; } }
 }
