@@ -5,6 +5,8 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Runtime.Loader;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -77,6 +79,42 @@ public class GameRun : IDisposable
 	{
 		string path = Path.Combine(Data, "prefs.json");
 		return File.Exists(path) ? File.ReadAllText(path) : "";
+	}
+
+	// This device's saved game: the REAL server's save in its PlayerPrefs.
+	public JObject Save()
+	{
+		return JObject.Parse((string)JObject.Parse(Prefs())["REAL_SAVE"]);
+	}
+
+	// A player who went from the title to the lobby once on a new device and quit, then had its saved game edited
+	// (and the backend store, given the player's PlayFabId) before this run, which is not started yet.
+	public static GameRun Returning(Action<JObject> save, Action<JObject, string> backend = null)
+	{
+		string folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		using (GameRun first = new GameRun(folder).Start())
+			first.Do("wait 8", "tap btn_start", "wait 14", "quit");
+		string path = Path.Combine(folder, "data", "prefs.json");
+		JObject prefs = JObject.Parse(File.ReadAllText(path));
+		JObject data = JObject.Parse((string)prefs["REAL_SAVE"]);
+		save(data);
+		prefs["REAL_SAVE"] = data.ToString(Newtonsoft.Json.Formatting.None);
+		File.WriteAllText(path, prefs.ToString());
+		GameRun run = new GameRun(folder);
+		if (backend != null)
+		{
+			JObject store = JObject.Parse(File.ReadAllText(run.Backend));
+			backend(store, (string)prefs["PlayFabId"]);
+			File.WriteAllText(run.Backend, store.ToString());
+		}
+		return run;
+	}
+
+	// The text of the label whose path ends with path, or null when it is not shown.
+	public static string Label(string shown, string path)
+	{
+		Match m = Regex.Match(shown, "/" + Regex.Escape(path) + ": label \"([^\"]*)\"");
+		return m.Success ? m.Groups[1].Value : null;
 	}
 
 	public void Dispose()

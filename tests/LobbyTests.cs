@@ -17,30 +17,9 @@ public class LobbyTests
 
 	static GameRun Player(Action<JObject> edit, string platform = "LinuxPlayer", string backend = null, float wait = 5)
 	{
-		string folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-		using (GameRun first = new GameRun(folder).Start())
-			first.Do("wait 8", "tap btn_start", "wait 14", "quit");
-		string prefsFile = Path.Combine(folder, "data", "prefs.json");
-		JObject prefs = JObject.Parse(File.ReadAllText(prefsFile));
-		JObject data = JObject.Parse((string)prefs["REAL_SAVE"]);
-		edit(data);
-		prefs["REAL_SAVE"] = data.ToString(Newtonsoft.Json.Formatting.None);
-		File.WriteAllText(prefsFile, prefs.ToString());
-		if (backend != null)
-		{
-			string backendFile = Path.Combine(folder, "backend.json");
-			JObject store = JObject.Parse(File.ReadAllText(backendFile));
-			store.Merge(JObject.Parse(backend.Replace("{id}", (string)prefs["PlayFabId"])));
-			File.WriteAllText(backendFile, store.ToString());
-		}
-		GameRun run = new GameRun(folder).Start(platform);
+		GameRun run = GameRun.Returning(edit, backend == null ? null : (store, id) => store.Merge(JObject.Parse(backend.Replace("{id}", id)))).Start(platform);
 		run.Do("wait 8", "tap btn_start", "wait " + wait.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		return run;
-	}
-
-	static JObject Save(GameRun run)
-	{
-		return JObject.Parse((string)JObject.Parse(run.Prefs())["REAL_SAVE"]);
 	}
 
 	[Fact]
@@ -59,7 +38,7 @@ public class LobbyTests
 			Assert.Contains(Lobby + "Menus/MenuLobby/btn_start: sprite", lobby);
 			Assert.Contains(Lobby + "TopBar/StarGemUI/gem: label \"0\"", lobby);
 			run.Do("quit");
-			Assert.True((bool)Save(run)["isShowIntro"]);
+			Assert.True((bool)run.Save()["isShowIntro"]);
 		}
 		using (GameRun run = new GameRun().Start("Android"))
 			Assert.Contains(Lobby + "Popups/PopupNameChange/btn_free", run.Do("wait 8", "tap btn_start", "wait 14", "show"));
@@ -77,7 +56,7 @@ public class LobbyTests
 			Assert.Contains("music: FASTAR2", lobby);
 			Assert.DoesNotContain("Popups/", lobby);
 			run.Do("quit");
-			Assert.Equal(2, (int)Save(run)["world_level"]);
+			Assert.Equal(2, (int)run.Save()["world_level"]);
 		}
 		using (GameRun run = Player("{ world_exp: 999 }"))
 		{
@@ -119,7 +98,7 @@ public class LobbyTests
 			Assert.Contains("Not enough gems. Go to the gem shop?", run.Do("tap btn_pet3", "tap go_lock/btn_unlock", "show"));
 			Assert.Contains("MenuShop/tg_gem: toggle on", run.Do("tap NoticePopup/root/btn_yes", "wait 1", "show"));
 			run.Do("quit");
-			JObject save = Save(run);
+			JObject save = run.Save();
 			Assert.Equal(1, (int)save["pet1Level"]);
 			Assert.Equal(1, (int)save["pet2Level"]);
 			Assert.Equal(0, (int)save["pet3Level"]);
@@ -141,7 +120,7 @@ public class LobbyTests
 			Assert.Contains("Not enough gems", run.Do("tap artifact_A03", "tap goSale/btn_buy", "show"));
 			Assert.Contains("PopupFastNotice", run.Do("tap NoticePopup/root/btn_no", "tap artifact_A02", "tap goSale/btn_buy", "show"));
 			run.Do("quit");
-			JObject save = Save(run);
+			JObject save = run.Save();
 			Assert.Equal("[{\"kind\":\"A01\",\"level\":1,\"isEquip\":false}]", save["artifactList"].ToString(Newtonsoft.Json.Formatting.None));
 			Assert.Equal(100, (int)save["star"]);
 		}
@@ -159,7 +138,7 @@ public class LobbyTests
 			Assert.Contains("Not enough gems", run.Do("tap sv_item/item3/btn_buy", "show"));
 			Assert.Contains("MenuShop/tg_gem: toggle on", run.Do("tap NoticePopup/root/btn_yes", "wait 1", "show"));
 			run.Do("quit");
-			JObject save = Save(run);
+			JObject save = run.Save();
 			Assert.Equal(0, (int)save["gem"]);
 			Assert.Equal(5, (int)save["item_auto"]);
 			Assert.Equal(5, (int)save["item_x5"]);
@@ -180,7 +159,7 @@ public class LobbyTests
 			Assert.Contains("MenuLevelUpResult/go_success", result);
 			Assert.Contains("StarGemUI/star: label \"0\"", result);
 			run.Do("quit");
-			JObject save = Save(run);
+			JObject save = run.Save();
 			Assert.Equal(3, (int)save["fairyLevel"]);
 			Assert.Equal(0, (int)save["star"]);
 			Assert.Equal(0, (int)save["item_10x"]);
@@ -196,7 +175,7 @@ public class LobbyTests
 			Assert.Contains("MenuLevelUpResult/go_failure", result);
 			Assert.DoesNotContain("MenuLevelUpResult/go_success", result);
 			run.Do("quit");
-			JObject save = Save(run);
+			JObject save = run.Save();
 			Assert.Equal(29, (int)save["fairyLevel"]);
 			Assert.Equal(84, (int)save["fairyExp"]);
 			Assert.Equal(200000 - 84100, (int)save["star"]);
@@ -204,7 +183,7 @@ public class LobbyTests
 		using (GameRun run = Player("{ star: 100000, fairyLevel: 29, fairyExp: 84 }"))
 		{
 			run.Do("tap MenuLobby/btn_levelup", "wait 0.5", "tap MenuLevelUp/btn_levelup", "wait 4", "quit");
-			JObject save = Save(run);
+			JObject save = run.Save();
 			Assert.Equal(30, (int)save["fairyLevel"]);
 			Assert.Equal(0, (int)save["fairyExp"]);
 		}
@@ -220,8 +199,8 @@ public class LobbyTests
 			Assert.Contains("MenuLevelUp/btn_levelup", notice);
 			Assert.DoesNotContain("PopupFastNotice", run.Do("wait 2.6", "show"));
 			run.Do("quit");
-			Assert.Equal(99, (int)Save(run)["star"]);
-			Assert.Equal(1, (int)Save(run)["fairyLevel"]);
+			Assert.Equal(99, (int)run.Save()["star"]);
+			Assert.Equal(1, (int)run.Save()["fairyLevel"]);
 		}
 	}
 
@@ -235,12 +214,12 @@ public class LobbyTests
 			Assert.Matches("Notification scheduled 2 .* in (99\\d{3}|100000)s", paused);
 			Assert.Matches("Notification scheduled 4 .* in \\d+s", paused);
 			Assert.Contains("Notification scheduled 3 ", paused);
-			Assert.True((double)Save(run)["quit_time"] > 0);
+			Assert.True((double)run.Save()["quit_time"] > 0);
 			Assert.Contains("Notifications cancelled", run.Do("resume"));
 			run.Do("tap MenuLobby/btn_pet", "quit");
 			JObject store = JObject.Parse(File.ReadAllText(run.Backend));
 			JObject cloud = JObject.Parse((string)store["players"].First.First["data"]["REAL_SAVE"]["value"]);
-			Assert.True((int)Save(run)["save_version"] > (int)cloud["save_version"]);
+			Assert.True((int)run.Save()["save_version"] > (int)cloud["save_version"]);
 		}
 		using (GameRun run = Player("{}"))
 			Assert.DoesNotContain("Notification", run.Do("pause"));
@@ -278,12 +257,12 @@ public class LobbyTests
 		}
 		using (GameRun run = Player("{ star: 5 }", backend: "{ titleData: { BanList: { playFabIds: [ '{id}' ] } } }"))
 		{
-			int version = (int)Save(run)["save_version"];
+			int version = (int)run.Save()["save_version"];
 			string ban = run.Do("show");
 			Assert.Contains("lb_message: label \"This account is blocked.\"", ban);
 			Assert.DoesNotContain("MenuLobby/btn_start", ban);
 			run.Do("pause", "quit");
-			Assert.Equal(version, (int)Save(run)["save_version"]);
+			Assert.Equal(version, (int)run.Save()["save_version"]);
 		}
 		using (GameRun run = Player("{}", backend: "{ titleData: { Coupon: { HAPPY: 10 } } }"))
 			Assert.Contains("PopupOption/btn_coupon", run.Do("tap MenuLobby/btn_option", "wait 0.5", "show"));
@@ -318,7 +297,7 @@ public class LobbyTests
 			Assert.Contains("Popups/PopupRewardItem/lb_msg", reward);
 			Assert.Matches("RewardBoxUI/lb_remain_time: label \"(59:5\\d|00:00)\"", run.Do("wait 3", "show"));
 			run.Do("quit");
-			JObject save = Save(run);
+			JObject save = run.Save();
 			Assert.True((double)save["total_time"] >= 3600);
 			Assert.True((double)save["reward_time"] < 60);
 			Assert.NotEqual("", (string)save["join_date"]);
@@ -342,7 +321,7 @@ public class LobbyTests
 			Assert.Contains("StarGemUI/gem: label \"30\"", reward);
 			Assert.DoesNotContain("btn_giftbox", reward);
 			run.Do("quit");
-			JObject save = Save(run);
+			JObject save = run.Save();
 			Assert.Equal(30, (int)save["gem"]);
 			Assert.False((bool)save["isLuckyTime"]);
 		}

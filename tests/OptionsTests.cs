@@ -1,7 +1,6 @@
 // The lobby's option, language, admin, coupon, My Info, name and privacy popups, run as a user does from the title.
 using System;
 using System.IO;
-using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -29,32 +28,14 @@ public class OptionsTests
 	// A player who reached the lobby once, then had these saved fields set before starting again.
 	static GameRun Player(string save)
 	{
-		string folder = NewFolder();
-		using (GameRun first = Lobby(folder: folder))
-			first.Do("quit");
-		string path = Path.Combine(folder, "data", "prefs.json");
-		JObject prefs = JObject.Parse(File.ReadAllText(path));
-		JObject data = JObject.Parse((string)prefs["REAL_SAVE"]);
-		data.Merge(JObject.Parse(save));
-		prefs["REAL_SAVE"] = data.ToString(Newtonsoft.Json.Formatting.None);
-		File.WriteAllText(path, prefs.ToString());
-		return Lobby(folder: folder);
-	}
-
-	static string Label(string shown, string path)
-	{
-		Match m = Regex.Match(shown, "/" + Regex.Escape(path) + ": label \"([^\"]*)\"");
-		return m.Success ? m.Groups[1].Value : null;
+		GameRun run = GameRun.Returning(data => data.Merge(JObject.Parse(save))).Start();
+		run.Do("wait 8", "tap btn_start", "wait 14");
+		return run;
 	}
 
 	static string Notice(string shown)
 	{
-		return Label(shown, "NoticePopup/root/lb_message");
-	}
-
-	static JObject Save(GameRun run)
-	{
-		return JObject.Parse((string)JObject.Parse(run.Prefs())["REAL_SAVE"]);
+		return GameRun.Label(shown, "NoticePopup/root/lb_message");
 	}
 
 	static JObject ServerSave(GameRun run)
@@ -71,7 +52,7 @@ public class OptionsTests
 			run.Do("tap popupGameGuide/root/btn_close");
 		for (int i = 0; i < 12; i++)
 			run.Do(i % 2 == 0 ? "tap btn_left" : "tap btn_right", "wait 0.7");
-		int score = int.Parse(Label(run.Do("wait 30", "show"), "popupGameResult/root/scoreN"));
+		int score = int.Parse(GameRun.Label(run.Do("wait 30", "show"), "popupGameResult/root/scoreN"));
 		run.Do("tap popupGameResult/root/btn_ok", "wait 12");
 		return score;
 	}
@@ -83,16 +64,16 @@ public class OptionsTests
 		{
 			run.Do("tap MenuLobby/btn_option", "tap PopupOption/btn_coupon", "type PopupCoupon/input_name happy", "tap PopupCoupon/btn_ok", "wait 1");
 			string shown = run.Do("show");
-			Assert.Equal("Coupon reward!", Label(shown, "PopupRewardItem/lb_msg"));
-			Assert.Equal("50", Label(shown, "StarGemUI/gem"));
-			Assert.Equal("[\"HAPPY\"]", Save(run)["use_coupon"].ToString(Newtonsoft.Json.Formatting.None));
+			Assert.Equal("Coupon reward!", GameRun.Label(shown, "PopupRewardItem/lb_msg"));
+			Assert.Equal("50", GameRun.Label(shown, "StarGemUI/gem"));
+			Assert.Equal("[\"HAPPY\"]", run.Save()["use_coupon"].ToString(Newtonsoft.Json.Formatting.None));
 			// Used again: asked of the backend, which does not know it.
 			run.Do("wait 3", "tap PopupOption/btn_coupon", "type PopupCoupon/input_name HAPPY", "tap PopupCoupon/btn_ok", "wait 1");
 			Assert.Equal("No such coupon.", Notice(run.Do("show")));
 			run.Do("tap NoticePopup/root/btn_ok", "type PopupCoupon/input_name BACK30", "tap PopupCoupon/btn_ok", "wait 1");
 			shown = run.Do("show");
-			Assert.Equal("30", Label(shown, "PopupRewardItem/lb_count"));
-			Assert.Equal("80", Label(shown, "StarGemUI/gem"));
+			Assert.Equal("30", GameRun.Label(shown, "PopupRewardItem/lb_count"));
+			Assert.Equal("80", GameRun.Label(shown, "StarGemUI/gem"));
 		}
 	}
 
@@ -103,12 +84,12 @@ public class OptionsTests
 		{
 			run.Do("tap MenuLobby/btn_option", "tap PopupOption/btn_coupon", "type PopupCoupon/input_name HUGE", "tap PopupCoupon/btn_ok", "wait 1");
 			string shown = run.Do("show");
-			Assert.Equal("0", Label(shown, "StarGemUI/gem"));
+			Assert.Equal("0", GameRun.Label(shown, "StarGemUI/gem"));
 			Assert.Null(Notice(shown));
 			run.Do("type PopupCoupon/input_name PACK", "tap PopupCoupon/btn_ok", "wait 1");
 			shown = run.Do("show");
-			Assert.Equal("100", Label(shown, "PopupRewardItem/lb_count"));
-			Assert.Equal("100", Label(shown, "StarGemUI/gem"));
+			Assert.Equal("100", GameRun.Label(shown, "PopupRewardItem/lb_count"));
+			Assert.Equal("100", GameRun.Label(shown, "StarGemUI/gem"));
 		}
 	}
 
@@ -122,11 +103,11 @@ public class OptionsTests
 				"tap PopupNameChange/btn_free", "wait 1");
 			string shown = run.Do("show");
 			Assert.DoesNotContain("PopupNameChange/", shown);
-			Assert.Equal("Alice", Label(shown, "MenuLobby/lb_display_name"));
-			Assert.Equal("Alice", Label(shown, "PopupMyInfo/lb_display_name"));
-			Assert.Equal("0", Label(shown, "StarGemUI/gem"));
-			Assert.True((bool)Save(run)["isChangeName"]);
-			Assert.Equal("Alice", (string)Save(run)["display_name"]);
+			Assert.Equal("Alice", GameRun.Label(shown, "MenuLobby/lb_display_name"));
+			Assert.Equal("Alice", GameRun.Label(shown, "PopupMyInfo/lb_display_name"));
+			Assert.Equal("0", GameRun.Label(shown, "StarGemUI/gem"));
+			Assert.True((bool)run.Save()["isChangeName"]);
+			Assert.Equal("Alice", (string)run.Save()["display_name"]);
 			Assert.Equal("Alice", (string)JObject.Parse(File.ReadAllText(run.Backend)).SelectToken("players.*.displayName"));
 		}
 		using (GameRun other = Lobby(folder: folder, data: Path.Combine(folder, "data2")))
@@ -153,9 +134,9 @@ public class OptionsTests
 			Assert.Equal("This name cannot be used.", Notice(run.Do("show")));
 			run.Do("tap NoticePopup/root/btn_ok", "type PopupNameChange/input_name Bobby", "tap PopupNameChange/btn_change", "wait 1");
 			string shown = run.Do("show");
-			Assert.Equal("Bobby", Label(shown, "MenuLobby/lb_display_name"));
-			Assert.Equal("5", Label(shown, "StarGemUI/gem"));
-			Assert.Equal(5, (int)Save(run)["gem"]);
+			Assert.Equal("Bobby", GameRun.Label(shown, "MenuLobby/lb_display_name"));
+			Assert.Equal("5", GameRun.Label(shown, "StarGemUI/gem"));
+			Assert.Equal(5, (int)run.Save()["gem"]);
 			run.Do("tap PopupMyInfo/btn_buy_display_name", "type PopupNameChange/input_name Robert", "tap PopupNameChange/btn_change", "wait 1");
 			Assert.Equal("Not enough gems. Go to the gem shop?", Notice(run.Do("show")));
 			shown = run.Do("tap NoticePopup/root/btn_yes", "wait 1", "show");
@@ -177,7 +158,7 @@ public class OptionsTests
 			shown = run.Do("show");
 			Assert.DoesNotContain("PopupPrivacy/", shown);
 			Assert.Contains("MenuRanking/btn_back", shown);
-			Assert.True((bool)Save(run)["isPrivacy"]);
+			Assert.True((bool)run.Save()["isPrivacy"]);
 		}
 	}
 
@@ -188,7 +169,7 @@ public class OptionsTests
 		{
 			run.Do("tap MenuLobby/btn_friends", "tap PopupPrivacy/btn_cancel", "wait 1");
 			Assert.DoesNotContain("MenuFriends/", run.Do("show"));
-			Assert.False((bool)Save(run)["isPrivacy"]);
+			Assert.False((bool)run.Save()["isPrivacy"]);
 			Assert.True(Round(run) > 0);
 			Assert.DoesNotContain("TopScore", File.ReadAllText(run.Backend));
 			run.Do("tap MenuLobby/btn_friends", "tap PopupPrivacy/btn_ok", "wait 2");
@@ -208,7 +189,7 @@ public class OptionsTests
 			// The platform-linked first run offers the free name first.
 			run.Do("tap PopupNameChange/btn_close", "tap MenuLobby/btn_option");
 			string shown = run.Do("show");
-			Assert.Equal("Ver 1", Label(shown, "PopupOption/lb_version"));
+			Assert.Equal("Ver 1", GameRun.Label(shown, "PopupOption/lb_version"));
 			Assert.DoesNotContain("PopupOption/btn_reset", shown);
 			Assert.DoesNotContain("PopupOption/btn_navercafe", shown);
 			string said = run.Do("tap PopupOption/btn_music", "tap PopupOption/btn_sfx", "tap PopupOption/btn_vibration",
@@ -220,7 +201,7 @@ public class OptionsTests
 			JObject prefs = JObject.Parse(run.Prefs());
 			Assert.Equal(0, (int)prefs["BGM"]);
 			Assert.Equal(0, (int)prefs["SFX"]);
-			JObject save = Save(run);
+			JObject save = run.Save();
 			Assert.False((bool)save["isVibration"]);
 			Assert.False((bool)save["isNotification"]);
 			Assert.False((bool)save["isHighQuality"]);
@@ -263,16 +244,16 @@ public class OptionsTests
 			string shown;
 			Assert.Contains("OpenURL http://cafe.naver.com/", run.Do("tap PopupOption/btn_navercafe"));
 			shown = run.Do("tap PopupOption/btn_close", "tap MenuLobby/btn_myinfo", "wait 1", "show");
-			Assert.StartsWith("[A18FCD]플레이 시간[-]", Label(shown, "PopupMyInfo/lb_detail"));
+			Assert.StartsWith("[A18FCD]플레이 시간[-]", GameRun.Label(shown, "PopupMyInfo/lb_detail"));
 		}
 		using (GameRun run = Lobby(folder: folder))
 		{
 			string shown = run.Do("tap MenuLobby/btn_shop", "wait 1", "show");
-			Assert.Equal("보석은 구글 플레이 계정으로 결제됩니다.", Label(shown, "MenuShop/lb_tip"));
+			Assert.Equal("보석은 구글 플레이 계정으로 결제됩니다.", GameRun.Label(shown, "MenuShop/lb_tip"));
 			run.Do("tap MenuShop/btn_back", "wait 1", "tap MenuLobby/btn_option", "tap PopupOption/btn_language", "tap PopupLanguage/btn_Japanese");
 			Assert.DoesNotContain("PopupOption/btn_navercafe", run.Do("show"));
 			shown = run.Do("tap PopupOption/btn_close", "tap MenuLobby/btn_shop", "wait 1", "show");
-			Assert.Equal("Gems are charged to your Google Play account.", Label(shown, "MenuShop/lb_tip"));
+			Assert.Equal("Gems are charged to your Google Play account.", GameRun.Label(shown, "MenuShop/lb_tip"));
 			Assert.Equal("Japanese", (string)JObject.Parse(run.Prefs())["GlobalOption_Language"]);
 		}
 	}
@@ -286,19 +267,19 @@ public class OptionsTests
 			for (int i = 0; i < 9; i++)
 				run.Do("tap PopupOption/btn_version");
 			Assert.DoesNotContain("AdminUI/root/", run.Do("show"));
-			int version = (int)Save(run)["save_version"];
+			int version = (int)run.Save()["save_version"];
 			Assert.Contains("AdminUI/root/tg_1X: toggle on", run.Do("tap PopupOption/btn_version", "show"));
 			run.Do("tap AdminUI/root/tg_5X");
 			Assert.Equal(5f, (float)run.Call("UnityEngine.Time", "get_timeScale"));
 			run.Do("tap AdminUI/root/tg_1X");
 			Assert.Equal(1f, (float)run.Call("UnityEngine.Time", "get_timeScale"));
-			Assert.Equal("10,000,000", Label(run.Do("tap AdminUI/root/btn_1000", "wait 1", "show"), "StarGemUI/star"));
+			Assert.Equal("10,000,000", GameRun.Label(run.Do("tap AdminUI/root/btn_1000", "wait 1", "show"), "StarGemUI/star"));
 			run.Call("KiwiDefines", "set_banner_height", 50);
 			run.Do("tap AdminUI/root/btn_noads");
 			Assert.Equal(0, (int)run.Call("KiwiDefines", "get_banner_height"));
 			run.Do("tap PopupOption/btn_music", "quit");
-			Assert.Equal(version, (int)Save(run)["save_version"]);
-			Assert.Equal(0, (int)Save(run)["star"]);
+			Assert.Equal(version, (int)run.Save()["save_version"]);
+			Assert.Equal(0, (int)run.Save()["star"]);
 		}
 	}
 
@@ -333,13 +314,13 @@ public class OptionsTests
 			Assert.Contains("Clipboard: " + id, run.Do("tap PopupMyInfo/btn_copy_id"));
 			string shown = run.Do("show");
 			Assert.Equal("Copied.", Notice(shown));
-			Assert.Equal("Game ID : " + id, Label(shown, "PopupMyInfo/lb_playfab_id"));
+			Assert.Equal("Game ID : " + id, GameRun.Label(shown, "PopupMyInfo/lb_playfab_id"));
 			Assert.DoesNotContain("PopupMyInfo/btn_login:", shown);
 			run.Do("tap NoticePopup/root/btn_ok", "tap PopupMyInfo/btn_save_game", "tap NoticePopup/root/btn_yes", "wait 1");
 			shown = run.Do("show");
 			Assert.Equal("Saved to the server.", Notice(shown));
-			Assert.Equal((string)Save(run)["last_save"], Label(shown, "PopupMyInfo/lb_savetime"));
-			Assert.Equal((int)Save(run)["save_version"], (int)ServerSave(run)["save_version"]);
+			Assert.Equal((string)run.Save()["last_save"], GameRun.Label(shown, "PopupMyInfo/lb_savetime"));
+			Assert.Equal((int)run.Save()["save_version"], (int)ServerSave(run)["save_version"]);
 			run.Do("tap NoticePopup/root/btn_ok", "tap PopupMyInfo/btn_load_game");
 			Assert.Equal("This is already the latest data.", Notice(run.Do("show")));
 		}
@@ -357,14 +338,14 @@ public class OptionsTests
 		{
 			string shown = run.Do("tap MenuLobby/btn_myinfo", "wait 1", "show");
 			Assert.Equal(77, (int)ServerSave(run)["gem"]);
-			Assert.Equal("01/01/2030 0:00:00", Label(shown, "PopupMyInfo/lb_savetime"));
-			Assert.Equal("0", Label(shown, "StarGemUI/gem"));
+			Assert.Equal("01/01/2030 0:00:00", GameRun.Label(shown, "PopupMyInfo/lb_savetime"));
+			Assert.Equal("0", GameRun.Label(shown, "StarGemUI/gem"));
 			run.Do("tap PopupMyInfo/btn_load_game", "tap NoticePopup/root/btn_yes", "wait 3");
 			shown = run.Do("show");
 			Assert.Contains("scene: SceneLobby", shown);
 			Assert.DoesNotContain("PopupMyInfo/", shown);
-			Assert.Equal("77", Label(shown, "StarGemUI/gem"));
-			Assert.Equal(77, (int)Save(run)["gem"]);
+			Assert.Equal("77", GameRun.Label(shown, "StarGemUI/gem"));
+			Assert.Equal(77, (int)run.Save()["gem"]);
 		}
 	}
 }

@@ -2,7 +2,7 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text.Json.Nodes;
+using Newtonsoft.Json.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -10,49 +10,24 @@ public class RoundTests
 {
 	// A player whose saved data has the given fields (set in the prefs between two runs), taken into a round after
 	// the lobby commands given; backend, if given, edits the backend store (its JSON and this player's id) before.
-	static GameRun Player(string save, Action<JsonObject, string> backend = null, params string[] inLobby)
+	static GameRun Player(string save, Action<JObject, string> backend = null, params string[] inLobby)
 	{
-		string folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-		using (GameRun first = new GameRun(folder).Start())
-			first.Do("wait 8", "tap btn_start", "wait 12");
-		string path = Path.Combine(folder, "data", "prefs.json");
-		JsonObject prefs = JsonNode.Parse(File.ReadAllText(path)).AsObject();
-		JsonObject data = JsonNode.Parse((string)prefs["REAL_SAVE"]).AsObject();
-		foreach (var field in JsonNode.Parse(save).AsObject().ToList())
-			data[field.Key] = field.Value.DeepClone();
-		data["save_version"] = (int)data["save_version"] + 10;
-		prefs["REAL_SAVE"] = data.ToJsonString();
-		File.WriteAllText(path, prefs.ToJsonString());
-		GameRun run = new GameRun(folder);
-		if (backend != null)
+		GameRun run = GameRun.Returning(data =>
 		{
-			JsonObject store = JsonNode.Parse(File.ReadAllText(run.Backend)).AsObject();
-			backend(store, (string)prefs["PlayFabId"]);
-			File.WriteAllText(run.Backend, store.ToJsonString());
-		}
-		run.Start();
+			foreach (JProperty field in JObject.Parse(save).Properties())
+				data[field.Name] = field.Value;
+			data["save_version"] = (int)data["save_version"] + 10;
+		}, backend).Start();
 		run.Do("wait 8", "tap btn_start", "wait 12");
 		run.Do(inLobby);
 		run.Do("tap MenuLobby/btn_start", "wait 8");
 		return run;
 	}
 
-	// The text of the label whose path ends with path, or null when it is not shown.
-	static string Label(string shown, string path)
-	{
-		Match m = Regex.Match(shown, "/" + Regex.Escape(path) + ": label \"([^\"]*)\"");
-		return m.Success ? m.Groups[1].Value : null;
-	}
-
 	static float Slider(string shown, string path)
 	{
 		Match m = Regex.Match(shown, "/" + Regex.Escape(path) + ": slider ([0-9.]+)");
 		return m.Success ? float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) : -1;
-	}
-
-	static JsonObject Save(GameRun run)
-	{
-		return JsonNode.Parse((string)JsonNode.Parse(run.Prefs())["REAL_SAVE"]).AsObject();
 	}
 
 	[Fact]
@@ -64,7 +39,7 @@ public class RoundTests
 			string shown = run.Do("show");
 			Assert.True(shown.Contains("popupGameGuide/root/btn_close"), shown);
 			Assert.Contains("music: INGAME1", shown);
-			Assert.Equal("0.5", Label(shown, "lb_heal"));
+			Assert.Equal("0.5", GameRun.Label(shown, "lb_heal"));
 			run.Do("tap btn_close", "tap btn_left", "wait 12");
 			Assert.Contains("popupGameResult/root/btn_ok", run.Do("show"));
 		}
@@ -82,7 +57,7 @@ public class RoundTests
 			{
 				string pressed = run.Do(presses[i % 4]);
 				string shown = run.Do("show");
-				string lb_combo = Label(shown, "comboUI/root/lb_combo");
+				string lb_combo = GameRun.Label(shown, "comboUI/root/lb_combo");
 				if (lb_combo != null)
 				{
 					// A star: the combo goes on and the score grows by the fairy level.
@@ -96,12 +71,12 @@ public class RoundTests
 					if (shown.Contains("cloudTimerUI/slider"))
 					{
 						Assert.DoesNotContain("Vibrate", run.Do("tap btn_left"));
-						Assert.Null(Label(run.Do("show"), "comboUI/root/lb_combo"));
+						Assert.Null(GameRun.Label(run.Do("show"), "comboUI/root/lb_combo"));
 						stuns++;
 					}
 				}
 				run.Do("wait 0.7");
-				int now = int.Parse(Label(run.Do("show"), "num_score"));
+				int now = int.Parse(GameRun.Label(run.Do("show"), "num_score"));
 				Assert.Equal(lb_combo != null ? score + 2 : score, now);
 				combo = lb_combo == null ? 0 : int.Parse(lb_combo);
 				score = now;
@@ -120,15 +95,15 @@ public class RoundTests
 			for (int i = 0; i < 8 && stars == 0; i++)
 			{
 				run.Do(i % 2 == 0 ? "tap btn_left" : "tap btn_right", "wait 0.7");
-				stars = int.Parse(Label(run.Do("show"), "num_score")) / 3;
+				stars = int.Parse(GameRun.Label(run.Do("show"), "num_score")) / 3;
 			}
 			Assert.Equal(1, stars);
 			run.Do("wait 25");
 			string shown = run.Do("show");
 			// (1 star x level 3) x 5 + top combo 1 x level 3
-			Assert.Equal("18", Label(shown, "popupGameResult/root/scoreN"));
-			Assert.Equal("(Total combo 1 X Level 3)", Label(shown, "lb_bonus"));
-			JsonObject save = Save(run);
+			Assert.Equal("18", GameRun.Label(shown, "popupGameResult/root/scoreN"));
+			Assert.Equal("(Total combo 1 X Level 3)", GameRun.Label(shown, "lb_bonus"));
+			JObject save = run.Save();
 			Assert.Equal(18, (long)save["star"]);
 			Assert.Equal(118, (long)save["world_exp"]);
 			Assert.Equal(18, (long)save["bestscore"]);
@@ -172,11 +147,11 @@ public class RoundTests
 		{
 			run.Do("tap btn_left", "wait 12");
 			string offer = run.Do("show");
-			Assert.Equal("1", Label(offer, "lb_gem"));
-			Assert.NotNull(Label(offer, "lb_timer"));
+			Assert.Equal("1", GameRun.Label(offer, "lb_gem"));
+			Assert.NotNull(GameRun.Label(offer, "lb_timer"));
 			run.Do("tap btn_buy", "wait 1");
 			string reborn = run.Do("show");
-			Assert.Equal(1, (int)Save(run)["gem"]);
+			Assert.Equal(1, (int)run.Save()["gem"]);
 			Assert.Equal(1f, Slider(reborn, "slider_timer"));
 			Assert.True(Slider(reborn, "slder_fever") > 0.5f);
 			// 20 s more: 5 s of fever that does not drain, then 20 s of time; 1 gem is less than the price 2.
@@ -200,13 +175,13 @@ public class RoundTests
 			string over = run.Do("show");
 			Assert.DoesNotContain("popupRebirth", over);
 			Assert.Contains("popupGameResult/root/btn_ok", over);
-			Assert.Equal(5, (int)Save(run)["gem"]);
+			Assert.Equal(5, (int)run.Save()["gem"]);
 		}
 	}
 
 	static int Number(string shown, string path)
 	{
-		return int.Parse(Label(shown, path).Replace(",", ""));
+		return int.Parse(GameRun.Label(shown, path).Replace(",", ""));
 	}
 
 	// Runs a quarter second at a time until the shown screen contains text; returns that screen.
@@ -242,7 +217,7 @@ public class RoundTests
 			Assert.Contains("tg_x5: toggle on", next);
 			Assert.Contains("tg_auto: toggle on", next);
 			Assert.Contains("autoTimer/slider_timer", next);
-			JsonObject save = Save(run);
+			JObject save = run.Save();
 			Assert.Equal(1, (int)save["item_x5"]);
 			Assert.Equal(1, (int)save["item_auto"]);
 			run.Do("wait 6");
@@ -262,13 +237,13 @@ public class RoundTests
 			Assert.InRange(combo, 40, 47);
 			Assert.Equal(combo, Number(run.Do("tap btn_left", "show"), "lb_combo"));
 			string fever = run.Do("wait 5", "show");
-			Assert.Equal("100", Label(fever, "lb_combo"));
+			Assert.Equal("100", GameRun.Label(fever, "lb_combo"));
 			Assert.Contains("note_fever", fever);
 			Assert.DoesNotContain("note_cloud", fever);
 			string later = run.Do("wait 2", "show");
-			Assert.Equal("100", Label(later, "lb_combo"));
+			Assert.Equal("100", GameRun.Label(later, "lb_combo"));
 			Assert.Equal(Slider(fever, "slider_timer"), Slider(later, "slider_timer"));
-			Assert.Equal("101", Label(run.Do("tap btn_left", "show"), "lb_combo"));
+			Assert.Equal("101", GameRun.Label(run.Do("tap btn_left", "show"), "lb_combo"));
 		}
 	}
 
@@ -282,7 +257,7 @@ public class RoundTests
 			+ "{\"kind\":3,\"level\":1,\"isEquip\":true},{\"kind\":4,\"level\":1,\"isEquip\":true}]}"))
 		{
 			string shown = run.Do("tap tg_auto", "tap btn_start", "wait 2", "show");
-			Assert.Equal("0.92", Label(shown, "lb_heal"));
+			Assert.Equal("0.92", GameRun.Label(shown, "lb_heal"));
 			Assert.Contains("artifact_A02: sprite artifact_02-1", shown);
 			Assert.InRange(Number(shown, "lb_combo"), 28, 35);
 			Assert.NotNull(WaitFor(run, "note_doublestar", 20));
@@ -306,17 +281,17 @@ public class RoundTests
 	[Fact]
 	public void FriendsStrengthenTheHeal()
 	{
-		Action<JsonObject, string> twoFriends = (store, me) =>
+		Action<JObject, string> twoFriends = (store, me) =>
 		{
-			JsonObject players = store["players"].AsObject();
+			JObject players = (JObject)store["players"];
 			foreach (string friend in new[] { "00000000000000F1", "00000000000000F2" })
 			{
-				players[friend] = new JsonObject { ["displayName"] = friend, ["friends"] = new JsonObject { [me] = new JsonArray() } };
-				players[me]["friends"][friend] = new JsonArray();
+				players[friend] = new JObject { ["displayName"] = friend, ["friends"] = new JObject { [me] = new JArray() } };
+				players[me]["friends"][friend] = new JArray();
 			}
 		};
 		using (GameRun run = Player("{\"world_exp\":100}", twoFriends, "tap MenuLobby/btn_friends", "wait 3", "key Escape", "wait 2"))
-			Assert.Equal("0.51", Label(run.Do("show"), "lb_heal"));
+			Assert.Equal("0.51", GameRun.Label(run.Do("show"), "lb_heal"));
 	}
 
 	[Fact]
@@ -335,11 +310,11 @@ public class RoundTests
 			Assert.NotNull(result);
 			result = run.Do("wait 4", "show");
 			// Auto takes every note: the total is the top combo N; N x 7 + N + 34% of N.
-			int n = int.Parse(Regex.Match(Label(result, "lb_bonus"), "[0-9]+").Value);
-			Assert.Contains("34%", Label(result, "lb_bonus"));
+			int n = int.Parse(Regex.Match(GameRun.Label(result, "lb_bonus"), "[0-9]+").Value);
+			Assert.Contains("34%", GameRun.Label(result, "lb_bonus"));
 			long score = 7L * n + n + (int)(n * 0.34f);
 			Assert.Equal(score, Number(result, "scoreN"));
-			Assert.Equal(score, (long)Save(run)["star"]);
+			Assert.Equal(score, (long)run.Save()["star"]);
 		}
 	}
 }
