@@ -172,6 +172,8 @@ public static partial class Scenes
 		EventDelegate.Add(shop.tg_gem.onChange, () => shop.sv_gem.gameObject.SetActive(shop.tg_gem.value));
 		shop.sv_item.gameObject.SetActive(false);
 		shop.sv_gem.gameObject.SetActive(false);
+		foreach (ShopGemItem gem in shop.sv_gem.GetComponentsInChildren<ShopGemItem>(true))
+			gem.btn_complete.SetActive(false);
 		friends.tg_myfriend.group = friends.tg_request_friend.group = 2;
 		ranking.tg_world.group = ranking.tg_friend.group = 3;
 		bar.GetComponentInChildren<BannerPos>(true).bg.AddComponent<UISprite>().spriteName = "banner_bg";

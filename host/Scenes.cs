@@ -24,6 +24,7 @@ public static partial class Scenes
 	static void BuildManager()
 	{
 		GameObject root = new GameObject("SceneManager");
+		root.AddComponent<GlobalOption>();
 		Kiwi_Scene scene = Child<Kiwi_Scene>(root, "Kiwi_Scene");
 		scene.startScene = Kiwi_Scene.SceneName.SceneTitle;
 		Kiwi_Common common = Child<Kiwi_Common>(root, "Kiwi_Common");
@@ -47,7 +48,9 @@ public static partial class Scenes
 		Child<KiwiIOS_GameCenter>(root, "KiwiIOS_GameCenter");
 		Child<KiwiIOS_Purchase>(root, "KiwiIOS_Purchase");
 		Child<Kiwi_Admob>(root, "Kiwi_Admob");
-		Child<Kiwi_UnityAds>(root, "Kiwi_UnityAds");
+		Kiwi_UnityAds unityAds = Child<Kiwi_UnityAds>(root, "Kiwi_UnityAds");
+		unityAds.platform_list.Add(new Kiwi_Unity_Platform { platform = RuntimePlatform.Android, appID = "unity-ads-app-id" });
+		unityAds.platform_list.Add(new Kiwi_Unity_Platform { platform = RuntimePlatform.IPhonePlayer, appID = "unity-ads-app-id" });
 		Child<Kiwi_AppLovin>(root, "AppLovin");
 		Child<Kiwi_AdColony>(root, "Kiwi_AdColony");
 		Child<Kiwi_Camera>(root, "Kiwi_Camera");
@@ -60,7 +63,9 @@ public static partial class Scenes
 		Child<KiwiDAU>(root, "KiwiDAU");
 		Host.Wire(root);
 		// The overlays stay active; only their root child shows and hides.
-		Get<LoadingUI>(root).root.SetActive(false);
+		GameObject loading = Get<LoadingUI>(root).root;
+		loading.AddComponent<UISprite>().spriteName = "loading";
+		loading.SetActive(false);
 		NoticePopup notice = Get<NoticePopup>(root);
 		IntoRoot(notice.gameObject, notice.root);
 		notice.root.SetActive(false);
@@ -70,8 +75,6 @@ public static partial class Scenes
 		AdminUI admin = Get<AdminUI>(root);
 		IntoRoot(admin.gameObject, admin.root);
 		admin.tg_1X.group = admin.tg_3X.group = admin.tg_5X.group = admin.tg_10X.group = 1;
-		// The language is set once at start, as the scene file's GlobalOption would.
-		GlobalOption.Language language = GlobalOption.Instance.selectLanguage;
 	}
 
 	static void BuildTitle()

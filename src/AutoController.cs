@@ -65,7 +65,7 @@ public class AutoController : MonoBehaviour
 
 		if (time >= time_max)
 		{
-			time = 0f;
+			time -= time_max;
 			EventManager.Broadcast(EVENT.AUTO_PLAY);
 		}
 	}

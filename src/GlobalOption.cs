@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-public class GlobalOption
+public class GlobalOption : MonoBehaviour
 {
 	public enum Language
 	{
@@ -26,17 +26,26 @@ public class GlobalOption
 	}
 
 	private static GlobalOption instance = null;
+
+	/// <summary> The SceneManager's option; made on first use when no scene has one. </summary>
 	public static GlobalOption Instance
 	{
 		get
 		{
 			if (instance == null)
 			{
-				instance = new GlobalOption();
-				instance.SetLocalization();
+				GameObject go = new GameObject("GlobalOption");
+				instance = go.AddComponent<GlobalOption>();
 			}
 			return instance;
 		}
+	}
+
+	/// <summary> Applies the saved language when it wakes. </summary>
+	void Awake()
+	{
+		instance = this;
+		SetLocalization();
 	}
 
 	private const string PREFS_KEY = "GlobalOption_Language";

@@ -353,14 +353,15 @@ public class FriendsTests
 	public void AGameOverSendsTheScoreToTopScoreOnlyWithPrivacyConsent()
 	{
 		string shown = Play("a", Game());
-		Assert.Contains("popupGameResult/root/scoreN", shown);
+		int first = int.Parse(Regex.Match(shown, "popupGameResult/root/scoreN: label \"(\\d+)\"").Groups[1].Value);
 		Assert.Null(Players()[Id("a")]["statistics"]["TopScore"]);
 
 		shown = Play("a", Game(Open("btn_leaderboard", "tap PopupGuideRanking/btn_close", "tap MenuRanking/btn_back", "wait 1")));
 		int score = int.Parse(Regex.Match(shown, "popupGameResult/root/scoreN: label \"(\\d+)\"").Groups[1].Value);
 		Assert.True(score > 0, shown);
 		Assert.Equal(score, (int)Players()[Id("a")]["statistics"]["TopScore"]);
-		Assert.Equal(score, (int)Save("a")["weeklyscore"]);
+		// The weekly score keeps the better of the two rounds.
+		Assert.Equal(Math.Max(first, score), (int)Save("a")["weeklyscore"]);
 	}
 
 	[Fact]

@@ -99,6 +99,8 @@ public class GameRun : IDisposable
 		JObject data = JObject.Parse((string)prefs["REAL_SAVE"]);
 		save(data);
 		prefs["REAL_SAVE"] = data.ToString(Newtonsoft.Json.Formatting.None);
+		// The hash that ObscuredPrefs keeps beside the value, written as the game would.
+		prefs["REAL_SAVE.hash"] = Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes((string)prefs["REAL_SAVE"]))).ToLowerInvariant();
 		File.WriteAllText(path, prefs.ToString());
 		GameRun run = new GameRun(folder);
 		if (backend != null)

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -213,7 +214,7 @@ public class LobbyTests
 			string paused = run.Do("pause");
 			Assert.Matches("Notification scheduled 2 .* in (99\\d{3}|100000)s", paused);
 			Assert.Matches("Notification scheduled 4 .* in \\d+s", paused);
-			Assert.Contains("Notification scheduled 3 ", paused);
+			Assert.Contains("Notification scheduled 3 Star Fairy: Use the coupon HAPPY for a gift! in 86400s", paused);
 			Assert.True((double)run.Save()["quit_time"] > 0);
 			Assert.Contains("Notifications cancelled", run.Do("resume"));
 			run.Do("tap MenuLobby/btn_pet", "quit");
@@ -271,17 +272,32 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void TitleNewsForThisPlatformIsShownOnce()
+	public void TitleNewsForThisPlatformIsShownOnceOrOnceADay()
 	{
 		string news = "{ news: [ { newsId: '7', timestamp: '2026-01-01T00:00:00Z', title: { Show: 1 }, body: 'Festival!' },"
-			+ " { newsId: '8', timestamp: '2026-01-01T00:00:00Z', title: { Show: 0, Platform: 'IPhonePlayer' }, body: 'Phones only' } ] }";
+			+ " { newsId: '8', timestamp: '2026-01-01T00:00:00Z', title: { Show: 0, Platform: 'LinuxPlayer' }, body: 'Daily tip' },"
+			+ " { newsId: '9', timestamp: '2026-01-01T00:00:00Z', title: { Show: 1, Platform: 'IPhonePlayer' }, body: 'Phones only' } ] }";
+		string folder;
 		using (GameRun run = Player("{}", backend: news))
 		{
-			string shown = run.Do("wait 1", "show");
-			Assert.Contains("NoticePopup/root/lb_message: label \"Festival!\"", shown);
+			Assert.Contains("NoticePopup/root/lb_message: label \"Festival!\"", run.Do("wait 1", "show"));
+			string next = run.Do("tap NoticePopup/root/btn_ok", "wait 1", "show");
+			Assert.Contains("NoticePopup/root/lb_message: label \"Daily tip\"", next);
 			Assert.DoesNotContain("Phones only", run.Do("tap NoticePopup/root/btn_ok", "wait 1", "show"));
 			run.Do("quit");
-			Assert.DoesNotContain("Festival!", new GameRun(run.Folder).Start().Do("wait 8", "tap btn_start", "wait 6", "show"));
+			folder = run.Folder;
+		}
+		using (GameRun run = new GameRun(folder).Start())
+			Assert.DoesNotContain("NoticePopup/root/lb_message", run.Do("wait 8", "tap btn_start", "wait 6", "show"));
+		// A day later the daily notice's key for that day is an old one: it shows again, the other does not.
+		string path = Path.Combine(folder, "data", "prefs.json");
+		string prefs = File.ReadAllText(path);
+		File.WriteAllText(path, Regex.Replace(prefs, "\"\\d\\d\\W\\d\\d\\W\\d{4}_8\"", "\"01/01/2000_8\""));
+		using (GameRun run = new GameRun(folder).Start())
+		{
+			string again = run.Do("wait 8", "tap btn_start", "wait 6", "show");
+			Assert.Contains("NoticePopup/root/lb_message: label \"Daily tip\"", again);
+			Assert.DoesNotContain("Festival!", again);
 		}
 	}
 
@@ -309,13 +325,13 @@ public class LobbyTests
 	[Fact]
 	public void TheLuckyPickPlaysAVideoInTheServersOrderAndPaysTheSeedsRow()
 	{
-		string video = "{ titleData: { Video: { kind: [ 'AdColony', 'UnityAds' ] } } }";
-		using (GameRun run = Player("{ isLuckyTime: true, lucky_seed: 3, gem: 10 }", backend: video))
+		string video = "{ titleData: { Video: { kind: [ 'UnityAds', 'AppLovin' ] } } }";
+		using (GameRun run = Player("{ isLuckyTime: true, lucky_seed: 3, gem: 10 }", "Android", video))
 		{
 			string pick = run.Do("tap LuckyBoxUI/btn_giftbox", "wait 0.5", "show");
 			Assert.Contains("PopupLuckyPick/select3/lb_count: label \"20\"", pick);
 			Assert.Contains("PopupLuckyPick/btn_play", pick);
-			Assert.Contains("AdColony video shown", run.Do("tap PopupLuckyPick/btn_play"));
+			Assert.Contains("Unity Ads video shown", run.Do("tap PopupLuckyPick/btn_play"));
 			string reward = run.Do("wait 3", "tap PopupLuckyPick/btn_stop", "wait 6", "show");
 			Assert.Contains("PopupRewardItem/lb_count: label \"20\"", reward);
 			Assert.Contains("StarGemUI/gem: label \"30\"", reward);

@@ -246,8 +246,10 @@ public class OptionsTests
 			shown = run.Do("tap PopupOption/btn_close", "tap MenuLobby/btn_myinfo", "wait 1", "show");
 			Assert.StartsWith("[A18FCD]플레이 시간[-]", GameRun.Label(shown, "PopupMyInfo/lb_detail"));
 		}
-		using (GameRun run = Lobby(folder: folder))
+		using (GameRun run = new GameRun(folder).Start())
 		{
+			Assert.Equal("게임을 종료할까요?", Notice(run.Do("wait 8", "key Escape", "show")));
+			run.Do("tap NoticePopup/root/btn_no", "tap btn_start", "wait 14");
 			string shown = run.Do("tap MenuLobby/btn_shop", "wait 1", "show");
 			Assert.Equal("보석은 구글 플레이 계정으로 결제됩니다.", GameRun.Label(shown, "MenuShop/lb_tip"));
 			run.Do("tap MenuShop/btn_back", "wait 1", "tap MenuLobby/btn_option", "tap PopupOption/btn_language", "tap PopupLanguage/btn_Japanese");

@@ -91,7 +91,8 @@ public class PhoneTests
 		{
 			run.Do(ToGemShop);
 			string shop = run.Do("show");
-			Assert.Contains("sv_gem/gem2/lb_cash: label \"$0.99\"", shop);
+			Assert.Contains("sv_gem/gem2/lb_cash: label \"$4.99\"", shop);
+			Assert.DoesNotContain("gem2/btn_complete", shop);
 
 			// The store answers unpaid: nothing granted, the loading overlay gone.
 			Assert.Contains("Purchase cancelled gem_550", run.Do("tap gem2/btn_buy", "wait 1"));
@@ -243,14 +244,14 @@ public class PhoneTests
 	[Fact]
 	public void RewardedVideoSkipsNetworksThatAreNotReadyAndAnswersFalseWhenNoneIs()
 	{
-		using (GameRun run = new GameRun().Start("Android"))
+		using (GameRun run = new GameRun().Start())
 		{
 			run.Do("wait 8");
 			object common = Instance(run, "Kiwi_Common");
 			bool? answer = null;
 			Action<bool> caller = finished => answer = finished;
 
-			// Unity Ads has no app id on this device, so it is never ready: the next in the order plays.
+			// Unity Ads has no app id for a desktop, so it is never ready there: the next in the order plays.
 			run.Call("ServerData", "SetVideo", "{\"kind\":[\"UnityAds\",\"AppLovin\",\"AdColony\"]}");
 			int from = run.Output.Length;
 			Invoke(common, "PlayVideo", caller);
@@ -302,11 +303,11 @@ public class PhoneTests
 			Assert.DoesNotContain("no such object", run.Do("tap go_active/btn_reward", "wait 3"));
 			string paused = run.Do("pause");
 			Assert.Matches("Notification scheduled 4 .* in 35\\d\\ds", paused);
-			Assert.Contains("Notification scheduled 3 Star Fairy in 86400s", paused);
+			Assert.Contains("Notification scheduled 3 Star Fairy: Use the coupon HAPPY for a gift! in 86400s", paused);
 			Assert.Contains("Notifications cancelled", run.Do("resume"));
 
 			Assert.Contains("scene: SceneGame", run.Do("tap MenuLobby/btn_start", "wait 8", "show"));
-			Assert.Contains("Notification scheduled 3 Star Fairy in 86400s", run.Do("pause"));
+			Assert.Contains("Notification scheduled 3 Star Fairy: Use the coupon HAPPY for a gift! in 86400s", run.Do("pause"));
 			Assert.Contains("Notifications cancelled", run.Do("resume"));
 		}
 	}

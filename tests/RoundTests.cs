@@ -250,7 +250,7 @@ public class RoundTests
 	[Fact]
 	public void PetsAndArtifactsStrengthenTheHealAndSpeedUpAuto()
 	{
-		// Pet2 +34% and A02 +50% of the 0.5 heal; A09 plays auto every 0.1 s, Pet3 runs it 1.68 times as fast;
+		// Pet2 +34% and A02 +50% of the 0.5 heal; A09 plays auto every 0.1 s, Pet3 runs it 1.68 times as fast (about 33 in 2 s);
 		// A04 and A05 bring double stars and time bonuses.
 		using (GameRun run = Player("{\"world_exp\":100,\"item_auto\":1,\"pet2Level\":30,\"pet3Level\":30,\"artifactList\":["
 			+ "{\"kind\":1,\"level\":1,\"isEquip\":true},{\"kind\":8,\"level\":1,\"isEquip\":true},"
@@ -259,7 +259,7 @@ public class RoundTests
 			string shown = run.Do("tap tg_auto", "tap btn_start", "wait 2", "show");
 			Assert.Equal("0.92", GameRun.Label(shown, "lb_heal"));
 			Assert.Contains("artifact_A02: sprite artifact_02-1", shown);
-			Assert.InRange(Number(shown, "lb_combo"), 28, 35);
+			Assert.InRange(Number(shown, "lb_combo"), 32, 35);
 			Assert.NotNull(WaitFor(run, "note_doublestar", 20));
 			Assert.NotNull(WaitFor(run, "note_timebonus", 20));
 		}

@@ -1,4 +1,5 @@
 using System.IO;
+using Newtonsoft.Json.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -17,7 +18,8 @@ public class TitleTests
 		using (GameRun run = new GameRun().Start())
 		{
 			folder = run.Folder;
-			string shown = run.Do("wait 8", "tap btn_start", "wait 6", "show");
+			Assert.Contains("LoadingUI/root: sprite loading", run.Do("wait 8", "tap btn_start", "show"));
+			string shown = run.Do("wait 6", "show");
 			Assert.True(shown.Contains("scene: SceneLobby"), shown);
 			run.Do("quit");
 			id = PlayFabId(run);
@@ -115,16 +117,22 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void CheatDetectionMarksThePlayerAndGoesBackToTheTitle()
+	public void ASaveEditedOutsideTheGameMarksThePlayerAndGoesBackToTheTitle()
 	{
-		using (GameRun run = new GameRun().Start())
+		GameRun run = GameRun.Returning(save => { });
+		string path = Path.Combine(run.Data, "prefs.json");
+		JObject prefs = JObject.Parse(File.ReadAllText(path));
+		JObject edited = run.Save();
+		edited["gem"] = 5000;
+		prefs["REAL_SAVE"] = edited.ToString(Newtonsoft.Json.Formatting.None);
+		File.WriteAllText(path, prefs.ToString());
+		using (run.Start())
 		{
-			Assert.Contains("scene: SceneLobby", run.Do("wait 8", "tap btn_start", "wait 6", "show"));
-			run.Call("CodeStage.AntiCheat.Detectors.ObscuredCheatingDetector", "Detect");
-			Assert.Contains("scene: SceneTitle", run.Do("wait 3", "show"));
+			Assert.Contains("scene: SceneTitle", run.Do("wait 8", "tap btn_start", "wait 14", "show"));
 			Assert.True((bool)run.Call("KiwiDefines", "get_is_hacking"));
 			run.Do("quit");
 			Assert.Contains("\"Hacking\": 1", run.Prefs());
+			Assert.DoesNotContain("gem\\\":5000", File.ReadAllText(run.Backend));
 		}
 	}
 }

@@ -1,22 +1,13 @@
-// Stand-in for Anti-Cheat Toolkit's ObscuredCheatingDetector: StartDetection keeps the callback and nothing fires it on its own;
-// Detect() fires it (for tests).
+// Stand-in for Anti-Cheat Toolkit's ObscuredCheatingDetector: the obscured types here hold plain values with no
+// tampering check, so the callback never fires.
 using System;
 
 namespace CodeStage.AntiCheat.Detectors
 {
 	public static class ObscuredCheatingDetector
 	{
-		static Action detected;
-
 		public static void StartDetection(Action callback)
 		{
-			detected = callback;
-		}
-
-		public static void Detect()
-		{
-			if (detected != null)
-				detected();
 		}
 	}
 }

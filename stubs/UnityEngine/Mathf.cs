@@ -62,11 +62,12 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random rng = new System.Random(0);
+        static System.Random rng = new System.Random();
 
+        // A new launch: a new seed, as the engine seeds its generator anew at each start.
         internal static void Reset()
         {
-            InitState(0);
+            rng = new System.Random();
         }
 
         public static void InitState(int s)

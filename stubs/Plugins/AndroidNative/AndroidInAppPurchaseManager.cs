@@ -1,6 +1,6 @@
 // Stand-in for the Android native plug-in's Google Play billing (AndroidInAppPurchaseManager, AndroidInventory,
-// BillingResult, GooglePurchaseTemplate, GoogleProductTemplate). Answers on the next frame. Every SKU asked
-// for has a product priced "$0.99". A purchase is cancelled by the user (unpaid) unless a test called
+// BillingResult, GooglePurchaseTemplate, GoogleProductTemplate). Answers on the next frame. The store lists no
+// products, so a SKU asked for has no price. A purchase is cancelled by the user (unpaid) unless a test called
 // PayNextPurchase(key); the test-only AddOwnedPurchase(sku, key) puts an owned, unconsumed purchase in
 // the inventory. Both sign the purchase JSON with SHA1withRSA by the given private key.
 using System;
@@ -49,13 +49,7 @@ public class AndroidInventory
 
 	public GoogleProductTemplate GetProductDetails(string SKU)
 	{
-		GoogleProductTemplate product = Products.Find(p => p.SKU == SKU);
-		if (product == null)
-		{
-			product = new GoogleProductTemplate { SKU = SKU, LocalizedPrice = "$0.99" };
-			Products.Add(product);
-		}
-		return product;
+		return Products.Find(p => p.SKU == SKU) ?? new GoogleProductTemplate { SKU = SKU };
 	}
 }
 

@@ -6,12 +6,14 @@ public class AndroidNotificationBuilder
 {
 	public int Id;
 	public string Title;
+	public string Message;
 	public int Time;
 
 	public AndroidNotificationBuilder(int id, string title, string message, int time)
 	{
 		Id = id;
 		Title = title;
+		Message = message;
 		Time = time;
 	}
 
@@ -26,7 +28,7 @@ public class AndroidNotificationManager : SA_Singleton<AndroidNotificationManage
 {
 	public int ScheduleLocalNotification(AndroidNotificationBuilder builder)
 	{
-		Debug.Log("Notification scheduled " + builder.Id + " " + builder.Title + " in " + builder.Time + "s");
+		Debug.Log("Notification scheduled " + builder.Id + " " + builder.Title + ": " + builder.Message + " in " + builder.Time + "s");
 		return builder.Id;
 	}
 
