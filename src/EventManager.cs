@@ -33,21 +33,6 @@ public static class EventManager
 	{
 		Remove(key, callback);
 	}
-
-	public static void RemoveListener<T>(object key, Action<T> callback)
-	{
-		Remove(key, callback);
-	}
-
-	public static void RemoveListener<T1, T2>(object key, Action<T1, T2> callback)
-	{
-		Remove(key, callback);
-	}
-
-	public static void RemoveListener<T1, T2, T3>(object key, Action<T1, T2, T3> callback)
-	{
-		Remove(key, callback);
-	}
 	#endregion
 
 	#region Broadcast
@@ -155,40 +140,9 @@ public static class EventManager
 		if (callback == null)
 		{
 			throw new InvalidOperationException(string.Format("EventManager: key {0} has a listener {1} but the broadcast sends {2}",
-				KeyName(key), Signature(listener.GetType()), Signature(typeof(D))));
+				key, listener.GetType(), typeof(D)));
 		}
 
 		return callback;
-	}
-
-	private static string KeyName(object key)
-	{
-		if (key is Enum)
-			return string.Format("{0}.{1}", TypeName(key.GetType()), key);
-
-		return string.Format("\"{0}\"", key);
-	}
-
-	private static string Signature(Type type)
-	{
-		if (type.IsGenericType == false)
-			return TypeName(type);
-
-		List<string> args = new List<string>();
-		foreach (Type arg in type.GetGenericArguments())
-		{
-			args.Add(Signature(arg));
-		}
-
-		string name = type.Name.Substring(0, type.Name.IndexOf('`'));
-		return string.Format("{0}<{1}>", name, string.Join(", ", args.ToArray()));
-	}
-
-	private static string TypeName(Type type)
-	{
-		if (type.FullName == null)
-			return type.Name;
-
-		return type.FullName.Replace('+', '.');
 	}
 }

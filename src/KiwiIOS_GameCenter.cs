@@ -26,7 +26,6 @@ public class KiwiIOS_GameCenter : MonoBehaviour
     {
         EventManager.AddListener(EVENT.Login, Login);
         EventManager.AddListener(EVENT.ShowAchievementsUI, ShowAchievementsUI);
-        EventManager.AddListener<Kiwi_Common.ACHIEVEMENT_KIND>(Kiwi_Common.EVENT.UpdateAchievements, UpdateAchievements);
 
         GameCenterManager.OnAuthFinished += OnAuthFinished;
     }
@@ -84,20 +83,6 @@ public class KiwiIOS_GameCenter : MonoBehaviour
         }
 
         GameCenterManager.ShowAchievements();
-    }
-
-    /// <summary>
-    /// The same ids as Google Play's: ACHIEVEMENT_ID_01 for the first kind on.
-    /// </summary>
-    void UpdateAchievements(Kiwi_Common.ACHIEVEMENT_KIND kind)
-    {
-        if (Application.platform != RuntimePlatform.IPhonePlayer) return;
-        if (!GameCenterManager.IsPlayerAuthenticated) return;
-
-        string id = string.Format("ACHIEVEMENT_ID_{0:00}", (int)kind + 1);
-        if (GameCenterManager.GetAchievementProgress(id) >= 100f) return;
-
-        GameCenterManager.SubmitAchievement(100f, id);
     }
 
     #endregion

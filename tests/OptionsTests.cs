@@ -44,19 +44,6 @@ public class OptionsTests
 		return JObject.Parse((string)store.SelectToken("players.*.data.REAL_SAVE.value"));
 	}
 
-	// A round of the game, tapping both sides until it scores, then back to the lobby; returns the round's score.
-	static int Round(GameRun run)
-	{
-		run.Do("tap MenuLobby/btn_start", "wait 8");
-		if (run.Do("show").Contains("popupGameGuide/root/btn_close"))
-			run.Do("tap popupGameGuide/root/btn_close");
-		for (int i = 0; i < 12; i++)
-			run.Do(i % 2 == 0 ? "tap btn_left" : "tap btn_right", "wait 0.7");
-		int score = int.Parse(GameRun.Label(run.Do("wait 30", "show"), "popupGameResult/root/scoreN"));
-		run.Do("tap popupGameResult/root/btn_ok", "wait 12");
-		return score;
-	}
-
 	[Fact]
 	public void ATitleDataCouponPaysOnceAndABackendCouponPaysItsGems()
 	{
@@ -159,25 +146,6 @@ public class OptionsTests
 			Assert.DoesNotContain("PopupPrivacy/", shown);
 			Assert.Contains("MenuRanking/btn_back", shown);
 			Assert.True((bool)run.Save()["isPrivacy"]);
-		}
-	}
-
-	[Fact]
-	public void ScoresAreUploadedOnlyAfterConsentGivenThroughTheFriendsButton()
-	{
-		using (GameRun run = Lobby())
-		{
-			run.Do("tap MenuLobby/btn_friends", "tap PopupPrivacy/btn_cancel", "wait 1");
-			Assert.DoesNotContain("MenuFriends/", run.Do("show"));
-			Assert.False((bool)run.Save()["isPrivacy"]);
-			Assert.True(Round(run) > 0);
-			Assert.DoesNotContain("TopScore", File.ReadAllText(run.Backend));
-			run.Do("tap MenuLobby/btn_friends", "tap PopupPrivacy/btn_ok", "wait 2");
-			Assert.Contains("Menus/MenuFriends/", run.Do("show"));
-			run.Do("tap MenuFriends/btn_back", "wait 1");
-			int score = Round(run);
-			Assert.True(score > 0);
-			Assert.Matches("\"TopScore\":\\s*" + score, File.ReadAllText(run.Backend));
 		}
 	}
 

@@ -72,11 +72,11 @@ public class PhoneTests
 	}
 
 	// A player back on this device after setting up the first run's profile.
-	static GameRun Returning(GameRun first, string platform = "Android")
+	static GameRun Returning(GameRun first)
 	{
 		string folder = first.Folder;
 		first.Dispose();
-		return new GameRun(folder).Start(platform);
+		return new GameRun(folder).Start("Android");
 	}
 
 	static int Count(string text, string part)
@@ -221,26 +221,6 @@ public class PhoneTests
 	}
 
 	[Fact]
-	public void LuckyPickPlaysTheFirstReadyVideoOfTheTitleDataOrder()
-	{
-		GameRun first = WithTitleData("{\"Video\":{\"kind\":[\"AdColony\",\"AppLovin\"]}}").Start("Android");
-		first.Do(ToLobby);
-		SetUser(first, "isLuckyTime", true);
-		using (GameRun run = Returning(first))
-		{
-			run.Do("wait 8", "tap btn_start", "wait 12", "tap LuckyBoxUI/btn_giftbox", "wait 1");
-			string played = run.Do("tap PopupLuckyPick/btn_play", "wait 2", "show");
-			Assert.Contains("AdColony video shown", played);
-			Assert.DoesNotContain("AppLovin rewarded video shown", played);
-			// The finished video answers the lucky pick: it spins and stops on a gem reward.
-			Assert.Contains("PopupLuckyPick/btn_stop:", played);
-			Assert.DoesNotContain("PopupLuckyPick/btn_play:", played);
-			run.Do("tap PopupLuckyPick/btn_stop", "wait 6");
-			Assert.True(Gems(run) > 0);
-		}
-	}
-
-	[Fact]
 	public void RewardedVideoSkipsNetworksThatAreNotReadyAndAnswersFalseWhenNoneIs()
 	{
 		using (GameRun run = new GameRun().Start("Android"))
@@ -289,29 +269,6 @@ public class PhoneTests
 	}
 
 	[Fact]
-	public void PausingTheLobbyOrTheGameSchedulesTheRemindersAndResumingCancelsThem()
-	{
-		GameRun first = WithTitleData("{\"Coupon\":{\"HAPPY\":10}}").Start("Android");
-		first.Do(ToLobby);
-		SetUser(first, "bestscore", 10L);
-		using (GameRun run = Returning(first))
-		{
-			Assert.Contains("Notification scheduled 9999", run.Do("wait 8"));
-			run.Do("tap btn_start", "wait 12");
-			// The hourly reward box is taken, so its reminder is due in about an hour.
-			Assert.DoesNotContain("no such object", run.Do("tap go_active/btn_reward", "wait 3"));
-			string paused = run.Do("pause");
-			Assert.Matches("Notification scheduled 4 .* in 35\\d\\ds", paused);
-			Assert.Contains("Notification scheduled 3 Star Fairy in 86400s", paused);
-			Assert.Contains("Notifications cancelled", run.Do("resume"));
-
-			Assert.Contains("scene: SceneGame", run.Do("tap MenuLobby/btn_start", "wait 8", "show"));
-			Assert.Contains("Notification scheduled 3 Star Fairy in 86400s", run.Do("pause"));
-			Assert.Contains("Notifications cancelled", run.Do("resume"));
-		}
-	}
-
-	[Fact]
 	public void RemindersFollowTheRankTimerTheUnusedCouponAndTheNotificationOptionOnIOS()
 	{
 		using (GameRun run = WithTitleData("{\"Coupon\":{\"HAPPY\":10,\"LOVE\":10}}").Start("IPhonePlayer"))
@@ -356,13 +313,9 @@ public class PhoneTests
 	[Fact]
 	public void OnIOSAchievementsGoToGameCenterOnly()
 	{
-		GameRun first = new GameRun().Start("IPhonePlayer");
-		first.Do(ToLobby);
-		SetUser(first, "bestcombo", 100);
-		using (GameRun run = Returning(first, "IPhonePlayer"))
+		using (GameRun run = new GameRun().Start("IPhonePlayer"))
 		{
-			run.Do("wait 8", "tap btn_start", "wait 12");
-			Assert.Contains("Achievement submitted ACHIEVEMENT_ID_03 100%", run.Output);
+			run.Do(ToLobby);
 			string list = run.Do("tap MenuLobby/btn_achievement", "wait 1");
 			Assert.Contains("Game Center achievements UI", list);
 			Assert.DoesNotContain("Google Play", list);

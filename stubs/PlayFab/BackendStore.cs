@@ -13,7 +13,6 @@
 //       "created": "2024-05-01T10:00:00Z",
 //       "customId": "CUSTOMID",              // the custom id linked to the account, if any
 //       "displayName": "Name",               // title display name, unique among players
-//       "username": "name",                  // only set by hand (AddFriend by username)
 //       "data": { "KEY": { "value": "text", "permission": "Public", "lastUpdated": "2024-05-01T10:00:00Z" } },
 //       "statistics": { "TopScore": 1234 },
 //       "friends": { "FRIENDPLAYFABID": [ "tag" ] },
@@ -56,7 +55,6 @@ namespace PlayFab
             public DateTime created;
             public string customId;
             public string displayName;
-            public string username;
             public Dictionary<string, DataValue> data = new Dictionary<string, DataValue>();
             public Dictionary<string, int> statistics = new Dictionary<string, int>();
             public Dictionary<string, List<string>> friends = new Dictionary<string, List<string>>();
@@ -173,9 +171,6 @@ namespace PlayFab
                         fail(new PlayFabError
                         {
                             Error = e.Code,
-                            ErrorMessage = e.Message,
-                            HttpCode = e.Code == PlayFabErrorCode.NotAuthenticated ? 401 : 400,
-                            HttpStatus = e.Code == PlayFabErrorCode.NotAuthenticated ? "Unauthorized" : "BadRequest",
                             CustomData = customData
                         });
                     }
@@ -217,15 +212,6 @@ namespace PlayFab
             return null;
         }
 
-        public string FindByUsername(string name)
-        {
-            foreach (KeyValuePair<string, Player> kv in players)
-            {
-                if (kv.Value.username == name) return kv.Key;
-            }
-            return null;
-        }
-
         // The account of a login key, created when asked for and missing.
         public LoginResult Login(string key, bool create)
         {
@@ -239,7 +225,7 @@ namespace PlayFab
                 accounts[key] = id;
                 created = true;
             }
-            return new LoginResult { PlayFabId = id, NewlyCreated = created, SessionTicket = id + "-" + Hex(16) };
+            return new LoginResult { PlayFabId = id, NewlyCreated = created };
         }
 
         public string NewId()

@@ -51,7 +51,6 @@ namespace PlayFab.ClientModels
     {
         public string PlayFabId;
         public bool NewlyCreated;
-        public string SessionTicket;
     }
 
     public class LinkCustomIDRequest : PlayFabRequestCommon
@@ -189,7 +188,6 @@ namespace PlayFab.ClientModels
     public class AddFriendRequest : PlayFabRequestCommon
     {
         public string FriendPlayFabId;
-        public string FriendUsername;
         public string FriendTitleDisplayName;
     }
 
@@ -230,7 +228,6 @@ namespace PlayFab.ClientModels
     {
         public string FriendPlayFabId;
         public string TitleDisplayName;
-        public string Username;
         public List<string> Tags;
     }
 
@@ -277,7 +274,6 @@ namespace PlayFab.ClientModels
     public class ItemInstance
     {
         public string ItemId;
-        public string ItemInstanceId;
     }
 
     public class ValidateGooglePlayPurchaseRequest : PlayFabRequestCommon
@@ -317,7 +313,6 @@ namespace PlayFab.ClientModels
 
     public class WriteEventResponse : PlayFabResultCommon
     {
-        public string EventId;
     }
 
     public class ExecuteCloudScriptRequest : PlayFabRequestCommon

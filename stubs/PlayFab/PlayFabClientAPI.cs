@@ -215,10 +215,6 @@ namespace PlayFab
                 {
                     if (store.Find(request.FriendPlayFabId) != null) id = request.FriendPlayFabId;
                 }
-                else if (!string.IsNullOrEmpty(request.FriendUsername))
-                {
-                    id = store.FindByUsername(request.FriendUsername);
-                }
                 else if (!string.IsNullOrEmpty(request.FriendTitleDisplayName))
                 {
                     id = store.FindByDisplayName(request.FriendTitleDisplayName);
@@ -267,7 +263,6 @@ namespace PlayFab
                     {
                         FriendPlayFabId = kv.Key,
                         TitleDisplayName = f.displayName,
-                        Username = f.username,
                         Tags = new List<string>(kv.Value ?? new List<string>())
                     });
                 }
@@ -326,7 +321,7 @@ namespace PlayFab
                 foreach (string item in items ?? new List<string>())
                 {
                     p.items.Add(item);
-                    granted.Add(new ItemInstance { ItemId = item, ItemInstanceId = BackendStore.Hex(16) });
+                    granted.Add(new ItemInstance { ItemId = item });
                 }
                 return new RedeemCouponResult { GrantedItems = granted };
             });
@@ -372,7 +367,7 @@ namespace PlayFab
                 store.Me(me);
                 if (string.IsNullOrEmpty(request.EventName)) throw BackendStore.Error(PlayFabErrorCode.InvalidParams, "Invalid input parameters");
                 store.events.Add(new BackendStore.Event { playFabId = me, name = request.EventName, time = store.Clock() });
-                return new WriteEventResponse { EventId = BackendStore.Hex(16) };
+                return new WriteEventResponse();
             });
         }
 

@@ -5,9 +5,6 @@ namespace PlayFab
     public class PlayFabError
     {
         public PlayFabErrorCode Error;
-        public string ErrorMessage;
-        public int HttpCode;
-        public string HttpStatus;
         public object CustomData;
     }
 

@@ -12,18 +12,3 @@ namespace PlayFab.SharedModels
         public object CustomData;
     }
 }
-
-// PlayFabCustom.cs names these two namespaces in its usings but uses nothing from them.
-namespace PlayFab.DataModels
-{
-    public class EntityKey
-    {
-    }
-}
-
-namespace PlayFab.ProfilesModels
-{
-    public class EntityProfileBody
-    {
-    }
-}

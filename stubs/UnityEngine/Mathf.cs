@@ -12,7 +12,6 @@ namespace UnityEngine
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Min(float a, float b) { return a < b ? a : b; }
         public static float Max(float a, float b) { return a > b ? a : b; }
-        public static float Floor(float f) { return (float)Math.Floor(f); }
 
         public static float Clamp(float value, float min, float max)
         {

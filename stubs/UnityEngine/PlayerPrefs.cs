@@ -1,4 +1,4 @@
-// Stand-in for Unity's PlayerPrefs: ints, floats and strings kept in prefs.json in the device's data folder.
+// Stand-in for Unity's PlayerPrefs: ints and strings kept in prefs.json in the device's data folder.
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
@@ -34,8 +34,6 @@ namespace UnityEngine
                     {
                         if (p.Value.Type == JTokenType.Integer)
                             values[p.Key] = (int)(long)p.Value;
-                        else if (p.Value.Type == JTokenType.Float)
-                            values[p.Key] = (float)(double)p.Value;
                         else
                             values[p.Key] = (string)p.Value;
                     }
@@ -53,17 +51,6 @@ namespace UnityEngine
         {
             object v;
             return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Values[key] = value;
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            object v;
-            return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
         }
 
         public static void SetString(string key, string value)
@@ -90,11 +77,6 @@ namespace UnityEngine
         public static void DeleteKey(string key)
         {
             Values.Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
         }
 
         public static void Save()

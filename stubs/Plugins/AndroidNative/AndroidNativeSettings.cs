@@ -1,5 +1,5 @@
 // Stand-in for the Android native plug-in's settings asset: only the billing public key (base64 X.509
-// SubjectPublicKeyInfo, as Google gives it). A placeholder until a test or the host sets a real one.
+// SubjectPublicKeyInfo, as Google gives it). A placeholder, which tests replace with a real one.
 public class AndroidNativeSettings
 {
 	private static AndroidNativeSettings instance = new AndroidNativeSettings();

@@ -1,8 +1,6 @@
 // Stand-in for the iOS native plug-in's Game Center (GameCenterManager, GK_Player): Init signs this device's
-// local player in on the next frame and raises OnAuthFinished; achievements are kept in memory and the
-// native UI prints.
+// local player in on the next frame and raises OnAuthFinished; the native achievements UI prints.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class GK_Player
@@ -21,7 +19,6 @@ public class GameCenterManager : ISN_Singleton<GameCenterManager>
 
 	private bool initialized = false;
 	private GK_Player player = null;
-	private Dictionary<string, float> achievements = new Dictionary<string, float>();
 
 	public static bool IsInitialized { get { return instance.initialized; } }
 	public static bool IsPlayerAuthenticated { get { return instance.player != null; } }
@@ -46,18 +43,5 @@ public class GameCenterManager : ISN_Singleton<GameCenterManager>
 	public static void ShowAchievements()
 	{
 		Debug.Log("Game Center achievements UI");
-	}
-
-	public static void SubmitAchievement(float percent, string achievementId)
-	{
-		instance.achievements[achievementId] = percent;
-		Debug.Log("Achievement submitted " + achievementId + " " + percent + "%");
-	}
-
-	public static float GetAchievementProgress(string achievementId)
-	{
-		float percent;
-		instance.achievements.TryGetValue(achievementId, out percent);
-		return percent;
 	}
 }
