@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -172,6 +173,11 @@ public class LobbyTests
 	{
 		using (GameRun run = Player("{ star: 200000, fairyLevel: 29, fairyExp: 68 }"))
 		{
+			// The roll fails above the chance of 16: a seed whose first draws all lie above it.
+			int seed = 1;
+			for (Random draws = new Random(seed); Enumerable.Range(0, 10).Any(i => draws.NextDouble() * 100 <= 16); draws = new Random(seed))
+				seed++;
+			run.Call("UnityEngine.Random", "InitState", seed);
 			string result = run.Do("tap MenuLobby/btn_levelup", "wait 0.5", "tap MenuLevelUp/btn_levelup", "wait 4", "show");
 			Assert.Contains("MenuLevelUpResult/go_failure", result);
 			Assert.DoesNotContain("MenuLevelUpResult/go_success", result);
