@@ -49,6 +49,8 @@ public class GameRun : IDisposable
 	{
 		Console.SetOut(output);
 		host.GetMethod("Start").Invoke(null, new object[] { new[] { "--platform", platform, "--server", server, "--data", data ?? Data, "--backend", Backend } });
+		// A launch seeds its rolls anew; a test's run starts from a known seed, so that what it plays is known.
+		Call("UnityEngine.Random", "InitState", 0);
 		return this;
 	}
 
