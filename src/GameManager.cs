@@ -572,8 +572,11 @@ public class GameManager : MonoBehaviour {
         if(!open_popup.isOverlap) {            
             List<APopup> list = OpenPopupList.FindAll(closablePopup);
             if(list != null) {
-                for(int i = 0; i < list.Count; i++)
+                list.Remove(open_popup);
+                for(int i = 0; i < list.Count; i++) {
                     list[i].Close();
+                    OpenPopupList.Remove(list[i]);
+                }
             }
         }
 
@@ -600,6 +603,9 @@ public class GameManager : MonoBehaviour {
     }
     
     public void ClosePopup(APopup popup) {
+        if(!OpenPopupList.Remove(popup))
+            return;
+        OpenPopupList.Add(popup);
         CloseLastPopup();
     }
 

@@ -977,9 +977,11 @@ public class LobbyManager : MonoBehaviour
 
 			if (popup_list != null)
 			{				
+				popup_list.Remove(target);
 				for (int i = 0; i < popup_list.Count; ++i)
 				{
 					popup_list[i].Close();
+					OpenPopupList.Remove(popup_list[i]);
 				}
 			}
 		}

@@ -242,6 +242,8 @@ public class LobbyTests
 			string closed = run.Do("key Escape", "show");
 			Assert.DoesNotContain("PopupOption", closed);
 			Assert.Contains("MenuLobby/btn_start: sprite", closed);
+			// My info opened over the options replaces them: one back key closes it and the next one leaves the menu.
+			Assert.DoesNotContain("Popups/", run.Do("tap MenuLobby/btn_option", "wait 0.5", "tap MenuLobby/btn_myinfo", "wait 0.5", "key Escape", "show"));
 			run.Do("tap MenuLobby/btn_pet", "tap btn_pet2");
 			Assert.Contains("MenuLobby/btn_start: sprite", run.Do("key Escape", "show"));
 			string ask = run.Do("key Escape", "wait 0.5", "show");

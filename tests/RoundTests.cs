@@ -127,6 +127,10 @@ public class RoundTests
 			Assert.Contains("popupPause/root/btn_continue", paused);
 			run.Do("wait 20");
 			Assert.Equal(Slider(paused, "slider_timer"), Slider(run.Do("show"), "slider_timer"));
+			// Sent to the background and back, the open pause popup stays and the time stays stopped.
+			string back = run.Do("pause", "resume", "wait 2", "show");
+			Assert.Contains("popupPause/root/btn_continue", back);
+			Assert.Equal(Slider(paused, "slider_timer"), Slider(back, "slider_timer"));
 			run.Do("tap btn_continue", "wait 2");
 			string resumed = run.Do("show");
 			Assert.DoesNotContain("popupPause", resumed);
@@ -134,6 +138,9 @@ public class RoundTests
 			run.Do("key Escape");
 			Assert.Contains("popupPause", run.Do("show"));
 			run.Do("key Escape", "pause", "resume");
+			Assert.Contains("popupPause", run.Do("show"));
+			// The pause that replaced the guide leaves nothing behind: the back key after it pauses again.
+			run.Do("tap btn_continue", "tap btn_guide", "pause", "resume", "tap btn_continue", "key Escape");
 			Assert.Contains("popupPause", run.Do("show"));
 			run.Do("tap btn_quit", "wait 2");
 			Assert.Contains("popupGameResult/root/btn_ok", run.Do("show"));
