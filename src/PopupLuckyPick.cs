@@ -111,6 +111,7 @@ public class PopupLuckyPick : APopup {
 			StartCoroutine (IE_StopButton ());
 		} else {
 			// 아작.....광고에서 타임아웃 돼거나 모종의 사유로 실패가 돼었다.
+			KiwiDefines.SetVolumeMusic (0.7f);
 		}
 	}
 

@@ -351,6 +351,12 @@ public class LobbyTests
 		}
 		using (GameRun run = Player("{ isLuckyTime: false }"))
 			Assert.DoesNotContain("btn_giftbox", run.Do("show"));
+		// No video here: the pick stays open with the music back at the popups' volume.
+		using (GameRun run = Player("{ isLuckyTime: true }", backend: "{ titleData: { Video: { kind: [ 'UnityAds' ] } } }"))
+		{
+			Assert.Contains("PopupLuckyPick/btn_play", run.Do("tap LuckyBoxUI/btn_giftbox", "wait 0.5", "tap PopupLuckyPick/btn_play", "wait 1", "show"));
+			Assert.Equal(0.7f, (float)run.Call("AudioController", "GetCategoryVolume", "BGM"));
+		}
 	}
 
 	[Fact]
