@@ -59,8 +59,7 @@ public abstract class APopup : MonoBehaviour {
 
 		NGUITools.AddMissingComponent<BoxCollider2D>(ui_tex.gameObject);
 		ui_tex.ResizeCollider();
-		if (root != null)
-			StartCoroutine(IE_Open());
+		StartCoroutine(IE_Open());
 	}
 
 	IEnumerator IE_Open()

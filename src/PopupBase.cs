@@ -70,8 +70,7 @@ public abstract class PopupBase : MonoBehaviour
     NGUITools.AddMissingComponent<BoxCollider2D>(ui_tex.gameObject);
     ui_tex.ResizeCollider();
 
-    if (root != null)
-      StartCoroutine(IE_BlurOpen());
+    StartCoroutine(IE_BlurOpen());
   }
 
   IEnumerator IE_BlurOpen()
