@@ -72,12 +72,12 @@ public class PopupLobbyStart : APopup {
 	private void GoBackgroundSky(string evt)
 	{
 		TweenPosition tp = TweenPosition.Begin (manager, 0.5f, new Vector3 (0, -200, 0));
-		// The scene change waits until this move finishes.
-		tp.SetOnFinished (GoGame);
 		tp.ignoreTimeScale = false;
 
 		TweenAlpha.Begin (background, 0.5f, 0).ignoreTimeScale = false;
 		TweenPosition.Begin (manager, 0.5f, new Vector3 (0, -200, 0)).ignoreTimeScale = false;
+		// The scene change waits until this move finishes; set after the last start of the same tween.
+		tp.SetOnFinished (GoGame);
 		TweenAlpha.Begin (backgroundeffect, 0.5f, 0).ignoreTimeScale = false;
 	}
 
