@@ -43,6 +43,7 @@ public class Kiwi_Scene : MonoBehaviour {
             instance = this;
         }
         else {
+            Destroy(gameObject);
             return;
         }
 		

@@ -22,7 +22,10 @@ public class Promotion : MonoBehaviour {
 		if (instance == null)
 			instance = this;
 		else
+		{
+			Destroy(gameObject);
 			return;
+		}
 
 		GameObject.DontDestroyOnLoad(this);
 	}
