@@ -251,11 +251,6 @@ public class KiwiDefines
 
 	public static void PlayMusic(string soundname)
 	{
-		if (SingletonMonoBehaviour<AudioController>.DoesInstanceExist() == false)
-		{
-			return;
-		}
-
 		PlayMusic(soundname, 0f);
 	}
 
@@ -283,11 +278,6 @@ public class KiwiDefines
 
 	public static void StopMusic()
 	{
-		if (SingletonMonoBehaviour<AudioController>.DoesInstanceExist () == false)
-		{
-			return;
-		}
-
 		StopMusic(0f);
 	}
 
@@ -423,8 +413,11 @@ public class KiwiDefines
 			{
 				NoticeInfo info = KiwiDefines.Popup(NoticePopup.TYPE.YesOrNo, item.Body);
 				// The URL is handed to GoNoticeURL as its argument when Yes is pressed.
-				info.yesObj = news.URL;
-				info.YesFunction = GoNoticeURL;
+				if (info != null)
+				{
+					info.yesObj = news.URL;
+					info.YesFunction = GoNoticeURL;
+				}
 			}
 		}
 	}
