@@ -36,8 +36,7 @@ public class PopupOption : APopup
 		btn_coupon.SetActive(KiwiDefines.isActiveCoupon);
 		// The reset button exists only on the ALPHA server.
 		btn_reset.SetActive( PlayFabManager.Instance.server == PlayFabManager.SERVER.ALPHA );
-		// Added on every Open and never removed here, so repeated opens may register OnLocalize
-		// more than once.
+		// Added on every Open and removed on Close, so it is registered once while the popup is open.
 		EventManager.AddListener(GlobalOption.Event.Localize, OnLocalize);
 		OnLocalize();
 		EventManager.Broadcast(Promotion.EVENT.OPEN);
@@ -45,6 +44,7 @@ public class PopupOption : APopup
 	public override void Close ()
 	{
 		base.Close ();
+		EventManager.RemoveListener(GlobalOption.Event.Localize, OnLocalize);
 		EventManager.Broadcast(Promotion.EVENT.CLOSE);
 	}
 	void ClickClose (GameObject go)

@@ -15,6 +15,7 @@ public class SceneTitle : SceneBase {
 
     private int tryLogin = 0;
     private bool isLoginWaiting;
+    private bool isGameStart;
 
     void Awake() {
         if (Kiwi_Common.Instance != null) {
@@ -230,6 +231,11 @@ public class SceneTitle : SceneBase {
             EventManager.Broadcast<bool>(KiwiAOS_Igaworks.EVENT.SetNotification, UserData.Instance.isNotification);
         }
 
+        // A login answer after the loading timeout comes here again; the fade and scene change run once.
+        if (isGameStart == true) {
+            return;
+        }
+        isGameStart = true;
         StartCoroutine(IE_FadeBGM());
     }
 
