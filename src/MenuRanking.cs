@@ -139,7 +139,7 @@ public class MenuRanking : MenuBase
 		{
 			return;
 		}
-		if (PlayFabCenter.currentScoreList == null)
+		if (PlayFabCenter.currentScoreList == null || PlayFabCenter.currentScoreList.Count == 0)
 		{
 			return;
 		}
