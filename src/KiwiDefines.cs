@@ -445,7 +445,7 @@ public class KiwiDefines
 		Game_Quit, Game_Title, Game_Review_LuckyPick, Game_Review_FastarLevelUp,
 		Game_Translate_Donate, Game_Translate_Mail1, Game_Translate_Mail2, Game_Translate_Mail3, Game_Translate_Mail4,
 		Game_Main_BestScore1, Game_Main_BestScore2, Game_Main_WriteName, Game_ShopGem_Tip_Android, Game_ShopGem_Tip_iOS,
-		Game_Shop_X7_Description,
+		Game_Shop_X5_Description, Game_Shop_X7_Description,
 		Game_Notification_24hour, Game_Notification_RankingReward, Game_Notification_Coupon, Game_Notification_Reward,
 		Game_Reset_Msg, Game_ShareText, Game_ShareText_NoID, Game_ShareText_NoCoupon, Game_Friends_NotFind, Game_AddFriends_Already,
 		Game_Coupon_Clipboard, Game_Coupon_Message, Game_Coupon_OK, Game_Coupon_NotFind1, Game_Coupon_NotFind2, Game_NameChange_Fail,

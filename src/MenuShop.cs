@@ -150,18 +150,16 @@ public class MenuShop : MenuBase
 
 	private void OnArtifactEffect()
 	{
-		// With artifact A08 equipped the bonus text and icons switch to the x7 versions; without
-		// it they are left as set in the scene.
+		// With artifact A08 equipped the bonus text and icons show the x7 versions; without it
+		// the x5 versions.
 		ArtifactData artifactData = UserData.Instance.artifactList.Find((ArtifactData s) => s.kind == ArtifactBase.KIND.A08);
-		if (artifactData != null && artifactData.isEquip)
+		bool isX7 = artifactData != null && artifactData.isEquip;
+		KiwiDefines.LocalizeLabel(this.lb_5x, isX7 ? KiwiDefines.CSV.Game_Shop_X7_Description : KiwiDefines.CSV.Game_Shop_X5_Description);
+		if (this.item_x5_icons != null)
 		{
-			KiwiDefines.LocalizeLabel(this.lb_5x, KiwiDefines.CSV.Game_Shop_X7_Description);
-			if (this.item_x5_icons != null)
+			for (int i = 0; i < this.item_x5_icons.Count; i++)
 			{
-				for (int i = 0; i < this.item_x5_icons.Count; i++)
-				{
-					this.item_x5_icons[i].spriteName = "lobby_buff04";
-				}
+				this.item_x5_icons[i].spriteName = isX7 ? "lobby_buff04" : "lobby_buff02";
 			}
 		}
 	}

@@ -129,6 +129,17 @@ public class LobbyTests
 	}
 
 	[Fact]
+	public void TheShopShowsTheX7BonusOnlyWhileA08IsEquipped()
+	{
+		using (GameRun run = Player("{ artifactList: [ { kind: 'A08', level: 1, isEquip: true } ] }"))
+		{
+			Assert.Equal("Score x7 for one game", GameRun.Label(run.Do("tap MenuLobby/btn_shop", "wait 1", "show"), "MenuShop/lb_5x"));
+			run.Do("tap MenuShop/btn_back", "tap MenuLobby/btn_artifact", "tap artifact_A08", "tap goEquip/btn_nonequip", "tap MenuArtifact/btn_back");
+			Assert.Equal("Score x5 for one game", GameRun.Label(run.Do("tap MenuLobby/btn_shop", "wait 1", "show"), "MenuShop/lb_5x"));
+		}
+	}
+
+	[Fact]
 	public void ItemsAreBoughtWithGemsUntilTheGemsRunOut()
 	{
 		using (GameRun run = Player("{ gem: 25 }"))
