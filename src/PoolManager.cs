@@ -68,9 +68,9 @@ public class PoolManager : MonoBehaviour
             PoolObject poolObject = list[i].AddMissingComponent<PoolObject>();
             if (poolObject != null)
             {
-                poolObject.transform.parent = parent;
                 if (poolObject.isActive == false)
                 {
+                    poolObject.transform.parent = parent;
                     if (isOnePrefab == true)
                     {
                         Active(poolObject.gameObject, isActive);
@@ -134,7 +134,7 @@ public class PoolManager : MonoBehaviour
             PoolObject poolObject = go.AddMissingComponent<PoolObject>();
             go.transform.localScale = poolObject.scale;
             poolObject.isActive = true;
-            go.SetActive(true);
+            go.SetActive(isActive);
         }
     }
 
