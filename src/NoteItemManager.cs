@@ -121,7 +121,7 @@ public class NoteItemManager : MonoBehaviour
 	public void MakeItem() {
 		int count = 9;
 		for (int i = 0; i < count; i++) {
-			if( list1.Count-1 > i) {
+			if( list1.Count > i) {
 				continue;
 			}
 			// One seed feeds both sides so the left and right lists grow together and stay aligned
