@@ -60,7 +60,8 @@ public class MenuLevelUp : MenuBase
     {
         yield return new WaitForSeconds(0.5f);
 
-        TryLevelUp(null);
+        if (isAuto)
+            TryLevelUp(null);
     }
 
     void UpdateUI()

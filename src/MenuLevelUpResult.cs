@@ -68,7 +68,8 @@ public class MenuLevelUpResult : MenuBase
             yield return new WaitForSeconds(1f);
         }
 
-        GoLevelUP(null);
+        if (MenuLevelUp.isAuto)
+            GoLevelUP(null);
     }
 
     private void OnDisable()
