@@ -62,8 +62,9 @@ public class MenuPet : MenuBase
 		UIEventListener.Get(this.btn_pet2).onClick = new UIEventListener.VoidDelegate(this.ClickPet);
 		UIEventListener.Get(this.btn_pet3).onClick = new UIEventListener.VoidDelegate(this.ClickPet);
 		UIEventListener.Get(this.btn_pet4).onClick = new UIEventListener.VoidDelegate(this.ClickPet);
-		// This listener is added on every Open, so after several opens one UPDATE broadcast runs
-		// UpdateUI more than once.
+		// The listener from an earlier Open is taken off first, so one UPDATE broadcast runs
+		// UpdateUI once.
+		EventManager.RemoveListener(MenuPet.EVENT.UPDATE, new Action(this.UpdateUI));
 		EventManager.AddListener(MenuPet.EVENT.UPDATE, new Action(this.UpdateUI));
 		this.UpdateUI();
 	}
