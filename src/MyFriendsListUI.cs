@@ -30,9 +30,8 @@ public class MyFriendsListUI : MonoBehaviour
         EventManager.AddListener<PlayFabErrorCode>(PlayFabManager.RESPONSE_EVENT.AddFriendFail, AddFriendFail);
 		UpdateText();
         EventManager.AddListener(GlobalOption.Event.Localize, UpdateText);
-		// This runs after UpdateText, so the preview shows here even if friends are already
-		// loaded, until the next refresh calls UpdateText.
-		go_preview.SetActive(true);
+		// The preview shows only while the list is empty, as UpdateText set it.
+		go_preview.SetActive(GetListCount() == 0);
     }
 
     void AddFriendSuccess()
