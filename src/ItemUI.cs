@@ -134,6 +134,10 @@ public class ItemUI : MonoBehaviour
 			{
 				icon_x5.spriteName = "lobby_buff04";
 			}
+			else
+			{
+				icon_x5.spriteName = "lobby_buff02";
+			}
 		}
 	}
 }
