@@ -95,7 +95,6 @@ public class CloudTimerUI : MonoBehaviour {
 		} else if (value > time_max) {
 			value = time_max;
 		}
-		// Divides the raw time_now, not the clamped value above.
-		slider.value = time_now / time_max;
+		slider.value = value / time_max;
 	}
 }
