@@ -5,5 +5,4 @@ public class PlayFabLink
 {
 	public PlayFabManager.SERVER server;
 	public string titleId = string.Empty;
-	public string secretKey = string.Empty;
 }

@@ -166,7 +166,6 @@ public class PlayFabManager : MonoBehaviour
 		
 		PlayFabSettings.TitleId = currentLink.titleId;
 		PlayFabSettings.LogLevel = PlayFabLogLevel.None;
-		PlayFabSettings.DeveloperSecretKey = currentLink.secretKey;
 	}
 	void Awake()
     {

@@ -1,4 +1,7 @@
+using System;
 using System.IO;
+using System.Reflection;
+using System.Runtime.Loader;
 using Newtonsoft.Json.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -32,6 +35,19 @@ public class TitleTests
 			run.Do("quit");
 			Assert.Equal(id, PlayFabId(run));
 			Assert.Single(Regex.Matches(File.ReadAllText(run.Backend), "\"created\""));
+		}
+	}
+
+	// The developer secret key is the server's: the client logs in without setting one.
+	[Fact]
+	public void TheClientLogsInWithoutADeveloperSecretKey()
+	{
+		using (GameRun run = new GameRun().Start())
+		{
+			Assert.Contains("scene: SceneLobby", run.Do("wait 8", "tap btn_start", "wait 6", "show"));
+			Assembly game = run.Call("PlayFabManager", "get_Instance").GetType().Assembly;
+			Type settings = AssemblyLoadContext.GetLoadContext(game).LoadFromAssemblyName(new AssemblyName("Stubs")).GetType("PlayFab.PlayFabSettings");
+			Assert.Null(settings.GetField("DeveloperSecretKey").GetValue(null));
 		}
 	}
 
