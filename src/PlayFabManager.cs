@@ -922,16 +922,27 @@ public class PlayFabManager : MonoBehaviour
 		}
 		if(string.IsNullOrEmpty(key) || string.IsNullOrEmpty(data)) return;
 
-        PlayFab.AdminModels.UpdateUserDataRequest request = new PlayFab.AdminModels.UpdateUserDataRequest();
-		Dictionary<string, string> NewData = new Dictionary<string, string>();
-		NewData[key] = data;
-		request.PlayFabId = id;
-		request.Data = NewData;
-		request.Permission = PlayFab.AdminModels.UserDataPermission.Public;
-        PlayFabAdminAPI.UpdateUserData(request, ResponseUpdateUserDataForFriends, OnError, key);
+		if(id == PlayFabId)
+		{
+	        UpdateUserDataRequest request = new UpdateUserDataRequest();
+			Dictionary<string, string> NewData = new Dictionary<string, string>();
+			NewData[key] = data;
+			request.Data = NewData;
+			request.Permission = UserDataPermission.Public;
+	        PlayFabClientAPI.UpdateUserData(request, ResponseUpdateUserDataForFriends, OnError, key);
+		}
+		else
+		{
+			// Another player's list is written by the title's cloud script, which takes only my own entry from data.
+			PlayFabClientAPI.ExecuteCloudScript(new ExecuteCloudScriptRequest
+			{
+				FunctionName = "updateRequestFriend",
+				FunctionParameter = new Dictionary<string, string> { { "PlayFabId", id }, { "Key", key }, { "Data", data } }
+			}, ResponseUpdateUserDataForFriends, OnError, key);
+		}
     }
 
-	void ResponseUpdateUserDataForFriends(PlayFab.AdminModels.UpdateUserDataResult result)
+	void ResponseUpdateUserDataForFriends(PlayFab.SharedModels.PlayFabResultCommon result)
     {
 		EventManager.Broadcast(RESPONSE_EVENT.ResponseUpdateUserDataForFriends);
 	}

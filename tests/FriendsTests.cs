@@ -110,6 +110,25 @@ public class FriendsTests
 		Assert.Contains("\"PlayFabId\":\"" + Id("a") + "\"", (string)players[b]["data"]["REAL_request_friend"]["value"]);
 	}
 
+	// c's request reaches b between a's read of b's list and a's write: a's write adds only a's own request.
+	[Fact]
+	public void ARequestSentAsAnotherArrivesAddsOnlyItsOwnEntryAndKeepsTheOther()
+	{
+		Play("c");
+		Play("b");
+		string b = Id("b"), c = Id("c");
+		using (GameRun run = new GameRun(folder).Start(data: Path.Combine(folder, "a")))
+		{
+			run.Do("wait 8", "tap btn_start", "wait 16");
+			run.Do(Open("btn_friends", "tap myfriend/btn_addfriend", "type PopupAddFriend/input_name " + b, "tap PopupAddFriend/btn_add", "wait 0.017"));
+			Edit(p => Request(p, b, c));
+			run.Do("wait 1");
+		}
+		string list = (string)Players()[b]["data"]["REAL_request_friend"]["value"];
+		Assert.Contains("\"PlayFabId\":\"" + c + "\"", list);
+		Assert.Contains("\"PlayFabId\":\"" + Id("a") + "\"", list);
+	}
+
 	[Fact]
 	public void AddFriendIgnoresAnEmptyFieldAndBoxesAnOldFriendAnUnknownIdAndAFullList()
 	{

@@ -12,17 +12,6 @@ namespace PlayFab.AdminModels
         Public
     }
 
-    public class UpdateUserDataRequest : PlayFabRequestCommon
-    {
-        public string PlayFabId;
-        public Dictionary<string, string> Data;
-        public UserDataPermission? Permission;
-    }
-
-    public class UpdateUserDataResult : PlayFabResultCommon
-    {
-    }
-
     public class GetUserDataRequest : PlayFabRequestCommon
     {
         public string PlayFabId;

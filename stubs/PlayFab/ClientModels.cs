@@ -318,6 +318,7 @@ namespace PlayFab.ClientModels
     public class ExecuteCloudScriptRequest : PlayFabRequestCommon
     {
         public string FunctionName;
+        public object FunctionParameter;
     }
 
     public class ExecuteCloudScriptResult : PlayFabResultCommon

@@ -1,4 +1,4 @@
-// Stand-in for PlayFab's PlayFabAdminAPI: the two user data calls the scripts make, answered on the next frame
+// Stand-in for PlayFab's PlayFabAdminAPI: the user data read the scripts make, answered on the next frame
 // from the backend stand-in's store. Admin calls see every record of any player and need no login.
 using System;
 using System.Collections.Generic;
@@ -31,15 +31,6 @@ namespace PlayFab
                     };
                 }
                 return new GetUserDataResult { PlayFabId = request.PlayFabId, Data = data };
-            });
-        }
-
-        public static void UpdateUserData(UpdateUserDataRequest request, Action<UpdateUserDataResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null)
-        {
-            BackendStore.Send(request, customData, resultCallback, errorCallback, store =>
-            {
-                store.WriteData(Player(store, request.PlayFabId), request.Data, request.Permission == UserDataPermission.Public);
-                return new UpdateUserDataResult();
             });
         }
     }

@@ -371,8 +371,8 @@ namespace PlayFab
             });
         }
 
-        // The one cloud script function, currentTime: {"currentTime": seconds since 1970 UTC on the store's clock}.
-        // Any other name answers with no FunctionResult.
+        // The title's cloud script functions: currentTime answers {"currentTime": seconds since 1970 UTC on the
+        // store's clock}; updateRequestFriend (below) answers with no FunctionResult, as does any other name.
         public static void ExecuteCloudScript(ExecuteCloudScriptRequest request, Action<ExecuteCloudScriptResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null)
         {
             string me = loggedIn;
@@ -385,8 +385,62 @@ namespace PlayFab
                     double seconds = (store.Clock() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
                     result.FunctionResult = new JObject { ["currentTime"] = seconds };
                 }
+                else if (request.FunctionName == "updateRequestFriend")
+                {
+                    UpdateRequestFriend(store, me, JObject.FromObject(request.FunctionParameter ?? new object()));
+                }
                 return result;
             });
+        }
+
+        // updateRequestFriend {PlayFabId, Key, Data}: writes the friend request list Key (a key ending
+        // "_request_friend") of player PlayFabId, public. Of the list Data ({"FriendList": [...]}) it takes the
+        // caller's own entry only: that entry replaces the caller's entry in the stored list (or goes last), and
+        // when Data has none the caller's entry is taken out. Every other stored entry stays as it is.
+        static void UpdateRequestFriend(BackendStore store, string me, JObject args)
+        {
+            BackendStore.Player p = store.Find((string)args["PlayFabId"]);
+            if (p == null) throw BackendStore.Error(PlayFabErrorCode.AccountNotFound, "User not found");
+            string key = (string)args["Key"];
+            if (key == null || !key.EndsWith("_request_friend")) throw BackendStore.Error(PlayFabErrorCode.InvalidParams, "Invalid input parameters");
+            BackendStore.DataValue old;
+            JArray list = FriendList(p.data.TryGetValue(key, out old) ? old.value : null);
+            JToken mine = null;
+            foreach (JToken e in FriendList((string)args["Data"]))
+            {
+                if (IsEntryOf(e, me)) mine = e;
+            }
+            int at = list.Count;
+            for (int i = list.Count - 1; i >= 0; i--)
+            {
+                if (!IsEntryOf(list[i], me)) continue;
+                list.RemoveAt(i);
+                at = i;
+            }
+            if (mine != null) list.Insert(at, mine);
+            store.WriteData(p, new Dictionary<string, string> { [key] = new JObject { ["FriendList"] = list }.ToString(Newtonsoft.Json.Formatting.None) }, true);
+        }
+
+        // The FriendList array of a friend request list's JSON text (empty for no text or no array).
+        static JArray FriendList(string text)
+        {
+            if (string.IsNullOrEmpty(text)) return new JArray();
+            try
+            {
+                JObject o = JToken.Parse(text) as JObject;
+                return (o == null ? null : o["FriendList"] as JArray) ?? new JArray();
+            }
+            catch (Newtonsoft.Json.JsonException)
+            {
+                throw BackendStore.Error(PlayFabErrorCode.InvalidParams, "Invalid input parameters");
+            }
+        }
+
+        static bool IsEntryOf(JToken entry, string playFabId)
+        {
+            JObject o = entry as JObject;
+            JValue id = o == null ? null : o["PlayFabId"] as JValue;
+            return id != null && id.Value as string == playFabId;
         }
 
         // The address of the file Key in the content folder beside the store file (whether or not it is there).
