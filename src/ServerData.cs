@@ -47,8 +47,8 @@ public class ServerData
         KiwiVideo temp = null;
         try
         {
-            // Parse errors are swallowed and the current provider order kept. A parsed object
-            // whose kind is missing can still set video to null.
+            // Parse errors are swallowed and the current provider order kept, as it is for a
+            // parsed object whose kind is missing.
             temp = JsonReader.Deserialize<KiwiVideo>(data);
         }
         catch
@@ -56,7 +56,7 @@ public class ServerData
 
         }
 
-        if (temp == null)
+        if (temp == null || temp.kind == null)
             return;
 
         video = temp.kind;

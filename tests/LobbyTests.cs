@@ -262,6 +262,9 @@ public class LobbyTests
 			Assert.Contains("lb_message: label \"A new version is out. Please update.\"", run.Do("show"));
 			Assert.Contains("scene: SceneTitle", run.Do("tap NoticePopup/root/btn_ok", "wait 3", "show"));
 		}
+		// A video order without its kind keeps the order there was: the title comes back whole.
+		using (GameRun run = Player("{}", backend: "{ titleData: { Version: '2', Video: { } } }"))
+			Assert.Contains("SceneTitle/root/btn_start", run.Do("tap NoticePopup/root/btn_ok", "wait 3", "show"));
 		using (GameRun run = Player("{ star: 5 }", backend: "{ titleData: { BanList: { playFabIds: [ '{id}' ] } } }"))
 		{
 			int version = (int)run.Save()["save_version"];
