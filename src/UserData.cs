@@ -354,11 +354,13 @@ public class UserData
 
 		if (string.IsNullOrEmpty (saveData)) 
 		{
-			// With no local save, a default profile is written first so there is always a string
-			// to deserialize; if Save returns early (hacking, ban, no scene) the second read is
-			// still empty.
+			// With no local save, a default profile is written first and read back; if Save
+			// returns early (hacking, ban, no scene) the second read is still empty and the reset
+			// defaults stay.
 			Save ("Load", true);
 			saveData = GetSaveData();
+			if (string.IsNullOrEmpty (saveData))
+				return;
 		}
 
 		// Deserialization runs after ResetData, so fields absent from the JSON keep their reset
