@@ -105,6 +105,9 @@ public class KiwiAOS_GooglePlay : MonoBehaviour
         EventManager.AddListener(EVENT.ResetAchievements, ResetAchievements);
         EventManager.AddListener(EVENT.ResetScore, ResetScore);
         EventManager.AddListener(EVENT.ShowSavedGamesUI, ShowSavedGamesUI);
+        EventManager.AddListener(EVENT.SaveGame, SaveGame);
+        EventManager.AddListener(EVENT.LoadGame, () => LoadGame());
+        EventManager.AddListener<string, long>(EVENT.UpdateScore, UpdateScore);
 
         GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;
         GooglePlayConnection.ActionPlayerConnected += OnPlayerConnected;
