@@ -290,7 +290,8 @@ public class KiwiAOS_GooglePlay : MonoBehaviour
 
         UserData.Instance.Save("empty", true);
 
-        // Whichever of ActionGameSaveResult or ActionConflict fires first removes both handlers.
+        // ActionGameSaveResult removes both handlers; ActionConflict removes only itself, so the
+        // save of the resolved snapshot still reports its result.
         GooglePlaySavedGamesManager.ActionGameSaveResult += ActionGameSaveResult;
         GooglePlaySavedGamesManager.ActionConflict += ActionConflict;
         GooglePlaySavedGamesManager.Instance.CreateNewSnapshot("SaveSlot", save_description, Screenshot, UserData.Instance.GetSaveData(), (long)UserData.Instance.play_time);
@@ -308,7 +309,6 @@ public class KiwiAOS_GooglePlay : MonoBehaviour
     void ActionConflict(GP_SnapshotConflict result)
     {
         GooglePlaySavedGamesManager.ActionConflict -= ActionConflict;
-        GooglePlaySavedGamesManager.ActionGameSaveResult -= ActionGameSaveResult;
 
         GP_Snapshot mySnapshot = result.Snapshot;
         GP_Snapshot serverSnapshot = result.ConflictingSnapshot;
