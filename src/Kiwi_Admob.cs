@@ -75,7 +75,10 @@ public class Kiwi_Admob : MonoBehaviour
 		KiwiDefines.banner_height = 0;
 
 		if(banner != null)
-		GoogleMobileAd.DestroyBanner(banner.id);
+		{
+			GoogleMobileAd.DestroyBanner(banner.id);
+			banner = null;
+		}
 	}
 
 	void RefreshBanner()

@@ -6,6 +6,7 @@ using System.IO;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Text.RegularExpressions;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 public class PhoneTests
@@ -165,6 +166,20 @@ public class PhoneTests
 			Assert.DoesNotContain("Banner 1 shown", run.Do("wait 8", "tap btn_start", "wait 12"));
 			Assert.Equal(0, (int)run.Call("KiwiDefines", "get_banner_height"));
 			Assert.False((bool)Member(Member(Component(run, "BannerPos", "BannerPos"), "bg"), "activeSelf"));
+
+			// A newer cloud copy without the removal is loaded: the lobby refreshes a new banner, not the destroyed one.
+			JObject store = JObject.Parse(File.ReadAllText(run.Backend));
+			JToken record = store.SelectToken("players.*.data.REAL_SAVE");
+			JObject newer = JObject.Parse((string)record["value"]);
+			newer["isNoBanner"] = false;
+			newer["fairyLevel"] = 5;
+			newer["save_version"] = 999;
+			newer["last_save"] = "01/01/2030 0:00:00";
+			record["value"] = newer.ToString(Newtonsoft.Json.Formatting.None);
+			File.WriteAllText(run.Backend, store.ToString());
+			string load = run.Do("tap MenuLobby/btn_myinfo", "wait 1", "tap PopupMyInfo/btn_load_game", "tap NoticePopup/root/btn_yes", "wait 3");
+			Assert.DoesNotContain("PopupMyInfo/", run.Do("show"));
+			Assert.DoesNotContain("Banner 1 refreshed", load);
 		}
 	}
 
