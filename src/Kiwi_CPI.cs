@@ -189,7 +189,10 @@ public class Kiwi_CPI : MonoBehaviour
 
   void CheckTOC(string package_id)
   {
-    CPIAppData cpi_data = cpi_data_list.Find(delegate (CPIAppData CPIAppData)
+    if (toc_data_list == null)
+      return;
+
+    CPIAppData cpi_data = toc_data_list.Find(delegate (CPIAppData CPIAppData)
     {
       return CPIAppData.package_id == package_id;
     });
