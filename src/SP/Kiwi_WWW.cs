@@ -130,11 +130,6 @@ public class Kiwi_WWW : MonoBehaviour
         Dictionary<string, object> send_Data = sendDataList[0];
         string jstr = JsonWriter.Serialize(send_Data);
 
-        if (Request != null)
-        {
-            Request();
-        }
-
         StartCoroutine(IE_RequestData(jstr));
     }
 
@@ -246,6 +241,9 @@ public class Kiwi_WWW : MonoBehaviour
         }
         catch (Exception)
         {
+            response = new SP.RESPONSE();
+            response.RESPONSE_COMMON = new SP.RESPONSE_COMMON();
+            response.RESPONSE_COMMON.result = SP.RESPONSE.RESULT.R0010;
         }
 
         if (Response != null)
