@@ -22,7 +22,7 @@ public class Kiwi_UnityAds : MonoBehaviour
 		if (!Advertisement.isSupported || !Advertisement.isInitialized)	{ return false; }
 		else															
 		{
-			return Advertisement.IsReady();
+			return Advertisement.IsReady("rewardedVideo");
 
 		}
 	}
