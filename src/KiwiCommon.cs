@@ -218,7 +218,8 @@ public class KiwiCommon : MonoBehaviour
         tex.ReadPixels(rect, 0, 0);
         tex.Apply();
 
-        StartCoroutine(IE_SharePhoto(tex, msg));
+        yield return StartCoroutine(IE_SharePhoto(tex, msg));
+        Destroy(tex);
     }
 
 

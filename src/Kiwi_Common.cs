@@ -176,7 +176,8 @@ public class Kiwi_Common : MonoBehaviour {
 		tex.ReadPixels(rect, 0, 0);
 		tex.Apply();
 		
-		StartCoroutine(IE_SharePhoto(tex, msg));
+		yield return StartCoroutine(IE_SharePhoto(tex, msg));
+		Destroy(tex);
 	}
 	public void SharePhoto(Texture2D tex, string msg) {
 		StartCoroutine(IE_SharePhoto(tex, msg));
