@@ -186,7 +186,7 @@ public class PlayFabManager : MonoBehaviour
 		if(server == SERVER.ALPHA)
 		{
 			fps = 1.0f/Time.deltaTime;
-			if(fps < 40) fps_min = fps;
+			if(fps < 40 && fps < fps_min) fps_min = fps;
 		}
 	}
 
@@ -399,7 +399,7 @@ public class PlayFabManager : MonoBehaviour
         {
             CustomId = CustomId,
             CreateAccount = CreateAccount
-        }, ResponsePlaformLogin, ResponseLoginError);
+        }, ResponsePlaformLogin, ResponseLoginPlaformError);
     }
 	
 	void Test()
