@@ -24,6 +24,10 @@ public class TitleTests
 			Assert.Contains("LoadingUI/root: sprite loading", run.Do("wait 8", "tap btn_start", "show"));
 			string shown = run.Do("wait 6", "show");
 			Assert.True(shown.Contains("scene: SceneLobby"), shown);
+			// The developer secret key is the server's: the client logs in without setting one.
+			Assembly game = run.Call("PlayFabManager", "get_Instance").GetType().Assembly;
+			Type settings = AssemblyLoadContext.GetLoadContext(game).LoadFromAssemblyName(new AssemblyName("Stubs")).GetType("PlayFab.PlayFabSettings");
+			Assert.Null(settings.GetField("DeveloperSecretKey").GetValue(null));
 			run.Do("quit");
 			id = PlayFabId(run);
 			Assert.NotEqual("", id);
@@ -35,19 +39,6 @@ public class TitleTests
 			run.Do("quit");
 			Assert.Equal(id, PlayFabId(run));
 			Assert.Single(Regex.Matches(File.ReadAllText(run.Backend), "\"created\""));
-		}
-	}
-
-	// The developer secret key is the server's: the client logs in without setting one.
-	[Fact]
-	public void TheClientLogsInWithoutADeveloperSecretKey()
-	{
-		using (GameRun run = new GameRun().Start())
-		{
-			Assert.Contains("scene: SceneLobby", run.Do("wait 8", "tap btn_start", "wait 6", "show"));
-			Assembly game = run.Call("PlayFabManager", "get_Instance").GetType().Assembly;
-			Type settings = AssemblyLoadContext.GetLoadContext(game).LoadFromAssemblyName(new AssemblyName("Stubs")).GetType("PlayFab.PlayFabSettings");
-			Assert.Null(settings.GetField("DeveloperSecretKey").GetValue(null));
 		}
 	}
 
