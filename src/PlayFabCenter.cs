@@ -27,12 +27,12 @@ public class PlayFabCenter {
 		if (requestFriendsList.FriendList == null)
 			return;
 
-		var IsEmpty = requestFriendsList.FriendList.FindAll(PlayfabRequestAddFriendInfo => string.IsNullOrEmpty(PlayfabRequestAddFriendInfo.DisplayName));
-		if (IsEmpty != null)
+		var noNameList = requestFriendsList.FriendList.FindAll(PlayfabRequestAddFriendInfo => string.IsNullOrEmpty(PlayfabRequestAddFriendInfo.DisplayName));
+		if (noNameList != null)
 		{
-			for (int i = 0; i < IsEmpty.Count; i++)
+			for (int i = 0; i < noNameList.Count; i++)
 			{
-				IsEmpty[i].DisplayName = KiwiDefines.GetLocalization(KiwiDefines.CSV.Game_Myinfo_NoName);
+				noNameList[i].DisplayName = KiwiDefines.GetLocalization(KiwiDefines.CSV.Game_Myinfo_NoName);
 			}
 		}
 		requestFriendsList.FriendList.Sort((a, b) => a.DisplayName.CompareTo(b.DisplayName));
