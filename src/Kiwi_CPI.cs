@@ -83,35 +83,35 @@ public class Kiwi_CPI : MonoBehaviour
     if (PlayFabCenter.titleDataList == null)
       return;
 
-    CPIAppList app_data_list = null;
+    CPIAppList cpi_app_list = null;
 
     if (PlayFabCenter.titleDataList.ContainsKey(key))
     {
       try
       {
-        app_data_list = JsonReader.Deserialize<CPIAppList>(PlayFabCenter.titleDataList[key]);
+        cpi_app_list = JsonReader.Deserialize<CPIAppList>(PlayFabCenter.titleDataList[key]);
       }
 
       catch (Exception)
       {
-        app_data_list = null;
+        cpi_app_list = null;
         return;
       }
     }
     
-    if (app_data_list == null)
+    if (cpi_app_list == null)
       return;
 
-    cpi_data_list = app_data_list.list;
+    cpi_data_list = cpi_app_list.list;
 
     for (int i = 0; i < cpi_data_list.Count; i++)
     {
       StartCoroutine(IE_WebImage(cpi_data_list[i].package_id, cpi_data_list[i].icon_url));
     }
 
-    reward = app_data_list.reward;
+    reward = cpi_app_list.reward;
 
-    if (app_data_list.alliance)
+    if (cpi_app_list.alliance)
       GetTOC();
   }
 
