@@ -22,9 +22,9 @@ public class Kiwi_Admob : MonoBehaviour
 	{
 		GoogleMobileAd.Init();
 
-		EventManager.AddListener(EVENT.RemoveBanner,new Action(RemoveBanner));
-		EventManager.AddListener(EVENT.RefreshBanner,new Action(RefreshBanner));
-		EventManager.AddListener(EVENT.ShowInterstisialsBanner,new Action(ShowInterstisialsBanner));
+		EventManager.AddListener(EVENT.RemoveBanner,RemoveBanner);
+		EventManager.AddListener(EVENT.RefreshBanner,RefreshBanner);
+		EventManager.AddListener(EVENT.ShowInterstisialsBanner,ShowInterstisialsBanner);
 
 		// Reloads after each close, so an interstitial is usually ready for the next show.
 		GoogleMobileAd.OnInterstitialClosed += LoadInterstitialAd;

@@ -165,7 +165,7 @@ public class Kiwi_Common : MonoBehaviour {
 		if(string.IsNullOrEmpty(msg)) {
 			msg = KiwiDefines.GetLocalization(KiwiDefines.CSV.Game_ShareText);
 		}
-		Rect rect = new Rect(0, 0, (float)Screen.width, (float)Screen.height);
+		Rect rect = new Rect(0, 0, Screen.width, Screen.height);
 		StartCoroutine(IE_ShareScreen(rect, msg));
 	}
 	private IEnumerator IE_ShareScreen(Rect rect, string msg) {

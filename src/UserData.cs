@@ -166,7 +166,7 @@ public class UserData
 	public int GetGrowScore()
 	{
 		// Sum of all five levels, e.g. fairy 3 plus pets 2,1,0,0 gives 6.
-		return (int)fairyLevel + (int)pet1Level + (int)pet2Level + (int)pet3Level + (int)pet4Level;
+		return fairyLevel + pet1Level + pet2Level + pet3Level + pet4Level;
 	}
 	public void SetFairyLevel(KiwiDefines.FAIRY_KIND kind, int level)
 	{
@@ -513,7 +513,7 @@ public class UserData
 		
 		// weeklyscore only rises; a lower score still uploads, leaving the server to keep the
 		// best.
-		if((long)weeklyscore < score)
+		if(weeklyscore < score)
 		{
 			weeklyscore = score;
 		}
