@@ -589,7 +589,7 @@ public class KiwiDefines
 
 		// Assumes a 3600 second reward cycle, so 1000 seconds already passed schedules the
 		// reminder 2600 seconds ahead. A result of zero or less schedules nothing.
-		int time = 3600 - (int)UserData.Instance.reward_time;
+		int time = RewardBoxUI.reward_time - (int)UserData.Instance.reward_time;
 
 		if (time > 0)
 		{

@@ -53,7 +53,7 @@ public class Kiwi_Scene : MonoBehaviour {
 		GoogleAnalytics.Client.StartSession();
 		
 		Application.targetFrameRate = 60;
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		isLoaded = true;
 	}
 	

@@ -99,7 +99,7 @@ public class PopupFastarLevelUp : APopup {
 
 		// 리뷰 요청하기.
 #if UNITY_ANDROID
-		string url = "market://details?id=me.dalralia.fastar";
+		string url = KiwiDefines.storeURL;
 #else
 		string url = "itms-apps://itunes.apple.com/app/1412080810";
 #endif

@@ -178,11 +178,11 @@ public class PopupOption : APopup
 		}
 		else if (go == btn_navercafe) 
 		{
-			Application.OpenURL("http://cafe.naver.com/dalraliagame.cafe");
+			Application.OpenURL(KiwiDefines.navercafeURL);
 		}
 		else if (go == btn_facebook) 
 		{
-			Application.OpenURL("https://www.facebook.com/dalralia.games");
+			Application.OpenURL(KiwiDefines.facebookURL);
 		}
 		else if (go == btn_share)
 		{
