@@ -99,7 +99,7 @@ public class KiwiDefines
 		// Negative Y moves the anchored widget down by the banner height, so a 50 pixel banner
 		// gives an offset of (0, -50). The value is only current after the ad code has set
 		// banner_height.
-		anchor.pixelOffset = new Vector2(0f, (float)-banner_height);	// 배너 높이만큼 밀기.
+		anchor.pixelOffset = new Vector2(0f, -banner_height);	// 배너 높이만큼 밀기.
 		anchor.enabled = true;
 	}
 

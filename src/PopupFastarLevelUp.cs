@@ -37,7 +37,7 @@ public class PopupFastarLevelUp : APopup {
 		string path = string.Format ("Images/World/FASTAR_{0}", UserData.Instance.world_level);
 
 		if (tex_world != null) {
-			tex_world.mainTexture = (Texture)Resources.Load<Texture2D>(path);
+			tex_world.mainTexture = Resources.Load<Texture2D>(path);
 		}
 	}
 

@@ -117,7 +117,7 @@ public class PopupGameResult : APopup
 
 	void SetBonusText(int combo , int level,int pet) {
 		// The pet percent is shown only once pet4Level is above zero.
-		if ((int)UserData.Instance.pet4Level > 0) {
+		if (UserData.Instance.pet4Level > 0) {
 			lb_bonus.text = string.Format ("({0} {3} X {1} {4} X {2} {5}%)", 
 				KiwiDefines.GetLocalization(KiwiDefines.CSV.Game_Result_TotalCombo), 
 				KiwiDefines.GetLocalization(KiwiDefines.CSV.Game_Result_Level), 

@@ -26,13 +26,13 @@ public class PopupItemSelect : APopup {
 	/// countdown runs only when auto is on and an auto item is left.
 	/// </summary>
 	void DefaultToggle() {
-		tg_x5.value = UserData.Instance.isToggleX5 && (int)UserData.Instance.item_x5 > 0;
-		tg_auto.value = UserData.Instance.isToggleAuto && (int)UserData.Instance.item_auto > 0;
-		tg_booster.value = UserData.Instance.isToggleBooster && (int)UserData.Instance.item_booster > 0;
+		tg_x5.value = UserData.Instance.isToggleX5 && UserData.Instance.item_x5 > 0;
+		tg_auto.value = UserData.Instance.isToggleAuto && UserData.Instance.item_auto > 0;
+		tg_booster.value = UserData.Instance.isToggleBooster && UserData.Instance.item_booster > 0;
 
 
 		if (UserData.Instance.isToggleAuto) {
-			if ((int)UserData.Instance.item_auto <= 0) {
+			if (UserData.Instance.item_auto <= 0) {
 				EventManager.Broadcast (AutoTimerUI.EVENT.TIME_STOP);
 			}
 		} else {
