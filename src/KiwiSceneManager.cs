@@ -207,13 +207,13 @@ public class KiwiSceneManager : MonoBehaviour
         GameObject go = new GameObject();
         go.name = "preload";
         go.AddComponent<AnimationEventListener>();
-        Animation a = go.AddComponent<Animation>();
+        Animation anim = go.AddComponent<Animation>();
 
         AnimationClip[] clips = Resources.LoadAll<AnimationClip>("Animations");
         for(int i = 0; i<clips.Length; ++i)
         {
-            a.AddClip(clips[i], clips[i].name);
-            a.Play(clips[i].name);
+            anim.AddClip(clips[i], clips[i].name);
+            anim.Play(clips[i].name);
         }
         Resources.LoadAll("Particles");
     }

@@ -995,8 +995,8 @@ public class LobbyManager : MonoBehaviour
 		if (OpenPopupList.Count == 0)
 			return;
 
-		int size = OpenPopupList.Count - 1;
-		ClosePopup(OpenPopupList[size]);
+		int lastIndex = OpenPopupList.Count - 1;
+		ClosePopup(OpenPopupList[lastIndex]);
 	}
 
 	public void ClosePopup(APopup popup)

@@ -17,7 +17,7 @@ public class PopupLuckyPick : APopup {
 	public List<LuckySelectUI> selectList;
 
 	bool isPlay = false;
-	bool SetTouch = false;
+	bool isStop = false;
 	bool isLucky = false;
 
 	LuckyPickBase lucky_item;
@@ -66,7 +66,7 @@ public class PopupLuckyPick : APopup {
 	private void Init()
 	{
 		isPlay = false;
-		SetTouch = false;
+		isStop = false;
 		isLucky = false;
 		select_num = 1;
 		time = 0.1f;
@@ -139,7 +139,7 @@ public class PopupLuckyPick : APopup {
 	{
 		KiwiDefines.PlaySFX (KiwiDefines.SFX_NAME.RulletTouch);
 
-		SetTouch = true;
+		isStop = true;
 
 		btn_stop.SetActive (false);
 	}
@@ -170,7 +170,7 @@ public class PopupLuckyPick : APopup {
 
 			time = time_max;
 
-			if(SetTouch == true)
+			if(isStop == true)
 			{
 				// 종료 돌입
 				if(time_max < 0.3f)
