@@ -99,7 +99,7 @@ public class KiwiDefines
 		// Negative Y moves the anchored widget down by the banner height, so a 50 pixel banner
 		// gives an offset of (0, -50). The value is only current after the ad code has set
 		// banner_height.
-		anchor.pixelOffset = new Vector2(0f, (float)-banner_height);	// 배너 높이만큼 밀기.
+		anchor.pixelOffset = new Vector2(0f, -banner_height);	// 배너 높이만큼 밀기.
 		anchor.enabled = true;
 	}
 
@@ -589,7 +589,7 @@ public class KiwiDefines
 
 		// Assumes a 3600 second reward cycle, so 1000 seconds already passed schedules the
 		// reminder 2600 seconds ahead. A result of zero or less schedules nothing.
-		int time = 3600 - (int)UserData.Instance.reward_time;
+		int time = RewardBoxUI.reward_time - (int)UserData.Instance.reward_time;
 
 		if (time > 0)
 		{

@@ -37,7 +37,7 @@ public class PopupFastarLevelUp : APopup {
 		string path = string.Format ("Images/World/FASTAR_{0}", UserData.Instance.world_level);
 
 		if (tex_world != null) {
-			tex_world.mainTexture = (Texture)Resources.Load<Texture2D>(path);
+			tex_world.mainTexture = Resources.Load<Texture2D>(path);
 		}
 	}
 
@@ -99,7 +99,7 @@ public class PopupFastarLevelUp : APopup {
 
 		// 리뷰 요청하기.
 #if UNITY_ANDROID
-		string url = "market://details?id=me.dalralia.fastar";
+		string url = KiwiDefines.storeURL;
 #else
 		string url = "itms-apps://itunes.apple.com/app/1412080810";
 #endif
