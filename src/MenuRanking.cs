@@ -77,38 +77,38 @@ public class MenuRanking : MenuBase
 
 	private void UpdateTime()
 	{
-		// DayOfWeek counts Sunday as 0, so num is 7 on Sunday and 1 on Saturday; e.g. Wednesday
+		// DayOfWeek counts Sunday as 0, so daysLeft is 7 on Sunday and 1 on Saturday; e.g. Wednesday
 		// (3) gives 4 days left.
-		int num = 7 - (int)this.GetUTC().DayOfWeek;
+		int daysLeft = 7 - (int)this.GetUTC().DayOfWeek;
 		string localization = KiwiDefines.GetLocalization(KiwiDefines.CSV.Game_Ranking_RemainTime);
 		string text = string.Empty;
 		// On Sunday the reset is at the next UTC midnight, so hours, minutes and seconds are shown
 		// instead of days; e.g. 21:15:30 shows 02:44:29.
-		if (num == 7)
+		if (daysLeft == 7)
 		{
-			int num2 = 23 - this.GetUTC().Hour;
-			int num3 = 59 - this.GetUTC().Minute;
-			int num4 = 59 - this.GetUTC().Second;
+			int hours = 23 - this.GetUTC().Hour;
+			int minutes = 59 - this.GetUTC().Minute;
+			int seconds = 59 - this.GetUTC().Second;
 			text = string.Format("{0} [FFA300]{1:D2}:{2:D2}:{3:D2}[-]", new object[]
 			{
 				localization,
-				num2,
-				num3,
-				num4
+				hours,
+				minutes,
+				seconds
 			});
 		}
 		else
 		{
 			// Plural day text for 2 or more days, singular text for exactly 1.
-			if (num > 1)
+			if (daysLeft > 1)
 			{
-				string text2 = string.Format(KiwiDefines.GetLocalization(KiwiDefines.CSV.Game_Ranking_RemainDays), num);
-				text = string.Format("{0} [FFA300]{1}[-]", localization, text2);
+				string days = string.Format(KiwiDefines.GetLocalization(KiwiDefines.CSV.Game_Ranking_RemainDays), daysLeft);
+				text = string.Format("{0} [FFA300]{1}[-]", localization, days);
 			}
 			else
 			{
-				string text3 = string.Format(KiwiDefines.GetLocalization(KiwiDefines.CSV.Game_Ranking_RemainDay), num);
-				text = string.Format("{0} [FFA300]{1}[-]", localization, text3);
+				string days = string.Format(KiwiDefines.GetLocalization(KiwiDefines.CSV.Game_Ranking_RemainDay), daysLeft);
+				text = string.Format("{0} [FFA300]{1}[-]", localization, days);
 			}
 		}
 		this.lb_remain_time.text = text;
