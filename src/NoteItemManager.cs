@@ -45,8 +45,8 @@ public class NoteItemManager : MonoBehaviour
 	public PoolManager pool;
 
 	protected int level = 1;
-	protected List<NoteItem> list1 = new List<NoteItem>();
-	protected List<NoteItem> list2 = new List<NoteItem>();
+	protected List<NoteItem> leftNotes = new List<NoteItem>();
+	protected List<NoteItem> rightNotes = new List<NoteItem>();
 	protected bool isFever = false;
 
 	bool item_double_star = false;
@@ -85,11 +85,11 @@ public class NoteItemManager : MonoBehaviour
 		}
 		KiwiDefines.PlaySFX (KiwiDefines.SFX_NAME.FeverStart);
 		isFever = true;
-		for( int i = 0 ; i < list1.Count ; i++ ) {
-			list1[i].SetType(ItemSeed.TYPE.FEVER);
+		for( int i = 0 ; i < leftNotes.Count ; i++ ) {
+			leftNotes[i].SetType(ItemSeed.TYPE.FEVER);
 		}
-		for( int i = 0 ; i < list2.Count ; i++ ) {
-			list2[i].SetType(ItemSeed.TYPE.FEVER);
+		for( int i = 0 ; i < rightNotes.Count ; i++ ) {
+			rightNotes[i].SetType(ItemSeed.TYPE.FEVER);
 		}
 	}
 
@@ -121,7 +121,7 @@ public class NoteItemManager : MonoBehaviour
 	public void MakeItem() {
 		int count = 9;
 		for (int i = 0; i < count; i++) {
-			if( list1.Count > i) {
+			if( leftNotes.Count > i) {
 				continue;
 			}
 			// One seed feeds both sides so the left and right lists grow together and stay aligned
@@ -137,7 +137,7 @@ public class NoteItemManager : MonoBehaviour
 			// slot.
 			item.transform.localPosition = new Vector3 ( -180, 1200, 0 );
 
-			list1.Add(item);
+			leftNotes.Add(item);
 
 			obj = pool.GetObject (true);
 			item = obj.GetComponent<NoteItem> ();
@@ -145,7 +145,7 @@ public class NoteItemManager : MonoBehaviour
 
 			item.SetType ( seed.type2 );
 			item.Finish = OnRemove;
-			list2.Add(item);
+			rightNotes.Add(item);
 		}
 
 		RePosition ();
@@ -156,8 +156,8 @@ public class NoteItemManager : MonoBehaviour
 	/// than STAR or FEVER means the right side holds the good note.
 	/// </summary>
 	public DIRECTION GetSuccessDirection() {
-		ItemSeed.TYPE type1 = list1 [0].type;
-		ItemSeed.TYPE type2 = list2 [0].type;
+		ItemSeed.TYPE type1 = leftNotes [0].type;
+		ItemSeed.TYPE type2 = rightNotes [0].type;
 
 
 		if (type1 == ItemSeed.TYPE.TIME_BONUS) {
@@ -193,29 +193,29 @@ public class NoteItemManager : MonoBehaviour
 	/// notes behind are spaced 105 apart upward with depth falling by 10 each.
 	/// </summary>
 	public void RePosition() {
-		for ( int i = 0 ; i < list1.Count ; i++ ) {
-			NoteItem item = list1[i].GetComponent<NoteItem>();
+		for ( int i = 0 ; i < leftNotes.Count ; i++ ) {
+			NoteItem item = leftNotes[i].GetComponent<NoteItem>();
 
 			item.SetDepth(100-i*10);
 
 			if (i == 0) {
 				Move ( item, new Vector3 ( -130f , noteSize * i , 0 ) );
-				list1[i].transform.DOScale( VectorUtil.scale2D(1.5f), 0.2f );
+				leftNotes[i].transform.DOScale( VectorUtil.scale2D(1.5f), 0.2f );
 			}
 			else {
 				Move ( item, new Vector3 ( -180 , noteSize * i , 0 ) );
-				list1 [i].transform.localScale = VectorUtil.scale2D (1f);
+				leftNotes [i].transform.localScale = VectorUtil.scale2D (1f);
 			}
 
-			item = list2[i].GetComponent<NoteItem>();
+			item = rightNotes[i].GetComponent<NoteItem>();
 			item.SetDepth(100-i*10);
 			if (i == 0) {
 				Move ( item, new Vector3 ( 130f , noteSize * i , 0 ) );
-				list2[i].transform.DOScale( VectorUtil.scale2D(1.5f), 0.2f );
+				rightNotes[i].transform.DOScale( VectorUtil.scale2D(1.5f), 0.2f );
 			}
 			else {
 				Move ( item, new Vector3 ( 180 , noteSize * i , 0 ) );
-				list2 [i].transform.localScale = VectorUtil.scale2D (1f);
+				rightNotes [i].transform.localScale = VectorUtil.scale2D (1f);
 			}
 		}
 	}
@@ -228,29 +228,29 @@ public class NoteItemManager : MonoBehaviour
 		if(!GameManager.isPlaying) {
 			return ;
 		}
-		if( list1.Count <= 0 ) {
+		if( leftNotes.Count <= 0 ) {
 			return;
 		}
 
-		NoteItem item1 = list1[0];
+		NoteItem leftNote = leftNotes[0];
 		// Depth 110 keeps the removed notes above the stack, whose highest depth is 100.
-		item1.SetDepth(110);
-		NoteItem item2 = list2[0];
-		item2.SetDepth(110);
+		leftNote.SetDepth(110);
+		NoteItem rightNote = rightNotes[0];
+		rightNote.SetDepth(110);
 
-		list1.RemoveAt(0);
-		list2.RemoveAt(0);
+		leftNotes.RemoveAt(0);
+		rightNotes.RemoveAt(0);
 
 		switch (direction) {
 			case DIRECTION.LEFT :
-				MoveSuccess ( item1 );
-				MoveTrash ( item2 );
-				CheckSuccess(item1);
+				MoveSuccess ( leftNote );
+				MoveTrash ( rightNote );
+				CheckSuccess(leftNote);
 				break;
 			case DIRECTION.RIGHT :
-				MoveSuccess ( item2 );
-				MoveTrash ( item1 );
-				CheckSuccess(item2);
+				MoveSuccess ( rightNote );
+				MoveTrash ( leftNote );
+				CheckSuccess(rightNote);
 				break;
 		}
 		MakeItem ();
