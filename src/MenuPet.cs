@@ -83,8 +83,8 @@ public class MenuPet : MenuBase
 		this.pet4.UpdateUI(KiwiDefines.FAIRY_KIND.Pet4);
 		// Score is the sum of the five levels, e.g. fairy 10 plus pets 3, 0, 2, 0 shows 15;
 		// unowned pets add 0.
-		int num = (int)UserData.Instance.fairyLevel + (int)UserData.Instance.pet1Level + (int)UserData.Instance.pet2Level + (int)UserData.Instance.pet3Level + (int)UserData.Instance.pet4Level;
-		this.lb_score.text = num.ToString();
+		int totalLevel = (int)UserData.Instance.fairyLevel + (int)UserData.Instance.pet1Level + (int)UserData.Instance.pet2Level + (int)UserData.Instance.pet3Level + (int)UserData.Instance.pet4Level;
+		this.lb_score.text = totalLevel.ToString();
 	}
 
 	private void ClickPet(GameObject go)
