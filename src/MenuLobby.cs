@@ -89,8 +89,8 @@ public class MenuLobby : MenuBase
 
 		// When the stored "Hacking" flag is 1 the name label is tinted; any other value, including
 		// a missing key (default 0), leaves the colour untouched.
-		int idx = PlayerPrefs.GetInt("Hacking", 0);
-		if (idx == 1)
+		int hacking = PlayerPrefs.GetInt("Hacking", 0);
+		if (hacking == 1)
 		{
 			lb_display_name.color = NGUIMath.HexToColor(0xE58548FFu);
 		}
