@@ -223,8 +223,8 @@ public class PetSubUI : MonoBehaviour
 
 		// The localized ability text holds a {0} slot that receives the colored percentage.
 		string str = Localization.Get(data.AbilityKey);
-		string str1 = Defines.HexToString(data.Ability + "%", "EA8847");
-		str = string.Format(str, str1);
+		string percent = Defines.HexToString(data.Ability + "%", "EA8847");
+		str = string.Format(str, percent);
 		str = Defines.HexToString(str, "A18FCD");
 		lb_ability.text = str;
 	}
