@@ -149,12 +149,12 @@ public class MenuLevelUpResult : MenuBase
 
     void LevelUp()
     {
-        float tearyValue = Random.Range(0f, 100f);
+        float roll = Random.Range(0f, 100f);
 		float sumPercent = (UserData.Instance.GetFairyExp(fairyKind) + currentData.Chance);
 
         // Success on a roll up to Chance, or always once exp plus chance reaches 100. With chance
         // 30 and exp 75 the sum is 105, so the roll does not matter.
-        if (tearyValue <= currentData.Chance || sumPercent >= 100f)
+        if (roll <= currentData.Chance || sumPercent >= 100f)
         {
             LevelUpSuccess();
             EventManager.Broadcast(LobbyManager.EVENT.UPDATE_ACHIEVEMENT);
