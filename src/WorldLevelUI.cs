@@ -130,17 +130,17 @@ public class WorldLevelUI : MonoBehaviour {
 		lb_world_level.text = wolrdLv;
 	}
 
-    void SetSlideExp(long value1, long value2)
+    void SetSlideExp(long exp, long exp_max)
     {
         // A zero value skips the division, so an exp_max of 0 with no exp still shows an empty
         // bar.
-        if (value1 == 0)
+        if (exp == 0)
         {
             slider_exp.value = 0;
         }
         else
         {
-            slider_exp.value = (float)value1 / (float)value2;
+            slider_exp.value = (float)exp / (float)exp_max;
         }
     }
 }
