@@ -20,38 +20,38 @@ public class GameEffectController : MonoBehaviour
 		Vector3 pos_end = bigstar.transform.position;
 
 		// Play can return null, and each method then skips the rest of its setup.
-		EffectObject effect1 = EffectManager.Instance.Play (EffectManager.NAME.ARCANE_TWIRL, pos_start, bigstar, RenderQueueModifier.renderType.front, false);
-		if (effect1 == null)
+		EffectObject effect = EffectManager.Instance.Play (EffectManager.NAME.ARCANE_TWIRL, pos_start, bigstar, RenderQueueModifier.renderType.front, false);
+		if (effect == null)
 			return;
 
 		// Flies from the fairy to the big star in 0.5 s, then stops emitting.
-		effect1.transform
+		effect.transform
 			.DOMove (pos_end, 0.5f)
-			.OnComplete (effect1.StopEmit);
+			.OnComplete (effect.StopEmit);
 	}
 
 	public void PlaySkullEffect ()
 	{
-		EffectObject effect1 = EffectManager.Instance.Play (EffectManager.NAME.SKULL_EFFECT, fairy.transform.position, bigstar, RenderQueueModifier.renderType.front, false);
-		if (effect1 == null)
+		EffectObject effect = EffectManager.Instance.Play (EffectManager.NAME.SKULL_EFFECT, fairy.transform.position, bigstar, RenderQueueModifier.renderType.front, false);
+		if (effect == null)
 			return;
-		effect1.liveTime = 1;
+		effect.liveTime = 1;
 	}
 
 	public void PlayRebirthEffect ()
 	{
-		EffectObject effect1 = EffectManager.Instance.Play (EffectManager.NAME.ARTFACT_EFFECT1, pos_center.transform.position, bigstar, RenderQueueModifier.renderType.front, false);
-		if (effect1 == null)
+		EffectObject effect = EffectManager.Instance.Play (EffectManager.NAME.ARTFACT_EFFECT1, pos_center.transform.position, bigstar, RenderQueueModifier.renderType.front, false);
+		if (effect == null)
 			return;
-		effect1.liveTime = 1;
+		effect.liveTime = 1;
 	}
 
 	public void PlayFeverShot ()
 	{
-		EffectObject effect1 = EffectManager.Instance.Play (EffectManager.NAME.FEVER_FAIRY, fairy.transform.position, bigstar, RenderQueueModifier.renderType.front, false);
-		if (effect1 == null)
+		EffectObject effect = EffectManager.Instance.Play (EffectManager.NAME.FEVER_FAIRY, fairy.transform.position, bigstar, RenderQueueModifier.renderType.front, false);
+		if (effect == null)
 			return;
-		effect1.liveTime = 2;
+		effect.liveTime = 2;
 	}
 
 	public void PlayFeverON ()
