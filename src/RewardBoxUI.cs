@@ -60,7 +60,7 @@ public class RewardBoxUI : MonoBehaviour {
         kindList.Add(PopupRewardItem.KIND.ITEM_Booster);    // Booster
         kindList.Add(PopupRewardItem.KIND.GEM);             // GEM
 
-        int kind = Random.Range(0, kindList.Count);
+        int kindIndex = Random.Range(0, kindList.Count);
         int count = Random.Range(1, 4);     // 1~3
 
 		int rand_name = Random.Range(0, 3);     // 0~2
@@ -79,7 +79,7 @@ public class RewardBoxUI : MonoBehaviour {
 			reward_name = KiwiDefines.GetLocalization(KiwiDefines.CSV.Game_RewardItem_RewardBox3);
 		}
 		
-        EventManager.Broadcast(LobbyManager.EVENT.POPUP_REWARD_ITEM, kindList[kind], count, reward_name);
+        EventManager.Broadcast(LobbyManager.EVENT.POPUP_REWARD_ITEM, kindList[kindIndex], count, reward_name);
     }
 	
 	void Update () {
