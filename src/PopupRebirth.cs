@@ -39,7 +39,7 @@ public class PopupRebirth : APopup {
 			}
 			ClosePopup ();
 		} else if (go == btn_buy) {
-			if (UserData.Instance.gem >= rebirthPrice) {
+			if ((int)UserData.Instance.gem >= (int)rebirthPrice) {
 				isLock = false;
 				
 				if (ActionEvent != null) {
