@@ -143,23 +143,23 @@ public class MenuLobby : MenuBase
 
 	private void AddListener()
 	{
-		UIEventListener.Get(this.btn_option).onClick = new UIEventListener.VoidDelegate(this.ClickButton);
-		UIEventListener.Get(this.btn_myinfo).onClick = new UIEventListener.VoidDelegate(this.ClickButton);
-		UIEventListener.Get(this.go_display_name).onClick = new UIEventListener.VoidDelegate(this.ClickButton);
-		UIEventListener.Get(this.btn_pet).onClick = new UIEventListener.VoidDelegate(this.ClickButton);
-		UIEventListener.Get(this.btn_artifact).onClick = new UIEventListener.VoidDelegate(this.ClickButton);
-		UIEventListener.Get(this.btn_shop).onClick = new UIEventListener.VoidDelegate(this.ClickButton);
-		UIEventListener.Get(this.btn_friends).onClick = new UIEventListener.VoidDelegate(this.ClickButton);
-		UIEventListener.Get(this.btn_leaderboard).onClick = new UIEventListener.VoidDelegate(this.ClickButton);
-		UIEventListener.Get(this.btn_achievement).onClick = new UIEventListener.VoidDelegate(this.ClickButton);
-		UIEventListener.Get(this.btn_start).onClick = new UIEventListener.VoidDelegate(this.ClickButton);
-		UIEventListener.Get(this.btn_levelup).onClick = new UIEventListener.VoidDelegate(this.ClickButton);
-		UIEventListener.Get(this.btn_shop_item).onClick = new UIEventListener.VoidDelegate(this.ClickButton);
+		UIEventListener.Get(this.btn_option).onClick = this.ClickButton;
+		UIEventListener.Get(this.btn_myinfo).onClick = this.ClickButton;
+		UIEventListener.Get(this.go_display_name).onClick = this.ClickButton;
+		UIEventListener.Get(this.btn_pet).onClick = this.ClickButton;
+		UIEventListener.Get(this.btn_artifact).onClick = this.ClickButton;
+		UIEventListener.Get(this.btn_shop).onClick = this.ClickButton;
+		UIEventListener.Get(this.btn_friends).onClick = this.ClickButton;
+		UIEventListener.Get(this.btn_leaderboard).onClick = this.ClickButton;
+		UIEventListener.Get(this.btn_achievement).onClick = this.ClickButton;
+		UIEventListener.Get(this.btn_start).onClick = this.ClickButton;
+		UIEventListener.Get(this.btn_levelup).onClick = this.ClickButton;
+		UIEventListener.Get(this.btn_shop_item).onClick = this.ClickButton;
 		// Listeners are added in Start, which Unity runs once per component, so they are not added
 		// again on each Open.
-		EventManager.AddListener(MenuLobby.EVENT.START, new Action(this.StartGame));
-		EventManager.AddListener(GlobalOption.Event.Localize, new Action(this.OnLocalize));
-		EventManager.AddListener<PlayFabData>(PlayFabManager.RESPONSE_EVENT.UpdateDisplayName, new Action<PlayFabData>(UpdateDisplayName));
+		EventManager.AddListener(MenuLobby.EVENT.START, this.StartGame);
+		EventManager.AddListener(GlobalOption.Event.Localize, this.OnLocalize);
+		EventManager.AddListener<PlayFabData>(PlayFabManager.RESPONSE_EVENT.UpdateDisplayName, UpdateDisplayName);
 	}
 
 	private void UpdateDisplayName(PlayFabData fData)
@@ -201,7 +201,7 @@ public class MenuLobby : MenuBase
 						// popup's Yes opens My Info so the player can log in.
 						if (!PlayFabManager.Instance.IsLogin)
 						{
-							KiwiDefines.Popup(NoticePopup.TYPE.Confirm, KiwiDefines.CSVFormat(KiwiDefines.CSV.Game_Myinfo_LoginFirst)).YesFunction = new Action<object>(this.OpenMyInfo);
+							KiwiDefines.Popup(NoticePopup.TYPE.Confirm, KiwiDefines.CSVFormat(KiwiDefines.CSV.Game_Myinfo_LoginFirst)).YesFunction = this.OpenMyInfo;
 						}
 						else
 						{
@@ -224,7 +224,7 @@ public class MenuLobby : MenuBase
 							KiwiDefines.PlaySFX(KiwiDefines.SFX_NAME.MenuButton);
 							if (!PlayFabManager.Instance.IsLogin)
 							{
-								KiwiDefines.Popup(NoticePopup.TYPE.Confirm, KiwiDefines.CSVFormat(KiwiDefines.CSV.Game_Myinfo_LoginFirst)).YesFunction = new Action<object>(this.OpenMyInfo);
+								KiwiDefines.Popup(NoticePopup.TYPE.Confirm, KiwiDefines.CSVFormat(KiwiDefines.CSV.Game_Myinfo_LoginFirst)).YesFunction = this.OpenMyInfo;
 							}
 							else
 							{

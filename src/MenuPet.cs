@@ -57,15 +57,15 @@ public class MenuPet : MenuBase
 	public override void Open()
 	{
 		base.Open();
-		UIEventListener.Get(this.btn_fairy).onClick = new UIEventListener.VoidDelegate(this.ClickPet);
-		UIEventListener.Get(this.btn_pet1).onClick = new UIEventListener.VoidDelegate(this.ClickPet);
-		UIEventListener.Get(this.btn_pet2).onClick = new UIEventListener.VoidDelegate(this.ClickPet);
-		UIEventListener.Get(this.btn_pet3).onClick = new UIEventListener.VoidDelegate(this.ClickPet);
-		UIEventListener.Get(this.btn_pet4).onClick = new UIEventListener.VoidDelegate(this.ClickPet);
+		UIEventListener.Get(this.btn_fairy).onClick = this.ClickPet;
+		UIEventListener.Get(this.btn_pet1).onClick = this.ClickPet;
+		UIEventListener.Get(this.btn_pet2).onClick = this.ClickPet;
+		UIEventListener.Get(this.btn_pet3).onClick = this.ClickPet;
+		UIEventListener.Get(this.btn_pet4).onClick = this.ClickPet;
 		// The listener from an earlier Open is taken off first, so one UPDATE broadcast runs
 		// UpdateUI once.
-		EventManager.RemoveListener(MenuPet.EVENT.UPDATE, new Action(this.UpdateUI));
-		EventManager.AddListener(MenuPet.EVENT.UPDATE, new Action(this.UpdateUI));
+		EventManager.RemoveListener(MenuPet.EVENT.UPDATE, this.UpdateUI);
+		EventManager.AddListener(MenuPet.EVENT.UPDATE, this.UpdateUI);
 		this.UpdateUI();
 	}
 
@@ -133,7 +133,7 @@ public class MenuPet : MenuBase
 
 	private void Start()
 	{
-		UIEventListener.Get(this.btn_back).onClick = new UIEventListener.VoidDelegate(this.GoLobby);
+		UIEventListener.Get(this.btn_back).onClick = this.GoLobby;
 	}
 
 	private void GoLobby(GameObject go)

@@ -39,19 +39,19 @@ public class MenuShop : MenuBase
 
 	private void Awake()
 	{
-		EventManager.AddListener<bool>(Kiwi_Common.EVENT.InAppInventoryLoaded, new Action<bool>(this.InAppInventoryLoaded));
+		EventManager.AddListener<bool>(Kiwi_Common.EVENT.InAppInventoryLoaded, this.InAppInventoryLoaded);
 	}
 
 	private void Start()
 	{
-		UIEventListener.Get(this.btn_back).onClick = new UIEventListener.VoidDelegate(this.BackMenu);
-		UIEventListener.Get(this.btn_freegem).onClick = new UIEventListener.VoidDelegate(this.ClickFreeGem);
-		EventDelegate.Add(this.tg_item.onChange, new EventDelegate.Callback(this.ChangeToggle));
-		EventDelegate.Add(this.tg_gem.onChange, new EventDelegate.Callback(this.ChangeToggle));
-		UIEventListener.Get(this.tg_item.gameObject).onClick = new UIEventListener.VoidDelegate(this.ClickToggle);
-		UIEventListener.Get(this.tg_gem.gameObject).onClick = new UIEventListener.VoidDelegate(this.ClickToggle);
-		UIEventListener.Get(this.btn_restore).onClick = new UIEventListener.VoidDelegate(this.ClickRestore);
-		EventManager.AddListener(GlobalOption.Event.Localize, new Action(this.OnLocalize));
+		UIEventListener.Get(this.btn_back).onClick = this.BackMenu;
+		UIEventListener.Get(this.btn_freegem).onClick = this.ClickFreeGem;
+		EventDelegate.Add(this.tg_item.onChange, this.ChangeToggle);
+		EventDelegate.Add(this.tg_gem.onChange, this.ChangeToggle);
+		UIEventListener.Get(this.tg_item.gameObject).onClick = this.ClickToggle;
+		UIEventListener.Get(this.tg_gem.gameObject).onClick = this.ClickToggle;
+		UIEventListener.Get(this.btn_restore).onClick = this.ClickRestore;
+		EventManager.AddListener(GlobalOption.Event.Localize, this.OnLocalize);
 		this.OnLocalize();
 	}
 

@@ -23,11 +23,11 @@ public class PopupAddFriend : APopup
 
 	private void Start()
 	{
-		UIEventListener.Get(this.btn_close).onClick = new UIEventListener.VoidDelegate(this.ClickClose);
-		UIEventListener.Get(this.btn_add).onClick = new UIEventListener.VoidDelegate(this.ClickAddFriend);
-		EventDelegate.Add(this.input_name.onSubmit, new EventDelegate.Callback(this.OnSubmit));
-		EventManager.AddListener(PlayFabManager.RESPONSE_EVENT.AddFriendSuccess, new Action(this.AddFriendSuccess));
-		EventManager.AddListener<PlayFabErrorCode>(PlayFabManager.RESPONSE_EVENT.AddFriendFail, new Action<PlayFabErrorCode>(this.AddFriendFail));
+		UIEventListener.Get(this.btn_close).onClick = this.ClickClose;
+		UIEventListener.Get(this.btn_add).onClick = this.ClickAddFriend;
+		EventDelegate.Add(this.input_name.onSubmit, this.OnSubmit);
+		EventManager.AddListener(PlayFabManager.RESPONSE_EVENT.AddFriendSuccess, this.AddFriendSuccess);
+		EventManager.AddListener<PlayFabErrorCode>(PlayFabManager.RESPONSE_EVENT.AddFriendFail, this.AddFriendFail);
 	}
 
 	private void OnSubmit()
