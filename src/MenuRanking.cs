@@ -24,13 +24,13 @@ public class MenuRanking : MenuBase
 
 	private void Awake()
 	{
-		UIEventListener.Get(this.btn_back).onClick = new UIEventListener.VoidDelegate(this.BackMenu);
-		UIEventListener.Get(this.btn_guide).onClick = new UIEventListener.VoidDelegate(this.OpenGuide);
-		UIEventListener.Get(this.tg_world.gameObject).onClick = new UIEventListener.VoidDelegate(this.ClickToggle);
-		UIEventListener.Get(this.tg_friend.gameObject).onClick = new UIEventListener.VoidDelegate(this.ClickToggle);
-		EventManager.AddListener(PlayFabManager.RESPONSE_EVENT.GetLeaderBoard, new Action(this.ResponseGetLeaderBoard));
-		EventManager.AddListener(PlayFabManager.RESPONSE_EVENT.GetFriendLeaderBoard, new Action(this.ResponseGetFriendLeaderBoard));
-		EventManager.AddListener(PlayFabManager.RESPONSE_EVENT.UpdatePlayerStatistics, new Action(this.UpdateRank));
+		UIEventListener.Get(this.btn_back).onClick = this.BackMenu;
+		UIEventListener.Get(this.btn_guide).onClick = this.OpenGuide;
+		UIEventListener.Get(this.tg_world.gameObject).onClick = this.ClickToggle;
+		UIEventListener.Get(this.tg_friend.gameObject).onClick = this.ClickToggle;
+		EventManager.AddListener(PlayFabManager.RESPONSE_EVENT.GetLeaderBoard, this.ResponseGetLeaderBoard);
+		EventManager.AddListener(PlayFabManager.RESPONSE_EVENT.GetFriendLeaderBoard, this.ResponseGetFriendLeaderBoard);
+		EventManager.AddListener(PlayFabManager.RESPONSE_EVENT.UpdatePlayerStatistics, this.UpdateRank);
 	}
 
 	private void Start()
@@ -89,13 +89,7 @@ public class MenuRanking : MenuBase
 			int hours = 23 - this.GetUTC().Hour;
 			int minutes = 59 - this.GetUTC().Minute;
 			int seconds = 59 - this.GetUTC().Second;
-			text = string.Format("{0} [FFA300]{1:D2}:{2:D2}:{3:D2}[-]", new object[]
-			{
-				localization,
-				hours,
-				minutes,
-				seconds
-			});
+			text = string.Format("{0} [FFA300]{1:D2}:{2:D2}:{3:D2}[-]", localization, hours, minutes, seconds);
 		}
 		else
 		{
