@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 /// <summary>
 /// Owns one AdMob banner and keeps the interstitial preloaded. Other code drives it through

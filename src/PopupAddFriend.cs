@@ -1,5 +1,4 @@
 using PlayFab;
-using System;
 using UnityEngine;
 
 /// <summary>
